@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime;
+using Action = BehaviorDesigner.Runtime.Tasks.Action;
+
+
+/// <summary>
+/// Sets the attacker as target when hit; succeeds on a hit only if GetAttackIsReturnSuccess is set.
+/// </summary>
+[TaskCategory("Ai")]
+public class AI_Action_IsGetAttack : Action
+{
+    private IGetAttackAble igeGetAttackAble;
+    public bool GetAttackIsReturnSuccess = false;
+    /// <summary>
+    /// Not reset in OnStart, so after one hit later runs succeed at once.
+    /// </summary>
+    bool isGetAttack = false;
+
+    private IHaveTarget _iHaveTarget;
+    public override void OnStart()
+    {
+        base.OnStart();
+
+        igeGetAttackAble = gameObject.GetInterface<IGetAttackAble>();
+        // Subscribed on start and removed in OnEnd, so each start adds exactly one handler.
+        igeGetAttackAble.OnGetAttack += GetAttack;
+
+        _iHaveTarget = gameObject.GetInterface<IHaveTarget>();
+    }
+
+    public override TaskStatus OnUpdate()
+    {
+
+        if (GetAttackIsReturnSuccess)
+        {
+            if (isGetAttack)
+                return TaskStatus.Success;
+        }
+
+        return TaskStatus.Running;
+
+    }
+
+    void GetAttack(DamageInfo damageInfo)
+    {
+        _iHaveTarget.SetTarget(damageInfo.attacker);
+        isGetAttack = true;
+    }
+
+    public override void OnEnd()
+    {
+        base.OnEnd();
+        igeGetAttackAble.OnGetAttack -= GetAttack;
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime;
+using Action = BehaviorDesigner.Runtime.Tasks.Action;
+
+
+/// <summary>
+/// Plays the named animation once and succeeds on the first update without waiting for it to end.
+/// </summary>
+[TaskCategory("Ai")]
+public class AI_Action_PlayAnimation : Action
+{
+    private IPlayAnimation _itgPlayAnimation;
+    public string animationName;
+    public override void OnStart()
+    {
+        _itgPlayAnimation = gameObject.GetInterface<IPlayAnimation>();
+
+        _itgPlayAnimation.PlayAnimation(animationName);
+    }
+
+    public override TaskStatus OnUpdate()
+    {
+        return TaskStatus.Success;
+    }
+}

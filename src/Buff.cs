@@ -1,0 +1,83 @@
+using System;
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+
+using GARMERO.Pool;
+
+
+using GARMERO.Utility;
+using GARMERO.GameProgress;
+using UnityEngine.Rendering.UI;
+using VContainer;
+
+
+[System.Serializable]
+public class Buff : IReference
+{
+    private static int BuffID = 1;
+
+    public int Id;
+    public string BuffName;
+    public BuffAddType BuffAddType;
+
+    private HolderData _holderData;
+    public GameObject BuffHolder => _holderData.Holder;
+    
+
+    /// <summary>
+    /// Ids start at 1 and wrap back to 1 if the counter overflows, so a live buff id is never zero
+    /// or negative; -1 stays free for "not added".
+    /// </summary>
+    private static int GetID()
+    {
+        if (BuffID <= 0)
+            BuffID = 1;
+        return BuffID++;
+    }
+    
+    
+    /// <summary>
+    /// Runs the buff's own async body, then removes this buff by id whether the body finished or
+    /// was cancelled, so ending the effect also drops its bookkeeping.
+    /// </summary>
+    private async void BeginBuff(BuffData buffData, HolderData holderHolderData)
+    {
+        if (buffData == null)
+        {
+            return;
+        }
+
+        Debug_M.Log("1buffData:" + buffData.name);
+        try
+        {
+            await buffData.BeginBuff(holderHolderData);
+        }
+        catch (OperationCanceledException e)
+        {
+        }
+        GameEntry.BuffManager?.RemoveBuffById(Id);
+    }
+
+    public static Buff GetActiveBuff(BuffData buffData, HolderData holderHolderData)
+    {
+        // 创建并配置新Buff
+        var newBuff = ReferencePool.Acquire<Buff>();
+        newBuff.Id = GetID();
+        newBuff._holderData = holderHolderData;
+        newBuff.BuffAddType = buffData.BuffAddType;
+        // The async body starts before BuffName is set, so BeginBuff must not read BuffName on its
+        // first synchronous step.
+        newBuff.BeginBuff(buffData, holderHolderData);
+        newBuff.BuffName = buffData.name;
+        return newBuff;
+    }
+
+    /// <summary>
+    /// Called by the reference pool on release; gives the HolderData back to its pool as well.
+    /// </summary>
+    public void Clear()
+    {
+        _holderData.Release();
+        _holderData = null;
+    }
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+using GARMERO.Item;
+using VContainer;
+using MessagePipe;
+using Cysharp.Threading.Tasks;
+using GARMERO.GameProgress;
+
+/// <summary>
+/// Sun item that flies along a curve to the player and is credited, or floats away if it cannot be
+/// collected.
+/// </summary>
+public class GroundItem_CostSun : Logic
+{
+    public float speed=1;
+
+    public float playerGetDistance=10;
+
+    public SoundData SunSound;
+
+
+    [Inject]
+    private IPublisher<OnAddItemToEvent> addToPlayerSomeThing;
+
+    protected override void OnShow()
+    {
+        base.OnShow();
+        Wait().Forget();
+    }
+
+    private async UniTask Wait()
+    {
+
+        float normalize = 0;
+        Vector3 start=transform.position;
+        // Targets one unit above the player's origin, roughly the body rather than the feet.
+        Vector3 end=LogicSingleton<Logic_Player>.GO.transform.position+Vector3.up;
+        // Random control point 1 to 3 units above the start and up to 1 unit sideways gives each
+        // sun a different arc.
+        Vector3 mid = start + new Vector3(Random.Range(-1f,1f), Random.Range(1f,3f), 0);
+        // Speed varies from 70% to 130%; at speed 1 the flight takes about 0.77 to 1.43 s.
+        float end_speed=speed*Random.Range(0.7f,1.3f);
+        // Only horizontal distance counts, and collection needs the hand-sun skill; otherwise the
+        // item is never credited.
+        if (Mathf.Abs(start.x - end.x) < playerGetDistance && LogicSingleton<Logic_Player>.Instance.IsOpenHandSunSkill())
+        {
+            while (normalize<1)
+            {
+                 // The end is re-read each frame so the sun follows a moving player.
+                 end = LogicSingleton<Logic_Player>.GO.transform.position+Vector3.up;
+                transform.position = MyTools.MyMath.GetBezierPoint_MidHight(normalize,start,mid,end);
+                normalize += Time.deltaTime*end_speed;
+                await UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken());
+                transform.position=end;
+
+                //首先判定有没有开阳光拾取技能，没有就不加分
+            }
+            addToPlayerSomeThing.Publish(new OnAddItemToEvent(gameObject.GetInterface<IActiveItemData>().ActiveData,LogicSingleton<Logic_Player>.GO));
+
+            SunSound.PlaySound();
+        }
+        else
+        {
+            // An uncollected sun rises for 7 seconds and then returns to the pool.
+            float begintime = Time.time + 7;
+            while (Time.time < begintime)
+            {
+                transform.position += Vector3.up*Time.deltaTime;
+                await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken());
+            }
+        }
+
+        BackToPool();
+    }
+}

@@ -1,0 +1,6 @@
+using GARMERO.GameProgress;
+using UnityEngine;
+using GARMERO.Item;
+public class Logic_Flower : Logic
+{
+}

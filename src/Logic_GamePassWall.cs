@@ -1,0 +1,19 @@
+using GARMERO;
+using UnityEngine;
+using VContainer;
+
+/// <summary>
+/// Publishes game-pass when something enters the trigger. No collider filter is applied.
+/// </summary>
+public class Logic_GamePassWall : Logic
+{
+    [Inject] private MessagePipe.IPublisher<OnGamePassEvent> gamepass;
+    private bool istrigger;
+    private void OnTriggerEnter(Collider other)
+    {
+        // Keeps the pass event to a single publish per instance.
+        if(istrigger) return;
+        gamepass.Publish(new OnGamePassEvent("很棒！"));
+        istrigger = true;
+    }
+}

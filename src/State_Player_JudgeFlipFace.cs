@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Lets the unit judge flipping only while in this state. Units without IFlipAble are skipped.
+/// </summary>
+public class State_Player_JudgeFlipFace : StateMatchineBase
+{
+    public override void OnEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (_gameObject.TryGetInterface<IFlipAble>(out var tmp))
+        {
+            tmp.OpenJudgeFlip();
+        }
+    }
+
+    public override void OnExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (_gameObject.TryGetInterface<IFlipAble>(out var tmp))
+        {
+            tmp.CloseJudgeFlip();
+        }
+    }
+}

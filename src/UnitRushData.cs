@@ -1,0 +1,14 @@
+using UnityEngine;
+using GARMERO.GameProgress;
+/// <summary>
+/// Asset with rush settings: speed, cooldown, duration, layer name and animation.
+/// </summary>
+[CreateAssetMenu(fileName = "UnitRushData", menuName = "GameMain/EntityData/UnitRush/UnitRushData", order = 1)]
+public class UnitRushData : ScriptDataBase
+{
+    public float rushSpeed;
+    public float rushCd;
+    public readonly float RushTime;
+    public readonly string RushLayerName;
+    public string rushAnimation = "rush";
+}

@@ -1,6 +1,6 @@
 using Cysharp.Threading.Tasks;
 using GARMERO.GameProgress;
-using MyTools;
+using static MyTools;
 using UnityEngine;
 /// <summary>
 /// Melee attack that leaps onto the target when it is far away horizontally and the jump is off

@@ -1,5 +1,5 @@
 using GARMERO.Bullet;
-using MyTools;
+using static MyTools;
 using UnityEngine;
 
 /// <summary>

@@ -7,7 +7,6 @@ using GARMERO.Pool;
 
 using GARMERO.Utility;
 using GARMERO.GameProgress;
-using UnityEngine.Rendering.UI;
 using VContainer;
 
 

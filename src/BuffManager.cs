@@ -5,7 +5,6 @@ using GARMERO.GameProgress;
 using GARMERO.Pool;
 using GARMERO.Utility;
 using UnityEngine;
-using Sirenix.OdinInspector;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using GARMERO.Utility;
 using Random = UnityEngine.Random;
 using System.Threading;
 using GARMERO.GameProgress;
-using Sirenix.OdinInspector;
 
 [CreateAssetMenu(fileName = "BulletManager", menuName = "GARMEROFrame/Manager/BulletManager", order = 1)]
 public class BulletManager : ManagerBase<BulletManager>

@@ -1,4 +1,3 @@
-using LeanApp.Runtime.Core;
 using GARMERO;
 using GARMERO.GameProgress;
 using UnityEngine;

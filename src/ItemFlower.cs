@@ -1,7 +1,6 @@
 using GARMERO;
 using GARMERO.Item;
 using GARMERO.InputSystem;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 /// <summary>

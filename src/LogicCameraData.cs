@@ -1,5 +1,4 @@
 using UnityEngine;
-using NaughtyAttributes;
 using GARMERO.GameProgress;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using GameMain;
 using Cinemachine;
 using GARMERO;
-using Selrinor;
 using GARMERO.Item;
 
 public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera

@@ -12,6 +12,10 @@ public abstract class ManagerBase : ScriptDataBase
     public virtual void Build(IContainerBuilder builder)
     {
     }
+
+    public virtual void OnQuitGame()
+    {
+    }
 }
 
 public abstract class ManagerBase<T> : ManagerBase,IManager, ITickable, IStartable,IFixedTickable where T : ManagerBase<T>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GARMERO;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 /// <summary>

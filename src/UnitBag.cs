@@ -1,7 +1,6 @@
 using GARMERO;
 using GARMERO.Data;
 using GARMERO.Item;
-using Unity.Collections.LowLevel.Unsafe;
 using UnityEngine;
 using VContainer;
 using VContainer.Unity;

@@ -2,7 +2,7 @@ using UnityEngine;
 using GARMERO.GameProgress;
 using System;
 
-public interface IFlyAble
+public interface IFlyAble : IMovement
 {
     public void Fly();
 }

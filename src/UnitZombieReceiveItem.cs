@@ -1,5 +1,4 @@
 using System;
-using KinematicCharacterController;
 using GARMERO;
 using GARMERO.Data;
 using GARMERO.Item;

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using MessagePipe;
-using Sirenix.OdinInspector;
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;

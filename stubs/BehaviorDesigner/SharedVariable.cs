@@ -18,8 +18,6 @@ namespace BehaviorDesigner.Runtime
             get => mValue;
             set => mValue = value;
         }
-
-        public override string ToString() => mValue == null ? "null" : mValue.ToString();
     }
 
     [Serializable] public class SharedFloat : SharedVariable<float> { }

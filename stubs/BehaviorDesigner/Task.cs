@@ -28,7 +28,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         public BehaviorTree Owner { get; private set; }
 
         bool m_Running;
-        protected bool IsRunning => m_Running;
+        internal bool IsRunning => m_Running;
 
         public virtual void OnAwake() { }
         public virtual void OnStart() { }

@@ -8,6 +8,20 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
 
+        // Like Unity, a left press sends OnMouseDown to the object whose collider is under the mouse (before Update).
+        static Camera()
+        {
+            EngineLoop.PhysicsStepping += () =>
+            {
+                var cam = main;
+                if (cam == null || !Input.GetMouseButtonDown(0)) return;
+                var origin = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
+                var hit = (Component)Physics.RaycastAll(origin, cam.transform.forward).FirstOrDefault().collider ??
+                          Physics2D.RaycastAll(origin, Vector2.zero).FirstOrDefault().collider;
+                if (hit != null) hit.SendMessage("OnMouseDown");
+            };
+        }
+
         // The enabled camera tagged "MainCamera", else the first enabled one.
         public static Camera main
         {

@@ -1,6 +1,6 @@
 using System;
 using GARMERO.Data;
-using MyTools;
+using static MyTools;
 using UnityEngine;
 
 namespace GARMERO.GameProgress

@@ -1,5 +1,5 @@
 using System;
-using MyTools;
+using static MyTools;
 using GARMERO.Data;
 using UnityEngine;
 

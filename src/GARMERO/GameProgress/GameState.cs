@@ -1,0 +1,10 @@
+namespace GARMERO.GameProgress
+{
+    public enum GameState
+    {
+        Loading,
+        Running,
+        GameOver,
+        GamePass
+    }
+}

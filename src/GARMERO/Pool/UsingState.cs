@@ -1,0 +1,8 @@
+namespace GARMERO.Pool
+{
+    public enum UsingState
+    {
+        Free,
+        Using
+    }
+}

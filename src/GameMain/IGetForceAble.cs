@@ -1,0 +1,7 @@
+namespace GameMain
+{
+    public interface IGetForceAble
+    {
+        void GetForce(DamageInfo damageInfo);
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 标记防具
+/// </summary>
+public interface IArmor
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IBodyPoint
+{
+    Transform GetBodyPoint(BodyPointType bodyPointType);
+}

@@ -1,0 +1,7 @@
+using GARMERO.Combat;
+
+public interface ICampType
+{
+    CampType CampType { get; set; }
+    CampType ResetCampType(CampType? campType = null);
+}

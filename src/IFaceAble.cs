@@ -1,0 +1,4 @@
+public interface IFaceAble
+{
+    int GetFace();
+}

@@ -1,0 +1,7 @@
+public interface IFlipAble
+{
+    void SetFace(float value);
+    int GetFace();
+    void OpenJudgeFlip();
+    void CloseJudgeFlip();
+}

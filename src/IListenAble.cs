@@ -1,0 +1,6 @@
+using System;
+
+public interface IListenAble
+{
+    event Action<OnListenEvent> OnListen;
+}

@@ -1,0 +1,4 @@
+public interface IShadow
+{
+    void ShowShadow(bool isShow);
+}

@@ -1,0 +1,4 @@
+public interface ISortingOrder
+{
+    void FreshLayer();
+}

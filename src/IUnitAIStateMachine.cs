@@ -1,0 +1,6 @@
+using BehaviorDesigner.Runtime;
+
+public interface IUnitAIStateMachine
+{
+    BehaviorTree GetBehaviorTree();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class InterfaceRender
+{
+    public interface ISetColorAble
+    {
+        Color Color { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 移动方式
+/// </summary>
+public enum MoveType
+{
+    normalMove,
+    Walk,
+    Fly,
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public static class TransformExtensions
+{
+    /// <summary>
+    /// 按名字深度优先查找子孙物体（不含自身），找不到返回 null
+    /// </summary>
+    public static Transform FindDeep(this Transform parent, string name)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            var child = parent.GetChild(i);
+            if (child.name == name)
+            {
+                return child;
+            }
+
+            var found = child.FindDeep(name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+
+        return null;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 防具槽
+/// </summary>
+public class UnitArmorSlots : UnitEquipAbleSlots, IArmorSlots
+{
+}

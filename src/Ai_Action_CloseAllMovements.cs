@@ -1,4 +1,3 @@
-using GARMERO.ToolCommon;
 using System;
 using UnityEngine;
 using BehaviorDesigner.Runtime.Tasks;

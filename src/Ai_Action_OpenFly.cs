@@ -3,7 +3,6 @@ using UnityEngine;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;
 
-using GARMERO.ToolCommon;
 using Action = BehaviorDesigner.Runtime.Tasks.Action;
 
 /// <summary>

@@ -3,6 +3,7 @@ using GARMERO;
 using Cysharp.Threading.Tasks;
 using GARMERO.Combat;
 using TMPro;
+using GARMERO.GameProgress;
 
 /// <summary>
 /// 取消近战数据

@@ -1,6 +1,7 @@
 using GARMERO.Bullet;
 using static MyTools;
 using UnityEngine;
+using GARMERO.GameProgress;
 
 /// <summary>
 /// Spread shot that fires several bullets per trigger from limited ammo. With no ammo it plays the

@@ -1,6 +1,6 @@
-using GARMERO.Frame;
 using GARMERO.Item;
 using UnityEngine;
+using GARMERO.GameProgress;
 /// <summary>
 /// Flower skill that drops currency items and then creates the configured item.
 /// </summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using GARMERO.Item;
 using GARMERO.Combat;
+using GARMERO.GameProgress;
 
 /// <summary>
 /// 投掷武器的攻击数据

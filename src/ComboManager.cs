@@ -2,7 +2,6 @@ using System;
 using Cysharp.Threading.Tasks;
 using GARMERO;
 using GARMERO.GameProgress;
-using GARMERO.Tools;
 using GARMERO.Utility;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using GARMERO.Pool;
-using GARMERO.Tools;
 using Object = UnityEngine.Object;
 
 [CreateAssetMenuAttribute(fileName = "FxManager", menuName = "GARMEROFrame/Manager/FxManager", order = 1)]

@@ -1,7 +1,6 @@
-public interface IFlipAble
+public interface IFlipAble : IFaceAble
 {
     void SetFace(float value);
-    int GetFace();
     void OpenJudgeFlip();
     void CloseJudgeFlip();
 }

@@ -66,4 +66,15 @@ public static class InterfaceExtension
 
         return component;
     }
+
+    public static T GetComponentInChildren_C<T>(this GameObject go)
+    {
+        var component = go.GetComponentInChildren<T>(true);
+        if (component == null)
+        {
+            Debug_M.LogErr($"{go.name} 的子物体上没有组件:{typeof(T).Name}");
+        }
+
+        return component;
+    }
 }

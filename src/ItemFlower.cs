@@ -1,6 +1,5 @@
 using GARMERO;
 using GARMERO.Item;
-using GARMERO.InputSystem;
 using UnityEngine;
 
 /// <summary>

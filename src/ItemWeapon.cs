@@ -1,4 +1,5 @@
 using GARMERO;
+using GARMERO.GameProgress;
 using GARMERO.Item;
 using UnityEngine;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using GameMain;
 using Cinemachine;
 using GARMERO;
+using Selrinor;
 using GARMERO.Item;
 
 public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera

@@ -1,5 +1,4 @@
 using GARMERO;
-using GARMERO.Event;
 using GARMERO.GameProgress;
 using UnityEngine;
 using VContainer;

@@ -6,6 +6,7 @@ using Cysharp.Threading.Tasks;
 using GARMERO.Bullet;
 using System;
 using GARMERO.Combat;
+using Selrinor;
 
 /// <summary>
 /// 直线子弹脚本

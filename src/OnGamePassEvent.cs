@@ -5,8 +5,6 @@ using VContainer;
 using VContainer.Unity;
 using GARMERO.UI;
 using MessagePipe;
-using GARMERO.UI.Panel;
-using GARMERO.UI.EffectPanel;
 using Cysharp.Threading.Tasks;
 using UnityEngine.SceneManagement;
 using GARMERO.Pool;

@@ -1,7 +1,6 @@
 using Cysharp.Threading.Tasks;
 using GARMERO;
 using GARMERO.Item;
-using GARMERO.SceneSystem;
 using UnityEngine;
 
 /// <summary>

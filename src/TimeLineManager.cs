@@ -1,4 +1,3 @@
-using GARMERO.Frame;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

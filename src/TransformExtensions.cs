@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class TransformExtensions
@@ -23,5 +24,19 @@ public static class TransformExtensions
         }
 
         return null;
+    }
+
+    /// <summary>
+    /// 所有直接子物体
+    /// </summary>
+    public static List<Transform> GetAllChild(this Transform parent)
+    {
+        var children = new List<Transform>(parent.childCount);
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            children.Add(parent.GetChild(i));
+        }
+
+        return children;
     }
 }

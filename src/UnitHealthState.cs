@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using BehaviorDesigner.Runtime.Tasks.Unity.UnityGameObject;
 using UnityEngine.Events;
 using GARMERO.GameProgress;
 

@@ -12,6 +12,7 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
         public static Vector2 right => new Vector2(1, 0);
+        public static Vector2 ClampMagnitude(Vector2 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
 
         public float sqrMagnitude => x * x + y * y;
         public float magnitude => Mathf.Sqrt(sqrMagnitude);
@@ -45,6 +46,7 @@ namespace UnityEngine
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
+        public static Vector3 left => new Vector3(-1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
 
         public float sqrMagnitude => x * x + y * y + z * z;
@@ -170,6 +172,7 @@ namespace UnityEngine
         // float: max inclusive; int: max exclusive
         public static float Range(float min, float max) => min + (max - min) * (float)s_Rng.NextDouble();
         public static int Range(int min, int max) => max <= min ? min : s_Rng.Next(min, max);
+        public static float value => (float)s_Rng.NextDouble();
     }
 
     [Serializable]

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface ICamera
+{
+    void SetFollow(GameObject target);
+    void ShakeCamera(CameraShakeData shakeData);
+}

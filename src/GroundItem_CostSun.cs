@@ -49,7 +49,7 @@ public class GroundItem_CostSun : Logic
                  end = LogicSingleton<Logic_Player>.GO.transform.position+Vector3.up;
                 transform.position = MyTools.MyMath.GetBezierPoint_MidHight(normalize,start,mid,end);
                 normalize += Time.deltaTime*end_speed;
-                await UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken());
+                await UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken(GlobalCancel.TockenType.Item));
                 transform.position=end;
 
                 //首先判定有没有开阳光拾取技能，没有就不加分
@@ -65,7 +65,7 @@ public class GroundItem_CostSun : Logic
             while (Time.time < begintime)
             {
                 transform.position += Vector3.up*Time.deltaTime;
-                await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken());
+                await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken(GlobalCancel.TockenType.Item));
             }
         }
 

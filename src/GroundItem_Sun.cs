@@ -38,7 +38,7 @@ public class GroundItem_Sun : Logic
         while (Time.time-begintime<waitTime)
         {
             transform.position += Vector3.up*Time.deltaTime*speed;
-            await  UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken());
+            await  UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken(GlobalCancel.TockenType.Item));
         }
          float normalize = 0;
         Vector3 start=transform.position;
@@ -54,7 +54,7 @@ public class GroundItem_Sun : Logic
                 transform.position = Vector3.Lerp(start,end,MyTools.Ease.easeInQuart(0,1,normalize));
                 // Unscaled by speed, so the flight always takes about one second.
                 normalize += Time.deltaTime;
-                await UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken());
+                await UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken(GlobalCancel.TockenType.Item));
                 transform.position=end;
                 //首先判定有没有开阳光拾取技能，没有就不加分
             }

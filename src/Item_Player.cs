@@ -35,7 +35,7 @@ public class Item_Player : SingleItemData
             player.GetInterface<IWalkAble>().SetDirection(Vector3.zero);
             player.GetInterface<IWalkAble>().EnableMovement();
             ManagerBase<InputManager>.Instance.SetPlayerInputEnable(ControllerState.Open);
-        }, action: (_) =>
+        }, updateAction: (_) =>
         {
             player.GetInterface<IWalkAble>().SetDirection(Vector3.right * AutoMoveSpeed);
             player.GetInterface<IWalkAble>().OrderMove();

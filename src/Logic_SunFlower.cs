@@ -51,7 +51,7 @@ public class Logic_SunFlower : Logic_Flower
 
         // The first interval is random within SpawnIntervel, with x as minimum and y as maximum;
         // the 100000 duration keeps the action repeating while the flower is shown.
-        _timeActionID=TimeLineManager.AddTimingAction(100000, onComp: BeginSpawn, interval: Random.Range(SpawnIntervel.x, SpawnIntervel.y));
+        _timeActionID=TimeLineManager.AddTimingAction(100000, updateAction: BeginSpawn, interval: Random.Range(SpawnIntervel.x, SpawnIntervel.y));
     }
 
     protected override void OnHide()

@@ -17,7 +17,7 @@ public struct OnGamePassEvent
 {
    public string CompelateInfo;
    public Sprite CompelateIcon;
-    public OnGamePassEvent(string compelateInfo, Sprite compelateIcon)
+    public OnGamePassEvent(string compelateInfo, Sprite compelateIcon = null)
     {
         this.CompelateInfo = compelateInfo;
         this.CompelateIcon = compelateIcon;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 单元组件的基类，由所属的 Logic 驱动生命周期：Init → Show → (Pause/Resume) → Hide
 /// </summary>
-public abstract class UnitBase : MonoBehaviour
+public abstract class UnitBase : MonoBehaviour, IUnit
 {
     public virtual void Init()
     {

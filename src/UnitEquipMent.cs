@@ -1,11 +1,14 @@
+using GARMERO.Item;
 using System;
 using UnityEngine;
 
 /// <summary>
 /// 让物体可被装备：挂到装备者的部位上，卸下时放回世界并从装备者的装备槽里移除
 /// </summary>
-public class UnitEquipMent : UnitBase, IEquipAble
+public class UnitEquipMent : UnitBase, IEquipAble, IActiveItemData
 {
+    public ActiveItemData ActiveData { get; set; }
+
     public GameObject Equiper { get; private set; }
 
     public event Action<GameObject, GameObject> OnEquip;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GARMERO.GameProgress;
 
 public class UnitLimbControl : MonoBehaviour
 {

@@ -103,7 +103,7 @@ public class UnitRush : UnitBase, IRushAble, IResetState
 
         // A timer already running is cancelled so only one RushOver is scheduled.
         TimeLineManager.KillTimingAction(_rushId);
-        _rushId = TimeLineManager.AddTimingAction(rushData.RushTime, RushOver, duration: null, () => _rushId = -1);
+        _rushId = TimeLineManager.AddTimingAction(rushData.RushTime, RushOver, null, () => _rushId = -1);
         currentRushCd = rushData.rushCd;
         isRushing = true;
 

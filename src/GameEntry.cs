@@ -45,6 +45,7 @@ public class GameEntry : GameEntryBase
         builder.RegisterMessageBroker<OnGamePassEvent>(options);
         builder.RegisterMessageBroker<OnAddItemToEvent>(options);
         builder.RegisterMessageBroker<OnShow2DGroundLayerEvent>(options);
+        builder.RegisterMessageBroker<OnListenEvent>(options);
         _gameData = DaveGameData.Load();
         builder.RegisterInstance(_gameData);
         base.Configure(builder);

@@ -13,7 +13,7 @@ public class Logic_GamePassWall : Logic
     {
         // Keeps the pass event to a single publish per instance.
         if(istrigger) return;
-        gamepass.Publish(new OnGamePassEvent("很棒！", null));
+        gamepass.Publish(new OnGamePassEvent("很棒！"));
         istrigger = true;
     }
 }

@@ -19,7 +19,7 @@ public class ControllerStatePolicy<T>
         T state = default;
         foreach (var kvp in stateLevels)
         {
-            if (kvp.Key > controllerLevel)
+            if (kvp.Key >= controllerLevel)
             {
                 controllerLevel = kvp.Key;
                 state = kvp.Value;

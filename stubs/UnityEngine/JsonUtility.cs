@@ -56,7 +56,7 @@ namespace UnityEngine
             foreach (var f in Fields(v.GetType()))
                 if (ElementType(f.FieldType) != null || f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string) ||
                     f.FieldType.IsValueType || f.FieldType.IsDefined(typeof(SerializableAttribute), false))
-                    node[f.Name] = f.FieldType == typeof(string) || f.GetValue(v) != null ? ToNode(f.GetValue(v)) : new JsonObject();
+                    node[f.Name] = f.FieldType == typeof(string) || f.GetValue(v) != null ? ToNode(f.GetValue(v)) : ElementType(f.FieldType) != null ? new JsonArray() : new JsonObject();
             return node;
         }
 

@@ -62,7 +62,8 @@ public class Car : MonoBehaviour, ISceneEnter, ISceneExit
         //开始生成
         int genCount = Point.Count;
         int nowIgenNum = 0;
-        for (int i = beginIndex; i < Storages.Count && nowIgenNum < genCount; i++)
+        int i = beginIndex;
+        for (; i < Storages.Count && nowIgenNum < genCount; i++)
         {
             ActiveItemData activeItemData = Storages[i];
             if (activeItemData != null && activeItemData.ItemData.ItemType.HasFlag(ItemType.Sell))
@@ -78,9 +79,8 @@ public class Car : MonoBehaviour, ISceneEnter, ISceneExit
             }
         }
 
-        // Returns the storage index after the last scanned item only when non-sellable items are
-        // absent; skipped items are not counted, so the index can lag the scan.
-        return beginIndex + nowIgenNum;
+        // Returns the storage index after the last scanned item, skipped items included.
+        return i;
     }
 
 

@@ -179,11 +179,11 @@ public class LogicManager : ManagerBase<LogicManager>, IDisposable
             return;
         }
 
-        // A second return is only logged; the object is still added to the free list again, so it
-        // can appear there twice.
+        // A second return is only logged, so the object never appears twice in the free list.
         if (_objectState[gameObject] == UsingState.Free)
         {
             Debug_M.LogErr("此物体多次返回对象池:" + gameObject.name);
+            return;
         }
 
         GameObject needToFreePrefab = _goToPrefab[gameObject];

@@ -240,11 +240,16 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
         // The UI token is reset on each scene entry, after it was cancelled on the previous exit.
         GlobalCancel.ResetCancle(GlobalCancel.TockenType.UI);
         GlobalCancel.ResetTocken(GlobalCancel.TockenType.UI);
-        // This lambda is added on every scene entry and never removed, so Pause handlers pile up.
-        _inputManager.PlayerInput.onUICancleStart += () => { OpenUI(UIType.Pause); };
+        // Paired with the removal in OnQuitScene so that a single Pause handler stays subscribed.
+        _inputManager.PlayerInput.onUICancleStart += OpenPause;
         // Paired with the removal in OnQuitScene so that a single handler stays subscribed.
         _gameEntry.OnGameStateChange += OpenAndroid;
         Debug.Log("OnEnterScene UIManager");
+    }
+
+    private void OpenPause()
+    {
+        OpenUI(UIType.Pause);
     }
 
     public override void OnQuitScene()
@@ -252,6 +257,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
         base.OnQuitScene();
         GlobalCancel.CancelTocken(GlobalCancel.TockenType.UI);
         GlobalCancel.Cancel(GlobalCancel.TockenType.UI);
+        _inputManager.PlayerInput.onUICancleStart -= OpenPause;
 
         if (_gameEntry != null)
         {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace GARMERO.UI
 {
     /// <summary>
-    /// 消息框: 文字、图片, 以及每个 UIButtonData 一个按钮; 点击按钮执行回调后关闭消息框
+    /// 消息框: 文字、图片, 以及每个 UIButtonData 一个按钮; 点击按钮关闭消息框后执行回调
     /// </summary>
     [CreateAssetMenu(fileName = "UIData_MessageBoxUI", menuName = "GARMEROFrame/UI/UIData_MessageBoxUI", order = 1)]
     public class UIData_MessageBoxUI : UIData
@@ -40,8 +40,9 @@ namespace GARMERO.UI
                 var callback = buttonData.Callback;
                 go.GetComponentInChildren<Button>(true).onClick.AddListener(() =>
                 {
-                    callback?.Invoke();
+                    // 先关闭: 回调可能切换场景, 让这个面板被重新使用
                     CloseUI(ui);
+                    callback?.Invoke();
                 });
                 buttons.Add(go);
             }

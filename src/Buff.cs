@@ -47,6 +47,7 @@ public class Buff : IReference
         }
 
         Debug_M.Log("1buffData:" + buffData.name);
+        var id = Id;
         try
         {
             await buffData.BeginBuff(holderHolderData);
@@ -54,7 +55,7 @@ public class Buff : IReference
         catch (OperationCanceledException e)
         {
         }
-        GameEntry.BuffManager?.RemoveBuffById(Id);
+        GameEntry.BuffManager?.RemoveBuffById(id);
     }
 
     public static Buff GetActiveBuff(BuffData buffData, HolderData holderHolderData)

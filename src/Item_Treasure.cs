@@ -2,6 +2,7 @@ using Cysharp.Threading.Tasks;
 using GARMERO.GameProgress;
 using UnityEngine;
 using GARMERO.Item;
+using GARMERO.Data;
 
 /// <summary>
 /// Treasure item: its ground object gets a link to this data, and picking it up plays the award
@@ -27,13 +28,14 @@ public class Item_Treasure : ItemData
     public virtual void PickTreasure(GameObject trigger, GameObject self)
     {
         Debug_M.Log("拾取物品:" + name);
-        // OnPickAction is passed as the effect's callback, so a subclass can add its pickup reward
-        // there.
+        // OnPickAction is passed as the effect's callback: the treasure's skill is granted when the
+        // effect ends, and a subclass can add to the reward there.
         Award_FX.PlayFx(self.transform.position, default(Vector3), null, OnPickAction);
         Award_Sound.PlaySound(self.transform.position, 1);
     }
 
     protected virtual void OnPickAction()
     {
+        RoleData.Player.AddSkill(PlayerSkill);
     }
 }

@@ -30,6 +30,7 @@ public class OnRunningSKillData : IReference
         // The holder is stored only after the null check, so a null skill leaves it unset and
         // Clear would then dereference null.
         _SkillHolderData = skillHolderHolderData;
+        var id = Id;
         try
         {
             await skillData.UseSkill(cancellationToken, skillHolderHolderData);
@@ -40,7 +41,7 @@ public class OnRunningSKillData : IReference
         }
 
         // The skill removes itself both when it finishes and when it is cancelled.
-        GameEntry.SkillManager.RemoveSkillById(Id);
+        GameEntry.SkillManager.RemoveSkillById(id);
         await UniTask.CompletedTask;
     }
 
@@ -50,6 +51,7 @@ public class OnRunningSKillData : IReference
         // Pooled instances are reused, so every field is overwritten here before the task starts.
         var data = ReferencePool.Acquire<OnRunningSKillData>();
         data.Id = GetID();
+        data.SkillName = skillData?.SkillType;
         data.BeginSkill(cancellationToken, skillHolderData, skillData).Forget();
         return data;
     }

@@ -22,6 +22,8 @@ namespace UnityEngine
 
         public static void RunFrame(float deltaTime)
         {
+            // The loop is the only scheduler: async void work started in it resumes in it, not in a caller's context.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.fixedDeltaTime = Time.deltaTime;
@@ -53,6 +55,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             foreach (var go in s_GameObjects.ToArray())
                 if (go.transform.m_Parent == null) go.DestroyNow();
             s_GameObjects.Clear();

@@ -1,0 +1,207 @@
+using System.Linq;
+using GARMERO;
+using GARMERO.Combat;
+using GARMERO.Data;
+using GARMERO.GameProgress;
+using GARMERO.Item;
+using UnityEngine;
+using Xunit;
+
+public class ItemTests
+{
+    const int ItemLayer = 10;
+
+    // The scene with input open, an item layer and the player's "pick" state (State_Entity_Pick, picking as it ends).
+    static GameObject Start()
+    {
+        DaveScene.Build(debug: false);
+        DaveScene.Run(2.5f);
+        DaveScene.Set(CombatManager.Instance, "ItemLayerMask", (LayerMask)(1 << ItemLayer));
+        AddState(DaveScene.Player, "pick", 0, 0.3f, "move", new State_Entity_Pick { isExitInvokeEnd = true });
+        return DaveScene.Player;
+    }
+
+    // A state on the body's controller (looping when back is null, else returning to back) and its animation entry.
+    internal static void AddState(GameObject body, string name, int layer, float length, string back, params StateMachineBehaviour[] behaviours)
+    {
+        var controller = body.GetComponentInChildren<Animator>(true).runtimeAnimatorController;
+        controller.AddState(name, layer, length, back == null, behaviours);
+        if (back != null)
+        {
+            controller.AddTransition(layer, name, back);
+        }
+
+        var data = body.GetComponent<UnitPlayAnimation>().animationData;
+        data.NeedAdd = new SavedAnimation(name, layer, 0);
+        data.AddToAnimationData();
+    }
+
+    // A prefab that never runs (inactive holder); its copies wake like the scene's.
+    internal static GameObject Prefab(string name, int layer, params System.Type[] components)
+    {
+        var holder = new GameObject("TestPrefabs");
+        holder.SetActive(false);
+        var go = new GameObject(name) { layer = layer };
+        go.transform.SetParent(holder.transform, false);
+        foreach (var type in components)
+        {
+            go.AddComponent(type);
+        }
+
+        return go;
+    }
+
+    static GameObject PickUpPrefab() => Prefab("PickUp", ItemLayer, typeof(GroundItem_PickAble), typeof(UnitPickedAble), typeof(BoxCollider));
+
+    static void Press(KeyCode key, float seconds = 0.6f)
+    {
+        Input.SetKey(key, true);
+        DaveScene.Run(1 / 60f);
+        Input.SetKey(key, false);
+        DaveScene.Run(seconds);
+    }
+
+    static ItemData Sun() => DaveScene.Asset<ItemData>("Item_Sun", ("ItemName", "Sun"), ("ItemType", ItemType.Consumables | ItemType.Sun),
+        ("SunAmount", 25), ("GroundItemPrefab", PickUpPrefab()));
+
+    static ActiveItemData Equipped(GameObject player) =>
+        player.GetInterface<IWeaponSlots>().GetEquipmentByBodyPoint(BodyPointType.RightWeaponPos).GetActiveItemData();
+
+    [Fact]
+    public void PickInputTakesTheNearestItemAndSwitchInputEquipsTheNextWeapon()
+    {
+        var player = Start();
+        var bag = RoleData.Player.BagItems.GetInventory;
+        var first = Equipped(player);
+        DaveScene.Set(DaveScene.Shotgun, "GroundItemPrefab", PickUpPrefab());
+        var at = player.transform.position;
+        var sun = Sun().CreateGroundItem(at + new Vector3(0.2f, 0, 0));
+        var gun = DaveScene.Shotgun.CreateGroundItem(at + new Vector3(0.5f, 0, 0));
+
+        Press(KeyCode.E);
+        Assert.Equal(25, RoleData.Player.GetSunData().Value);
+        Assert.False(sun.activeInHierarchy);
+        Assert.True(gun.activeInHierarchy);
+        Assert.Single(bag.GetAllItem());
+
+        Press(KeyCode.E);
+        Assert.False(gun.activeInHierarchy);
+        var picked = bag.GetAllItem().Single(i => i != first);
+        Assert.Same(first, Equipped(player));
+
+        Press(KeyCode.Q);
+        Assert.Same(picked, Equipped(player));
+        Press(KeyCode.Q);
+        Assert.Same(first, Equipped(player));
+        Press(KeyCode.E);
+        Assert.Equal(25, RoleData.Player.GetSunData().Value);
+    }
+
+    static readonly AudioClip SunClip = new("sun", 0.5f);
+
+    static ItemData SunOn(System.Type ground, int amount, params (string, object)[] fields)
+    {
+        var prefab = Prefab(ground.Name, 0, ground, typeof(GroundItem_PickAble), typeof(UnitSortingOrderSet), typeof(SpriteRenderer));
+        DaveScene.Set(prefab.GetComponent(ground), "SunSound", DaveScene.Asset<SoundDataNormal>("SunSound", ("Clip", SunClip)));
+        foreach (var (field, value) in fields)
+        {
+            DaveScene.Set(prefab.GetComponent(ground), field, value);
+        }
+
+        return DaveScene.Asset<ItemData>(ground.Name, ("ItemName", "Sun"), ("ItemType", ItemType.Consumables | ItemType.Sun),
+            ("SunAmount", amount), ("GroundItemPrefab", prefab));
+    }
+
+    [Fact]
+    public void FlowerInputPlantsASunFlowerWhoseSunIsCollected()
+    {
+        DaveScene.Build(debug: false);
+        var body = DaveScene.PlayerItem.LogicPrefab;
+        body.AddComponent<UnitFlowerSlot>();
+        AddState(body, "flower_wait", 2, 1, null, new State_Player_OrderFlower { animationName = "flower" });
+        AddState(body, "flower", 2, 0.3f, "flower_wait", new State_Player_UseFlower());
+        RoleData.Player.AddSkill(PlayerSkill.Flower);
+        RoleData.Player.AddSkill(PlayerSkill.SunHand);
+        RoleData.Player.GetSunData().Value = 50;
+
+        var flowerBody = Prefab("SunFlower", 0, typeof(Logic_SunFlower));
+        var spawnPos = new GameObject("SpawnPos");
+        spawnPos.transform.SetParent(flowerBody.transform, false);
+        spawnPos.transform.localPosition = Vector3.up;
+        new GameObject("Render").AddComponent<Spine.Unity.SkeletonAnimation>().transform.SetParent(flowerBody.transform, false);
+        var flower = flowerBody.GetComponent<Logic_SunFlower>();
+        flower.SpawnPos = spawnPos.transform;
+        flower.SpawnIntervel = new Vector2(1, 1);
+        flower.SpawnedItem = SunOn(typeof(GroundItem_Sun), 25, ("waitTime", 0.5f));
+        var spawn = DaveScene.Asset<Attack_SpawnThing>("Attack_SpawnThing", ("SpawnType", LogicSpawner.SpawnType.Logic),
+            ("SpawnThing", DaveScene.Asset<ItemData>("Item_SunFlower", ("ItemName", "SunFlower"), ("LogicPrefab", flowerBody))),
+            ("CostSun", SunOn(typeof(GroundItem_CostSun), -10)), ("CostAmount", 1), ("HoldPoint", BodyPointType.HoldPoint));
+        DaveScene.Set(spawn, "SelfData", spawn);
+        var pot = Prefab("FlowerPot", 0, typeof(Logic_ShotGun_Weapon), typeof(UnitEquipMent), typeof(CombatInfo), typeof(UnitWeapon));
+        new GameObject("HoldPoint").transform.SetParent(pot.transform, false);
+        var potItem = DaveScene.Asset<ItemWeapon>("Item_FlowerPot", ("ItemName", "FlowerPot"), ("ItemType", ItemType.Equipment | ItemType.Flower),
+            ("LogicPrefab", pot), ("WeaponData", DaveScene.Asset<UnitWeaponData>("PotWeapon", ("NeedAttacks", new AttackData[] { spawn }))));
+
+        DaveScene.Run(2.5f);
+        var player = DaveScene.Player;
+        player.GetInterface<IReceive<ActiveItemData>>().Receive(potItem.CreateActiveItemData());
+        Press(KeyCode.G, 0.1f);
+        var planted = Object.FindObjectsOfType<Logic_SunFlower>();
+        Assert.Single(planted);
+        DaveScene.Run(1.6f);
+        Assert.Equal(40, RoleData.Player.GetSunData().Value);
+        DaveScene.Run(4f);
+        var sun = RoleData.Player.GetSunData().Value;
+        Assert.True(sun > 40 && (sun - 40) % 25 == 0, $"sun {sun}");
+    }
+
+    [Theory]
+    [InlineData(typeof(GroundItem_Sun))]
+    [InlineData(typeof(GroundItem_CostSun))]
+    [InlineData(typeof(GroundItem_Sun_Boom))]
+    public void SunIsCreditedOnlyWithinReachThenPooled(System.Type kind)
+    {
+        var player = Start();
+        RoleData.Player.AddSkill(PlayerSkill.SunHand);
+        var near = SunOn(kind, 25).CreateGroundItem(player.transform.position + Vector3.right);
+        var far = SunOn(kind, 100).CreateGroundItem(player.transform.position + Vector3.right * 12);
+        DaveScene.Run(2f);
+        Assert.True(far.transform.position.y > 1);
+        DaveScene.Run(3f);
+        Assert.Equal(25, RoleData.Player.GetSunData().Value);
+        Assert.False(near.activeInHierarchy);
+        DaveScene.Run(4f);
+        Assert.False(far.activeInHierarchy);
+        Assert.Equal(25, RoleData.Player.GetSunData().Value);
+    }
+
+    [Fact]
+    public void TreasureTouchedByThePlayerPlaysItsAwardAndSoundThenGrantsItsSkill()
+    {
+        var player = Start();
+        var chest = Prefab("Treasure", ItemLayer, typeof(GroundItem_Treasure), typeof(Animator), typeof(BoxCollider), typeof(TriggerObj));
+        new GameObject("Render").AddComponent<SpriteRenderer>().transform.SetParent(chest.transform, false);
+        chest.GetComponent<BoxCollider>().isTrigger = true;
+        chest.GetComponent<TriggerObj>().LayerMask = 1 << DaveScene.PlayerLayer;
+        var fx = Prefab("AwardFx", 0);
+        new GameObject("Text").AddComponent<TMPro.TextMeshPro>().transform.SetParent(fx.transform, false);
+        new GameObject("ItemSprite").AddComponent<SpriteRenderer>().transform.SetParent(fx.transform, false);
+        var clip = new AudioClip("award", 1);
+        var treasure = DaveScene.Asset<Item_Treasure>("Item_Treasure", ("ItemName", "Treasure"), ("GroundItemPrefab", chest), ("PlayerSkill", PlayerSkill.Flower),
+            ("Award_FX", DaveScene.Asset<Fx_Award_D>("Fx_Award", ("FxPrefab", fx), ("ItemData", DaveScene.Shotgun))),
+            ("Award_Sound", DaveScene.Asset<SoundDataNormal>("AwardSound", ("Clip", clip))));
+
+        var ground = treasure.CreateGroundItem(player.transform.position + Vector3.right * 3);
+        DaveScene.Run(0.2f);
+        Assert.True(ground.activeInHierarchy);
+        ground.transform.position = player.transform.position;
+        DaveScene.Run(0.2f);
+        Assert.False(ground.activeInHierarchy);
+        var shown = Object.FindObjectsOfType<TMPro.TextMeshPro>().Single(t => t.transform.parent.name.StartsWith("AwardFx"));
+        Assert.Contains("ShotGun", shown.text);
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.clip == clip);
+        Assert.False(RoleData.Player.ContainSkill(PlayerSkill.Flower));
+        DaveScene.Run(3f);
+        Assert.True(RoleData.Player.ContainSkill(PlayerSkill.Flower));
+    }
+}

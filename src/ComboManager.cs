@@ -20,7 +20,7 @@ public class ComboManager : ManagerBase<ComboManager>
     }
 
     /// <summary>
-    /// Starting threshold; OnQuitGame copies it into currentMaxCombcount.
+    /// Starting threshold; Initialize and OnQuitGame copy it into currentMaxCombcount.
     /// </summary>
     public int MaxComboCount = 5; //连击数5次后重置
     public float resetComboTime = 1; //在x秒后重置连击
@@ -49,6 +49,7 @@ public class ComboManager : ManagerBase<ComboManager>
             ControllerStatePolicy<ControllerState>.HighestLevelState,
             ControllerLevelPolicy<ControllerState>.HighestLevel);
         nowTokenSource = new System.Threading.CancellationTokenSource();
+        currentMaxCombcount = MaxComboCount;
     }
 
 

@@ -210,7 +210,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
             }
         }
 
-        return face;
+        return _beforeAimpoint;
     }
     
     public override void OnBackToPool()

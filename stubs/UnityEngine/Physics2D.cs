@@ -28,6 +28,8 @@ namespace UnityEngine
             else s_Ignored.Remove(PhysicsStep.Key(collider1, collider2));
         }
 
+        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) => s_Ignored.Contains(PhysicsStep.Key(collider1, collider2));
+
         // Like Unity's default (queries start in colliders), a collider holding the origin is hit at distance 0.
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {

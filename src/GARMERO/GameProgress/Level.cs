@@ -44,6 +44,8 @@ namespace GARMERO.GameProgress
                     levelItem.Item.CreateLogicGo(levelItem.Position);
                 }
             }
+            // 相机跟随生成的玩家
+            Logic_Camera.Instance?.SetFollow(Logic_Player.GO);
         }
     }
 }

@@ -7,6 +7,10 @@ using UnityEngine;
 public abstract class UnitWalk : UnitBase, IMovement
 {
     public UnitMoveData unitMoveData;
+    /// <summary>
+    /// 挡住 x 方向移动的层(如限制区域的墙)
+    /// </summary>
+    public LayerMask WallLayerMask;
     private bool _isOpen;
     private Vector3 _direction;
     private float _speedScale = 1;
@@ -77,6 +81,12 @@ public abstract class UnitWalk : UnitBase, IMovement
         if (range.x < range.y)
         {
             position.z = Mathf.Clamp(position.z, range.x, range.y);
+        }
+
+        var step = position.x - transform.position.x;
+        if (step != 0 && Physics.RaycastAll(transform.position, new Vector3(Mathf.Sign(step), 0, 0), Mathf.Abs(step), WallLayerMask).Length > 0)
+        {
+            position.x = transform.position.x;
         }
 
         transform.position = position;

@@ -80,7 +80,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void LimitAreaLocksTheCameraAndRaisesItsWallsForItsDuration()
+    public void LimitAreaLocksTheCameraAndWallsThePlayerInForItsDuration()
     {
         DaveScene.Build(debug: false);
         DaveScene.Run(2.5f);
@@ -106,6 +106,12 @@ public class WorldTests
         Assert.True(limit.LeftWall.gameObject.activeSelf && limit.RightWall.gameObject.activeSelf);
         Assert.Same(limit.NewCameraRange, confiner.m_BoundingVolume);
         Assert.InRange(Logic_Camera.Instance.transform.position.x, 5, 7.01f);
+        limit.RightWall.gameObject.layer = DaveScene.WallLayer;
+        DaveScene.Player.transform.position = new Vector3(12.2f, 0, 0);
+        Input.SetKey(KeyCode.D, true);
+        DaveScene.Run(0.19f);
+        Input.SetKey(KeyCode.D, false);
+        Assert.InRange(DaveScene.Player.transform.position.x, 12.2f, 12.5f);
 
         DaveScene.Run(0.3f);
         Assert.False(limit.LeftWall.gameObject.activeSelf || limit.RightWall.gameObject.activeSelf);

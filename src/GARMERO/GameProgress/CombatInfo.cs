@@ -6,7 +6,7 @@ using UnityEngine;
 namespace GARMERO.GameProgress
 {
     /// <summary>
-    /// Holds the unit's camp and a list of targets, where the first one added is the current
+    /// Holds the unit's camp and a list of targets, where the last one set is the current
     /// target.
     /// </summary>
     public class CombatInfo : UnitBase,IHaveTarget,ICampType
@@ -64,8 +64,8 @@ namespace GARMERO.GameProgress
         }
 
         /// <summary>
-        /// The event fires only for a target not already listed, yet the target is added each time,
-        /// so repeats pile up in the list.
+        /// The event fires only for a target not already listed; the target is put first each time,
+        /// so it becomes the current one (null drops the target).
         /// </summary>
         public void SetTarget(GameObject target)
         {
@@ -73,7 +73,7 @@ namespace GARMERO.GameProgress
             {
                 OnTargetChanged?.Invoke(target);
             }
-            Targets.Add(target);
+            Targets.Insert(0, target);
         }
     }
 }

@@ -17,7 +17,8 @@ public class Logic : MonoBehaviour, ILogic
             _units = new List<UnitBase>();
             foreach (var unit in GetComponentsInChildren<UnitBase>(true))
             {
-                if (OwnerOf(unit.transform) == this)
+                // 肢体上的单元由 UnitZombieControl 转发生命周期
+                if (OwnerOf(unit.transform) == this && unit.GetComponent<ILimb>() == null)
                 {
                     _units.Add(unit);
                 }

@@ -76,6 +76,10 @@ public class CombatTests
         Assert.Equal(470, zombie.GetInterface<IHealth>().CurrentHealth.Value);
         Assert.Equal(ILimb.LimbState.Connect, arm.SelfLimbState);
 
+        int passedOn = 0;
+        zombie.GetInterface<IGetAttackAble>().OnGetAttack += _ => passedOn++;
+        Combat.DoAttack(Hit(head.gameObject, 1));
+        Assert.Equal(1, passedOn);
         Combat.DoAttack(Hit(head.gameObject, 20));
         Assert.True(zombie.GetInterface<IDieAble>().IsDie);
         Assert.Equal(ILimb.LimbState.FollowButDisconnect, head.SelfLimbState);

@@ -176,6 +176,31 @@ public class ItemTests
     }
 
     [Fact]
+    public void StoragePanelMirrorsTheStorageAndTakesItemsOutOfTheBag()
+    {
+        Start();
+        var panel = new GameObject("Storage", typeof(RectTransform), typeof(UI_StorageItem), typeof(UI_BagItem)).GetComponent<UI_StorageItem>();
+        panel.Container = panel.GetComponent<RectTransform>();
+        panel.UIItem = DaveScene.Asset<GARMERO.UI.UIData>("StorageItem", ("LogicPrefab",
+            Prefab("ItemUI", 5, typeof(RectTransform), typeof(Logic), typeof(GARMERO.Item.DragSystem.UI_InWorld_ClickAble))));
+        var stored = DaveScene.Shotgun.CreateActiveItemData();
+        RoleData.Player.AddStoragesItem(stored);
+        panel.ShowItems();
+        var shown = panel.GetAllItem(_ => true);
+        Assert.Same(stored, Assert.Single(shown).GetActiveItemData());
+
+        var loose = DaveScene.Shotgun.CreateActiveItemData();
+        RoleData.Player.BagItems.GetInventory.AddItem(loose);
+        var dragged = panel.UIItem.SpawnUI(null, loose, null);
+        Assert.True(panel.AddItem(dragged));
+        Assert.Contains(loose, RoleData.Player.GetStorages());
+        Assert.DoesNotContain(loose, RoleData.Player.BagItems.GetInventory.GetAllItem());
+        Assert.Same(panel.Container, dragged.transform.parent);
+        panel.HideItems();
+        Assert.False(shown[0].activeSelf || dragged.activeSelf);
+    }
+
+    [Fact]
     public void TreasureTouchedByThePlayerPlaysItsAwardAndSoundThenGrantsItsSkill()
     {
         var player = Start();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using GARMERO.GameProgress;
 using VContainer;
 using VContainer.Unity;

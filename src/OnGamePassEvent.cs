@@ -6,7 +6,6 @@ using VContainer.Unity;
 using GARMERO.UI;
 using MessagePipe;
 using Cysharp.Threading.Tasks;
-using UnityEngine.SceneManagement;
 using GARMERO.Pool;
 using DG.Tweening;
 

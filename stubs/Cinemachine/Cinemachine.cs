@@ -13,15 +13,8 @@ namespace Cinemachine
     {
         public int m_Priority = 10;
         public LensSettings m_Lens = new LensSettings { OrthographicSize = 5f };
-        public Transform LookAt;
         Transform _follow;
         Vector3 _followOffset;
-
-        public int Priority
-        {
-            get => m_Priority;
-            set => m_Priority = value;
-        }
 
         // The camera keeps the offset to its target that it had when the target was set.
         public Transform Follow

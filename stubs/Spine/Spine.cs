@@ -33,7 +33,6 @@ namespace Spine
         public SkeletonData Data { get; }
         public Skin Skin { get; private set; }
         public float ScaleX { get; set; } = 1f;
-        public float ScaleY { get; set; } = 1f;
         public float R = 1f, G = 1f, B = 1f, A = 1f;
 
         public Skeleton(SkeletonData data) => Data = data;

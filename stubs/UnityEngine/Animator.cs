@@ -79,7 +79,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => m_Floats[StringToHash(name)] = value;
         public float GetFloat(string name) => GetFloat(StringToHash(name));
         float GetFloat(int id) => m_Floats.TryGetValue(id, out var v) ? v : 0f;
-        public void SetInteger(string name, int value) => SetFloat(name, value);
         public void SetBool(string name, bool value) => m_Bools[StringToHash(name)] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         bool GetBool(int id) => m_Bools.TryGetValue(id, out var v) && v;
@@ -89,13 +88,6 @@ namespace UnityEngine
             var id = StringToHash(name);
             m_Triggers.Add(id);
             m_Bools[id] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            var id = StringToHash(name);
-            m_Triggers.Add(id);
-            m_Bools[id] = false;
         }
 
         // Like Unity, the switch happens at the animator's next update; a negative-infinity time keeps a state that is already playing.

@@ -31,17 +31,5 @@ namespace UnityEngine
         }
 
         public void Stop() => m_Playing = false;
-
-        // Like Unity: a temporary "One shot audio" object at the position, destroyed when the clip ends.
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
-        {
-            var go = new GameObject("One shot audio");
-            go.transform.position = position;
-            var source = go.AddComponent<AudioSource>();
-            source.clip = clip;
-            source.volume = volume;
-            source.Play();
-            Destroy(go, clip.length);
-        }
     }
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
     public class Renderer : Behaviour
     {
         public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 }

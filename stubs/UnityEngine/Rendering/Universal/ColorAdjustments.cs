@@ -3,7 +3,6 @@ namespace UnityEngine.Rendering.Universal
 {
     public class ColorAdjustments : VolumeComponent
     {
-        public FloatParameter postExposure = new FloatParameter(0f);
         public ClampedFloatParameter saturation = new ClampedFloatParameter(0f, -100f, 100f);
     }
 }

@@ -23,12 +23,13 @@ namespace GARMERO
 
         /// <summary>
         /// Reads the save; a missing or unreadable file gives new data. The loaded role becomes
-        /// RoleData.Player.
+        /// RoleData.Player, its equipped items joined to the same items in the bag.
         /// </summary>
         public static DaveGameData Load()
         {
             var data = FileHelper.LoadSerializationClass<DaveGameData>(FileHelper.PathType.ApplicationSave, FileName) ?? new DaveGameData();
             data.playerRoleData ??= new RoleData();
+            data.playerRoleData.JoinEquipToBag();
             RoleData.Player = data.playerRoleData;
             return data;
         }

@@ -25,6 +25,10 @@ namespace GARMERO.Data
         [SerializeField] Inventory equipItems = new(EquipSlotCount);
         [SerializeField] List<ActiveItemData> storages = new();
         [SerializeField] List<PlayerSkill> skills = new();
+        /// <summary>
+        /// For each equipment slot, the bag slot holding the same item, or -1; the JSON keeps such an item as two copies.
+        /// </summary>
+        [SerializeField] List<int> equipInBag = new();
         [NonSerialized] IntegerVariable _sunData;
         [NonSerialized] IntegerVariable _coinData;
 
@@ -50,12 +54,32 @@ namespace GARMERO.Data
         }
 
         /// <summary>
-        /// Copies the current sun and coin into the saved values.
+        /// Copies the current sun and coin, and where each equipped item sits in the bag, into the saved values.
         /// </summary>
         internal void KeepValues()
         {
             sun = GetSunData().Value;
             coin = GetCoinData().Value;
+            equipInBag.Clear();
+            for (int i = 0; i < equipItems.GetInventory.ContainerCount; i++)
+            {
+                equipInBag.Add(bagItems.GetInventory.GetIndex(equipItems.GetInventory.GetItem(i)));
+            }
+        }
+
+        /// <summary>
+        /// After a load, puts the bag's item back in each equipment slot that held it, so it is one item again.
+        /// </summary>
+        internal void JoinEquipToBag()
+        {
+            for (int i = 0; i < equipInBag.Count; i++)
+            {
+                var item = bagItems.GetInventory.GetItem(equipInBag[i]);
+                if (item != null)
+                {
+                    equipItems.GetInventory.AddItem(item, i);
+                }
+            }
         }
 
         public List<ActiveItemData> GetStorages()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GARMERO;
 using GARMERO.Combat;
@@ -95,6 +96,45 @@ public class ItemTests
         Assert.Same(first, Equipped(player));
         Press(KeyCode.E);
         Assert.Equal(25, RoleData.Player.GetSunData().Value);
+    }
+
+    // A second weapon with its own id, on the shotgun's prefab and weapon data.
+    static ItemWeapon Pistol() => DaveScene.Asset<ItemWeapon>("Item_Pistol", ("ID", 6), ("ItemName", "Pistol"),
+        ("ItemType", ItemType.Equipment | ItemType.Weapon), ("BodyPointPart", BodyPointType.RightWeaponPos),
+        ("LogicPrefab", DaveScene.Shotgun.LogicPrefab), ("WeaponData", DaveScene.Shotgun.WeaponData));
+
+    static string Kept()
+    {
+        static string Names(IEnumerable<ActiveItemData> items) => string.Join(",", items.Select(i => i.ItemData.ItemName));
+        var role = RoleData.Player;
+        return $"{Names(role.BagItems.GetInventory.GetAllItem())}|{Names(role.EquipItems.GetInventory.GetAllItem())}|" +
+               $"{Names(role.GetStorages())}|{role.GetSunData().Value}|{role.GetCoinData().Value}";
+    }
+
+    [Fact]
+    public void QuitSavesAndAStartFromTheSaveKeepsEachItemOnce()
+    {
+        var player = Start();
+        player.GetInterface<IReceive<ActiveItemData>>().Receive(Pistol().CreateActiveItemData());
+        RoleData.Player.AddStoragesItem(Pistol().CreateActiveItemData());
+        RoleData.Player.GetSunData().Value = 30;
+        RoleData.Player.GetCoinData().Value = 7;
+        var saved = Kept();
+        Assert.Equal("ShotGun,Pistol|ShotGun|Pistol|30|7", saved);
+
+        Object.Destroy(DaveScene.Entry.gameObject);
+        DaveScene.Run(1 / 60f);
+        DaveScene.Build(debug: false, fromSave: true);
+        Pistol();
+        DaveScene.Run(2.5f);
+        Assert.Equal(saved, Kept());
+        var bag = RoleData.Player.BagItems.GetInventory;
+        Assert.Same(DaveScene.Shotgun, bag.GetItem(0).ItemData);
+        Assert.Same(bag.GetItem(0), Equipped(DaveScene.Player));
+        Press(KeyCode.Q);
+        Assert.Same(bag.GetItem(1), Equipped(DaveScene.Player));
+        Press(KeyCode.Q);
+        Assert.Same(bag.GetItem(0), Equipped(DaveScene.Player));
     }
 
     static readonly AudioClip SunClip = new("sun", 0.5f);

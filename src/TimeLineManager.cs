@@ -76,9 +76,9 @@ public class TimeLineManager : ManagerBase<TimeLineManager>
             // before KillAction.
             if ((action.IsNoScale ? nowUnscaleTime : nowtime) >= action.BeginTime + action.DurationTime)
             {
+                actions.RemoveAt(i);
                 action.CompalateAction?.Invoke();
                 actionsToRemove.Add(action);
-                actions.RemoveAt(i);
             }
             else
             {

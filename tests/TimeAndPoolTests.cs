@@ -49,6 +49,18 @@ public class TimeAndPoolTests
     }
 
     [Fact]
+    public void ARushEndingOnItsTimerKeepsTheOtherTimers()
+    {
+        var rush = PlayerScene.Start().GetInterface<IRushAble>();
+        Assert.True(rush.BeginRush());
+        var done = 0;
+        TimeLineManager.AddTimingAction(0.5f, () => done++);
+        DaveScene.Run(0.6f);
+        Assert.False(rush.IsRushing());
+        Assert.Equal(1, done);
+    }
+
+    [Fact]
     public void LeavingTheSceneKillsPendingActionsAndCancelsSceneTokens()
     {
         DaveScene.Build(debug: false);

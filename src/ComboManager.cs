@@ -122,13 +122,13 @@ public class ComboManager : ManagerBase<ComboManager>
     public void AddCombo()
     {
         currentComboCount++;
+        currentComboTime = 0;
         // On reaching the threshold, the threshold grows by one, so the next max combo needs one
         // more hit. For example, at threshold 5 the next one needs 6 hits.
         if (currentComboCount >= currentMaxCombcount)
         {
             currentMaxCombcount++;
             currentComboCount = 0;
-            currentComboTime = 0;
             LagGame(LagType.MaxComb, 2).Forget();
             LogicSingleton<Logic_Camera>.Instance.ShakeCamera(ComboHitShake);
         }

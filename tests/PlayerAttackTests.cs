@@ -176,6 +176,20 @@ public class PlayerAttackTests
     }
 
     [Fact]
+    public void EachHitRestartsTheComboResetClock()
+    {
+        Start();
+        var counts = new int[4];
+        for (int i = 0; i < 4; i++)
+        {
+            GameEntry.ComboManager.AddCombo();
+            counts[i] = GameEntry.ComboManager.currentComboCount;
+            DaveScene.Run(0.5f);
+        }
+        Assert.Equal(new[] { 1, 2, 3, 4 }, counts);
+    }
+
+    [Fact]
     public void ChargeShootThrowsTheWeaponOutOfBagAndSlotAndItDamagesWhatItHits()
     {
         var p = Start();

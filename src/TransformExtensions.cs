@@ -27,7 +27,7 @@ public static class TransformExtensions
     }
 
     /// <summary>
-    /// 所有直接子物体
+    /// 所有子孙物体（不含自身），深度优先
     /// </summary>
     public static List<Transform> GetAllChild(this Transform parent)
     {
@@ -35,6 +35,7 @@ public static class TransformExtensions
         for (int i = 0; i < parent.childCount; i++)
         {
             children.Add(parent.GetChild(i));
+            children.AddRange(parent.GetChild(i).GetAllChild());
         }
 
         return children;

@@ -89,6 +89,20 @@ public class CombatTests
     }
 
     [Fact]
+    public void ALimbUnderALimbPassesItsHitsToTheBody()
+    {
+        DaveScene.Build(debug: false);
+        DaveScene.Run(0.5f);
+        var prefab = Object.Instantiate(DaveScene.ZombieItem.LogicPrefab, DaveScene.ZombieItem.LogicPrefab.transform.parent);
+        prefab.AddComponent<UnitZombieControl>();
+        Limb(Limb(prefab, "Leg", typeof(LimbTsfDamage_U)), "Foot", typeof(LimbTsfDamage_U));
+        var zombie = ManagerBase<LogicManager>.Instance.ShowLogic(DaveScene.ZombieItem, prefab, new Vector3(3, 0, 0));
+
+        Assert.True(Combat.DoAttack(Hit(zombie.transform.Find("Leg/Foot").gameObject, 10)));
+        Assert.Equal(490, zombie.GetInterface<IHealth>().CurrentHealth.Value);
+    }
+
+    [Fact]
     public void HitAndDeathPlayTheirSoundFxBuffShakeAndCombo()
     {
         DaveScene.Build(debug: false);

@@ -81,6 +81,17 @@ public class PlayerAttackTests
     }
 
     [Fact]
+    public void FacingLeftBulletsFlyLeftAndHitTheZombieThere()
+    {
+        Start();
+        var zombie = ZombieAhead(-4);
+        Input.SetMouseButton(0, true);
+        DaveScene.Run(1.35f, () => Mouse(-4));
+        Assert.Equal(-1, DaveScene.Player.GetInterface<IFlipAble>().GetFace());
+        Assert.Equal(260, Health(zombie)); // 4 shots of 6 bullets of 10
+    }
+
+    [Fact]
     public void ShotgunSpendsOneRoundOfSixBulletsPerShotOutsideItsCooldown()
     {
         Start();
@@ -123,7 +134,7 @@ public class PlayerAttackTests
         animator.runtimeAnimatorController.AddTransition("recover", "idle");
         var zombie = ZombieAhead();
         var attack = p.GetInterface<IWeaponSlots>().GetAttackByType<IMeleeAttack>();
-        DaveScene.Run(0.1f);
+        DaveScene.Run(0.1f, () => Mouse(1));
         Input.SetMouseButton(1, true);
         DaveScene.Run(0.5f);
         Assert.True(animator.Plays("swing"));
@@ -199,6 +210,7 @@ public class PlayerAttackTests
             ("AimPoint", BodyPointType.AimPoint)));
         var zombie = ZombieAhead(3);
         var data = weapon.GetActiveItemData();
+        DaveScene.Run(0.1f, () => Mouse(3));
         p.ToolRole().ChargeShoot(1);
         Assert.Null(p.GetInterface<IWeaponSlots>().GetFirstEquipment());
         Assert.DoesNotContain(data, p.GetInterface<IItemBag>().GetAllItem());

@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime and spine-unity (not available here): skeletons with skins, scale and tint; no meshes or animation.
+// Stand-in for the Spine runtime and spine-unity (not available here): skeletons with skins, scale and tint, the utility's flip; no meshes or animation.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -92,9 +92,17 @@ namespace Spine.Unity
         }
     }
 
+    // Flipping by 180 degree rotation turns the bone root (and what hangs on it) about y while the skeleton's ScaleX is negative.
     public class SkeletonUtility : MonoBehaviour
     {
         public bool flipBy180DegreeRotation;
+        public Transform boneRoot;
+
+        void Update()
+        {
+            if (flipBy180DegreeRotation && boneRoot != null)
+                boneRoot.localRotation = Quaternion.Euler(0, GetComponent<SkeletonRenderer>().Skeleton.ScaleX < 0 ? 180 : 0, 0);
+        }
     }
 
     // Follow: the object is placed by the skeleton (its setup pose here); Override: the object is moved by the game.

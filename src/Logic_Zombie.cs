@@ -19,6 +19,11 @@ public abstract class Logic_Zombie : Logic
     }
     protected override void OnShow()
     {
+        if (gameObject.TryGetInterface<IDieAble>(out var dieAble))
+        {
+            dieAble.OnDie += OnDie;
+        }
+
         // With no default equipment, the method returns at this point.
         if (ZombieData.DefaultEquipMent == null || ZombieData.DefaultEquipMent.Length == 0)
         {
@@ -29,11 +34,6 @@ public abstract class Logic_Zombie : Logic
             // Each item is created at the zombie's position and goes through the receiver, so bag
             // and slot rules apply.
             gameObject.GetInterface<IReceive<ActiveItemData>>().Receive(equipment.CreateActiveItemData(transform.position));
-        }
-
-        if (gameObject.TryGetInterface<IDieAble>(out var dieAble))
-        {
-            dieAble.OnDie += OnDie;
         }
     }
     /// <summary>

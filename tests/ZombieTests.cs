@@ -28,6 +28,17 @@ public class ZombieTests
     }
 
     [Fact]
+    public void GearlessZombieStopsOnDeath()
+    {
+        Build();
+        var zombie = Zombie<Logic_NormalZombie>(new ItemData[0]).CreateLogicGo(new Vector3(3, 0, 0));
+        zombie.GetComponent<UnitWalkEnemy>().SetDirection(Vector3.right);
+        Kill(zombie);
+        DaveScene.Run(0.5f);
+        Assert.Equal(3f, zombie.transform.position.x, 2);
+    }
+
+    [Fact]
     public void PaperZombieTurnsAngryOnceWhenItsArmourIsLost()
     {
         Build();

@@ -81,6 +81,7 @@ public class DaveLevel : Level
         // Sets the walk range in GroundLayer25DManager before the base enter steps run, so it is
         // in place for them.
         ManagerBase<GroundLayer25DManager>.Instance.WalkZRange = WalkZRange;
+        ManagerBase<GroundLayer25DManager>.Instance.GroundLayerData = GroundLayerData;
         return base.TriggerEnterLevelOrders();
     }
 }

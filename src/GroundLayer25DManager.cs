@@ -11,14 +11,9 @@ using VContainer;
 public class GroundLayer25DManager : ManagerBase<GroundLayer25DManager>
 {
     /// <summary>
-    /// 带 Collider2D 的地面预制体
+    /// 关卡的地面数据: 向下寻找3D地面的射线与带 Collider2D 的地面预制体, 由关卡设置
     /// </summary>
-    public GameObject Ground2DPrefab;
-
-    /// <summary>
-    /// 从物体向下寻找3D地面的射线
-    /// </summary>
-    public RayData FindGroundRay;
+    public GroundLayerData GroundLayerData;
 
     /// <summary>
     /// 单位可行走的Z范围, 由关卡设置
@@ -43,12 +38,12 @@ public class GroundLayer25DManager : ManagerBase<GroundLayer25DManager>
     /// </summary>
     public void Want2DGround(Collider2D needer)
     {
-        if (!FindGroundRay.Shoot3DGetNear(needer.transform.position, out RayHitData hit))
+        if (!GroundLayerData.FindGroundRay.Shoot3DGetNear(needer.transform.position, out RayHitData hit))
         {
             return;
         }
 
-        var ground = _objectPoolManager.SpawnObject(Ground2DPrefab, hit.HitPoint).GetComponent<Collider2D>();
+        var ground = _objectPoolManager.SpawnObject(GroundLayerData.GroundPrefab, hit.HitPoint).GetComponent<Collider2D>();
         _grounds.Add(ground);
         _publisher.Publish(new OnShow2DGroundLayerEvent(needer.gameObject, ground, ++_groundId));
     }

@@ -180,12 +180,11 @@ public class WorldTests
     public void FreedLimbsLandEachOnItsOwn2DGroundBelow()
     {
         DaveScene.Build(debug: false);
-        DaveScene.Run(0.5f);
-        Ground();
         var ground2D = Go("Ground2D", Prefabs, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
         (ground2D.offset, ground2D.size) = (new Vector2(0, -0.5f), new Vector2(20, 1));
-        DaveScene.Set(ManagerBase<GroundLayer25DManager>.Instance, "Ground2DPrefab", ground2D.gameObject);
-        DaveScene.Set(ManagerBase<GroundLayer25DManager>.Instance, "FindGroundRay", ToGround());
+        DaveScene.Level.GroundLayerData = DaveScene.Asset<GroundLayerData>("Ground", ("FindGroundRay", ToGround()), ("GroundPrefab", ground2D.gameObject));
+        DaveScene.Run(0.5f);
+        Ground();
         var zombie = CombatTests.LimbZombie(limbUnit: typeof(UnitCollider2DIn3DSpace));
         var arm = zombie.transform.Find("Arm").GetComponent<Collider2D>();
         var head = zombie.transform.Find("Head").GetComponent<Collider2D>();

@@ -36,7 +36,7 @@ public class TransformDeltaFx_D : FxData
             fxInstance.transform.position = Vector3.Lerp(startPosition, startPosition + EndOffsePos, timeParam);
             fxInstance.transform.localScale = Vector3.Lerp(defaultScale, Vector3.one * EndScale, timeParam);
             fxInstance.transform.eulerAngles = Vector3.Lerp(startRotation, startRotation + EndEuler, timeParam);
-            alhpa.color.SetAlpha(Mathf.Lerp(alhpa.color.a, EndAlpha, timeParam));
+            alhpa.color = alhpa.color.SetAlpha(Mathf.Lerp(defaultColor.a, EndAlpha, timeParam));
             await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken(GlobalCancel.TockenType.Fx));
         }
 

@@ -247,6 +247,19 @@ public class WorldTests
     }
 
     [Fact]
+    public void EffectsFadeToTheirEndAlpha()
+    {
+        DaveScene.Build(debug: false);
+        DaveScene.Run(0.5f);
+        var prefab = Go("Fade", Prefabs);
+        Go("Sprite", prefab.transform, typeof(SpriteRenderer));
+        DaveScene.Asset<TransformDeltaFx_D>("FadeFx", ("FxPrefab", prefab), ("Duration", 1f), ("EndScale", 1f)).PlayFx(Vector3.zero);
+        DaveScene.Run(0.5f);
+        var sprite = Array.Find(Object.FindObjectsOfType<SpriteRenderer>(), s => s.transform.parent.name == "Fade(Clone)");
+        Assert.InRange(sprite.color.a, 0.45f, 0.55f);
+    }
+
+    [Fact]
     public void SkinsAreWornByTheRulesAndTheZombieIsTinted()
     {
         DaveScene.Build(debug: false);

@@ -11,13 +11,6 @@ using static StartTests;
 
 public class UITests
 {
-    // A world UI piece that takes its text from UI_InWorldItem.
-    public class WorldLabel : Logic, IUIText
-    {
-        public string Text;
-        public void SetText(string text) => Text = text;
-    }
-
     [Fact]
     public void PanelsOpenOnceToggleClosedAndAreGatedByScene()
     {
@@ -77,11 +70,12 @@ public class UITests
     {
         DaveScene.Build(debug: false);
         DaveScene.Run(0.1f);
-        var item = DaveScene.Asset<UI_InWorldItem>("Label", ("LogicPrefab", Prefab("Label", typeof(WorldLabel))));
-        var first = item.CreateInWorldUI(new UIActiveData(text: "hi"), new Vector3(1, 2, 0));
-        Assert.Equal("hi", first.GetComponent<WorldLabel>().Text);
+        var (sprite, red) = (new Sprite("Coin"), new Color(1, 0, 0));
+        var first = DaveScene.InWorldUI.CreateInWorldUI(new UIActiveData(text: "卖", sprite: sprite, fontColor: red), new Vector3(1, 2, 0));
+        var show = first.GetComponent<UI_InWorld_Show>();
+        Assert.Equal(("卖", sprite, red), (show.Text.text, show.ContentShow.sprite, show.Text.color));
         Assert.Equal(new Vector3(1, 2, 0), first.transform.position);
-        Assert.Null(item.CreateLogicGo().GetComponent<WorldLabel>().Text);
+        Assert.Equal("", DaveScene.InWorldUI.CreateLogicGo().GetComponent<UI_InWorld_Show>().Text.text);
     }
 
     [Fact]

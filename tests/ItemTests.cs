@@ -99,7 +99,7 @@ public class ItemTests
     }
 
     // A second weapon with its own id, on the shotgun's prefab and weapon data.
-    static ItemWeapon Pistol() => DaveScene.Asset<ItemWeapon>("Item_Pistol", ("ID", 6), ("ItemName", "Pistol"),
+    static ItemWeapon Pistol() => DaveScene.Asset<ItemWeapon>("Item_Pistol", ("ID", 7), ("ItemName", "Pistol"),
         ("ItemType", ItemType.Equipment | ItemType.Weapon), ("BodyPointPart", BodyPointType.RightWeaponPos),
         ("LogicPrefab", DaveScene.Shotgun.LogicPrefab), ("WeaponData", DaveScene.Shotgun.WeaponData));
 

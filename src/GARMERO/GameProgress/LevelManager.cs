@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using MessagePipe;
 using UnityEngine;
@@ -50,7 +51,9 @@ namespace GARMERO.GameProgress
             {
                 NowLevel.TriggerQuitLevelOrders();
                 GlobalCancel.ResetTocken(GlobalCancel.TockenType.NowScene);
-                foreach (var manager in gameEntry.Managers)
+                // Managers quit in the reverse of their enter order, so UIManager hands its panels back before
+                // LogicManager pools everything it shows.
+                foreach (var manager in Enumerable.Reverse(gameEntry.Managers))
                 {
                     ((IManager)manager).OnQuitScene();
                 }

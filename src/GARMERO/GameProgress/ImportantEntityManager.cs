@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Rendering;
+using UnityEngine.Rendering.Universal;
 
 namespace GARMERO.GameProgress
 {
@@ -20,6 +21,18 @@ namespace GARMERO.GameProgress
             GlobalVolume = setting.GlobalVolume != null ? Instantiate(setting.GlobalVolume) : new GameObject("GlobalVolume").AddComponent<Volume>();
             DontDestroyOnLoad(UIFormParent);
             DontDestroyOnLoad(GlobalVolume);
+        }
+
+        /// <summary>
+        /// The volume is kept for the whole game, so each level entry undoes a game-over's grey-out (saturation back to 0).
+        /// </summary>
+        public override void OnEnterScene()
+        {
+            base.OnEnterScene();
+            if (GlobalVolume.profile.TryGet(out ColorAdjustments colorAdjustments))
+            {
+                colorAdjustments.saturation.value = 0;
+            }
         }
     }
 }

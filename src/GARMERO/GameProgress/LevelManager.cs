@@ -57,6 +57,9 @@ namespace GARMERO.GameProgress
                 {
                     ((IManager)manager).OnQuitScene();
                 }
+
+                // Like a scene load, the change takes a frame, so loops that stop on a quit flag see it down.
+                await UniTask.Yield();
             }
 
             NowLevel = level;

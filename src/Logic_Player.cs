@@ -74,6 +74,8 @@ public class Logic_Player : LogicSingleton<Logic_Player>
     protected override void OnHide()
     {
         _playerInputWrapper.onPickStart -= PickSomeThing;
+        _playerInputWrapper.onExchangeWeaponStart -= SwitchWeapon;
+        _playerInputWrapper.onExchangeArmorStart -= SwitchArmor;
         ManagerBase<UIManager>.Instance.CloseUI("SunData");
         ManagerBase<UIManager>.Instance.CloseUI("PlayerBloodShow");
     }

@@ -138,6 +138,43 @@ public class StartTests
         var saved = FileHelper.LoadSerializationClass<GameLevelData>(FileHelper.PathType.ApplicationSave, GameLevelData.FileName);
         Assert.Single(saved.UnlockedLevels, next);
     }
+
+    [Fact]
+    public void RestartAfterGameOverShowsPanelsAndColourAndPassesTheWallAndSwitchesOnce()
+    {
+        DaveScene.Build(debug: false);
+        DaveScene.Run(2.5f);
+        GiveMessageBoxButtons();
+        var grey = GameEntry.ImportantEntityManager.GlobalVolume.profile.Add<ColorAdjustments>();
+        var (sun, coin) = (RoleData.Player.GetSunData(), RoleData.Player.GetCoinData());
+        var second = DaveScene.Shotgun.CreateActiveItemData();
+        RoleData.Player.BagItems.GetInventory.AddItem(second);
+        var wall = Prefab("PassWall", typeof(Logic_GamePassWall), typeof(BoxCollider));
+        wall.GetComponent<BoxCollider>().isTrigger = true;
+        void Pass()
+        {
+            LogicManager.Instance.ShowLogic(null, wall, DaveScene.Player.transform.position);
+            DaveScene.Run(0.1f);
+            Assert.Equal(GameState.GamePass, GameEntryBase.Instance.NowState);
+        }
+
+        Pass();
+        var player = DaveScene.Player;
+        player.GetInterface<IHealth>().DoDelta(DamageInfo.Create(DaveScene.Zombie, player, 1000, default, default, 0));
+        DaveScene.Run(3.2f);
+        (sun.Value, coin.Value) = (25, 7);
+        Buttons(UIType.MessageBox)[0].onClick.Invoke();
+        DaveScene.Run(0.3f);
+        Assert.Equal(new[] { "25", "7", "100" }, Array.ConvertAll(new[] { UIType.SunData, UIType.CoinData, UIType.PlayerBloodShow }, Text));
+        Assert.Equal(0, grey.saturation.value);
+        DaveScene.Run(2f);
+        Assert.Equal("第一关", Text(UIType.Tips));
+        Input.SetKey(KeyCode.Q, true);
+        DaveScene.Run(0.05f);
+        Input.SetKey(KeyCode.Q, false);
+        Assert.Same(second, DaveScene.Player.GetInterface<IWeaponSlots>().GetEquipmentByBodyPoint(BodyPointType.RightWeaponPos).GetActiveItemData());
+        Pass();
+    }
 }
 
 class Vector3Near : System.Collections.Generic.IEqualityComparer<Vector3>

@@ -232,15 +232,14 @@ public class WorldTests
         var sound = Assert.Single(Object.FindObjectsOfType<AudioSource>(), a => a.clip.name == "shout");
         Assert.Equal(zombie.transform.position, sound.transform.position);
 
-        // Leaving the scene cancels the effects still running: they go back to the pool at once.
+        // Leaving the level ends the effects still running: they go back to the pool; the new level's play again.
         var slow = DaveScene.Asset<FxData>("Slow", ("FxPrefab", Go("Slow", Prefabs)), ("Duration", 5f));
         slow.PlayFx(Vector3.zero);
         DaveScene.Run(0.1f);
         Assert.True(Shown("Slow(Clone)"));
-        ManagerBase<FxManager>.Instance.OnQuitScene();
+        LevelManager.Instance.Restart();
         DaveScene.Run(0.05f);
         Assert.False(Shown("Slow(Clone)"));
-        ManagerBase<FxManager>.Instance.OnEnterScene();
         slow.PlayFx(Vector3.zero);
         DaveScene.Run(0.1f);
         Assert.True(Shown("Slow(Clone)"));

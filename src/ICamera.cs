@@ -1,3 +1,4 @@
+using GARMERO;
 using UnityEngine;
 
 public interface ICamera

@@ -70,7 +70,7 @@ public class WorldTests
         Assert.Equal(20, camera.position.x, 2);
 
         var shake = ScriptableObject.CreateInstance<State_Common_ShakeCamera>();
-        shake.ShakeData = DaveScene.Asset<CameraShakeData>("RoarShake");
+        shake.ShakeData = DaveScene.Asset<GARMERO.CameraShakeData>("RoarShake");
         var zombie = Actor(new Vector3(25, 0, 0), _ => { }, ("roar", 0.5f, shake));
         DaveScene.Run(0.1f);
         var still = camera.position;

@@ -214,19 +214,7 @@ namespace UnityEngine
         bool Holds(RuntimeAnimatorController.Transition t)
         {
             foreach (var c in t.conditions)
-            {
-                var id = StringToHash(c.parameter);
-                bool ok = c.mode switch
-                {
-                    AnimatorConditionMode.If => GetBool(id),
-                    AnimatorConditionMode.IfNot => !GetBool(id),
-                    AnimatorConditionMode.Greater => GetFloat(id) > c.threshold,
-                    AnimatorConditionMode.Less => GetFloat(id) < c.threshold,
-                    AnimatorConditionMode.Equals => GetFloat(id) == c.threshold,
-                    _ => GetFloat(id) != c.threshold
-                };
-                if (!ok) return false;
-            }
+                if (GetBool(StringToHash(c.parameter)) != (c.mode == AnimatorConditionMode.If)) return false;
             return true;
         }
 

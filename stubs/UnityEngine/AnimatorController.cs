@@ -57,24 +57,20 @@ namespace UnityEngine
         internal State DefaultState(int layer) => m_States.Find(s => s.layer == layer);
     }
 
-    public enum AnimatorConditionMode { If, IfNot, Greater, Less, Equals, NotEqual }
+    public enum AnimatorConditionMode { If, IfNot }
 
     public struct AnimatorCondition
     {
         public AnimatorConditionMode mode;
         public string parameter;
-        public float threshold;
 
-        public AnimatorCondition(AnimatorConditionMode mode, string parameter, float threshold = 0)
+        public AnimatorCondition(AnimatorConditionMode mode, string parameter)
         {
             this.mode = mode;
             this.parameter = parameter;
-            this.threshold = threshold;
         }
 
         public static AnimatorCondition If(string parameter) => new AnimatorCondition(AnimatorConditionMode.If, parameter);
         public static AnimatorCondition IfNot(string parameter) => new AnimatorCondition(AnimatorConditionMode.IfNot, parameter);
-        public static AnimatorCondition Greater(string parameter, float threshold) => new AnimatorCondition(AnimatorConditionMode.Greater, parameter, threshold);
-        public static AnimatorCondition Less(string parameter, float threshold) => new AnimatorCondition(AnimatorConditionMode.Less, parameter, threshold);
     }
 }

@@ -161,7 +161,6 @@ namespace UnityEngine
         public static float Exp(float f) => (float)Math.Exp(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Atan(float f) => (float)Math.Atan(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     }
 

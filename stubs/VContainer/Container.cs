@@ -37,11 +37,7 @@ namespace VContainer
     public interface IContainerBuilder
     {
         RegistrationBuilder Register<T>(Lifetime lifetime);
-        RegistrationBuilder Register<TInterface, TImplement>(Lifetime lifetime) where TImplement : TInterface;
         RegistrationBuilder RegisterInstance<T>(T instance);
-        // Like RegisterInstance, and the instance is injected when the container is built.
-        RegistrationBuilder RegisterComponent<T>(T component);
-        void RegisterBuildCallback(Action<IObjectResolver> callback);
     }
 
     public class RegistrationBuilder
@@ -49,7 +45,6 @@ namespace VContainer
         internal readonly Type ImplementationType;
         internal readonly Lifetime Lifetime;
         internal readonly object Instance;
-        internal bool InjectInstance;
         internal readonly List<Type> InterfaceTypes = new List<Type>();
         readonly Type _defaultType;
 
@@ -84,7 +79,6 @@ namespace VContainer
     public class ContainerBuilder : IContainerBuilder
     {
         readonly List<RegistrationBuilder> _registrations = new List<RegistrationBuilder>();
-        readonly List<Action<IObjectResolver>> _callbacks = new List<Action<IObjectResolver>>();
 
         RegistrationBuilder Add(RegistrationBuilder registration)
         {
@@ -94,27 +88,13 @@ namespace VContainer
 
         public RegistrationBuilder Register<T>(Lifetime lifetime) => Add(new RegistrationBuilder(typeof(T), lifetime, null, typeof(T)));
 
-        public RegistrationBuilder Register<TInterface, TImplement>(Lifetime lifetime) where TImplement : TInterface =>
-            Add(new RegistrationBuilder(typeof(TImplement), lifetime, null, typeof(TInterface)));
-
         public RegistrationBuilder RegisterInstance<T>(T instance) =>
             Add(new RegistrationBuilder(instance.GetType(), Lifetime.Singleton, instance, typeof(T)));
-
-        public RegistrationBuilder RegisterComponent<T>(T component)
-        {
-            var registration = RegisterInstance(component);
-            registration.InjectInstance = true;
-            return registration;
-        }
-
-        public void RegisterBuildCallback(Action<IObjectResolver> callback) => _callbacks.Add(callback);
 
         public IObjectResolver Build()
         {
             var resolver = new ObjectResolver(_registrations);
-            foreach (var r in _registrations.Where(r => r.InjectInstance)) resolver.Inject(r.Instance);
             resolver.StartEntryPoints();
-            foreach (var callback in _callbacks) callback(resolver);
             return resolver;
         }
     }

@@ -52,11 +52,6 @@ public static class MyTools
             return Mathf.Clamp(value, min, max);
         }
 
-        public static float Clamp(float value, float min, float max)
-        {
-            return Mathf.Clamp(value, min, max);
-        }
-
         public static bool IsInRange(float value, Vector2 range)
         {
             return value >= range.x && value <= range.y;

@@ -153,9 +153,5 @@ namespace GARMERO.Combat
             DoAttack(damageInfo);
             return true;
         }
-
-        public override void OnQuitGame()
-        {
-        }
     }
 }

@@ -195,7 +195,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
     }
 
     /// <summary>
-    /// Returns 1 when the mouse is right of the player and -1 otherwise; an equal x counts as left.
+    /// Returns the recorded side (1 right, -1 left), which takes the mouse's side at most once per TURNCD.
     /// </summary>
     private int GetFace()
     {

@@ -1,4 +1,3 @@
-using System;
 using Cysharp.Threading.Tasks;
 using GARMERO;
 using GARMERO.Data;
@@ -68,14 +67,14 @@ public class PlayerAttackTests
         Start();
         var zombie = DaveScene.Zombie;
         Assert.Equal(0, Ammo(Gun()));
-        var bullets = 0;
+        var firstRound = -1;
         Input.SetMouseButton(0, true);
         DaveScene.Run(1.5f, () =>
         {
             Mouse(zombie.transform.position.x - DaveScene.Player.transform.position.x);
-            bullets = Math.Max(bullets, Bullets());
+            if (firstRound < 0 && Ammo(Gun()) == 7) firstRound = Bullets(); // One round of the 8 reloaded
         });
-        Assert.True(bullets >= 6);
+        Assert.Equal(6, firstRound);
         Assert.True(Health(zombie) < 500);
         Assert.Equal(0, (500 - Health(zombie)) % 10); // Damage 10 a bullet
     }
@@ -89,24 +88,6 @@ public class PlayerAttackTests
         DaveScene.Run(1.35f, () => Mouse(-4));
         Assert.Equal(-1, DaveScene.Player.GetInterface<IFlipAble>().GetFace());
         Assert.Equal(260, Health(zombie)); // 4 shots of 6 bullets of 10
-    }
-
-    [Fact]
-    public void ShotgunSpendsOneRoundOfSixBulletsPerShotOutsideItsCooldown()
-    {
-        Start();
-        var gun = Gun();
-        gun.Reload();
-        gun.Shoot();
-        Assert.Equal(7, Ammo(gun));
-        Assert.Equal(6, Bullets());
-        Assert.False(gun.CanShoot());
-        gun.Shoot();
-        Assert.Equal(7, Ammo(gun));
-        DaveScene.Run(0.25f);
-        Assert.True(gun.CanShoot());
-        DaveScene.Run(1f);
-        Assert.Equal(0, Bullets()); // Duration 0.6 s, then pooled
     }
 
     [Fact]

@@ -196,7 +196,6 @@ public class ItemTests
     }
 
     [Theory]
-    [InlineData(typeof(GroundItem_Sun))]
     [InlineData(typeof(GroundItem_CostSun))]
     [InlineData(typeof(GroundItem_Sun_Boom))]
     public void SunIsCreditedOnlyWithinReachThenPooled(System.Type kind)

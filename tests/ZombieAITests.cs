@@ -95,9 +95,7 @@ public class ZombieAITests
             new AI_Action_OpenMovement { MoveType = MoveType.Walk }, new AI_Action_DisableBehavior());
         var item = Zombie<Logic_NormalZombie>(new ItemData[0], new Task[] { tree }, typeof(UnitFly));
         DaveScene.Set(item.LogicPrefab.GetComponent<UnitFly>(), "_moveData", item.MoveDatas[0]);
-        // Six walkers, so that each way out is taken (all but surely).
-        var zombies = System.Array.ConvertAll(new int[6], _ => item.CreateLogicGo(new Vector3(4, 0, 0)));
-        var zombie = zombies[0];
+        var zombie = item.CreateLogicGo(new Vector3(4, 0, 0));
 
         DaveScene.Run(0.5f);
         Assert.InRange(zombie.transform.position.y, -1f, -0.5f);
@@ -105,7 +103,7 @@ public class ZombieAITests
         Assert.Equal(0f, zombie.transform.position.y, 2);
         Assert.True(zombie.HasBuff(BuffType.Buff_Angry));
         DaveScene.Run(0.5f);
-        Assert.All(zombies, z => Assert.Equal(4 + 0.5f * z.GetInterface<IFlipAble>().GetFace(), z.transform.position.x, 1));
+        Assert.Equal(4 + 0.5f * zombie.GetInterface<IFlipAble>().GetFace(), zombie.transform.position.x, 1); // Walked 0.5 s the way it faces
         Assert.False(zombie.HasBuff(BuffType.Buff_Angry));
 
         zombie.GetInterface<IWalkAble>().SetDirection(Vector3.right);

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 public class DebugTests
@@ -25,27 +24,13 @@ public class DebugTests
     [Fact]
     public void LogsOnlyWhileTurnedOn()
     {
-        var instance = typeof(Debug_M).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        var before = instance.GetValue(null);
-        try
-        {
-            instance.SetValue(null, null);
-            Assert.Equal("", Logged(LogAll));
+        DaveScene.Build(debug: true);
+        var text = Logged(LogAll);
+        Assert.Contains("a", text);
+        Assert.Contains("Warning: b", text);
+        Assert.Contains("Error: c", text);
 
-            var on = ScriptableObject.CreateInstance<Debug_M>();
-            JsonUtility.FromJsonOverwrite("{\"isOpenDebug\":true}", on);
-            on.LoadSetting();
-            var text = Logged(LogAll);
-            Assert.Contains("a", text);
-            Assert.Contains("Warning: b", text);
-            Assert.Contains("Error: c", text);
-
-            ScriptableObject.CreateInstance<Debug_M>().LoadSetting();
-            Assert.Equal("", Logged(LogAll));
-        }
-        finally
-        {
-            instance.SetValue(null, before);
-        }
+        DaveScene.Build(debug: false);
+        Assert.Equal("", Logged(LogAll));
     }
 }

@@ -86,6 +86,9 @@ public class WorldTests
         DaveScene.Run(2.5f);
         var area = new GameObject("LimitArea");
         area.SetActive(false);
+        // Its trigger lies past the camera's spawn range (x up to 20), whose collider would set it off.
+        area.transform.position = new Vector3(21, 0, 0.5f);
+        area.AddComponent<BoxCollider>().isTrigger = true;
         var limit = area.AddComponent<CameraLimmitArea>();
         limit.NewCameraRange = Go("Range", area.transform, typeof(BoxCollider)).GetComponent<BoxCollider>();
         limit.NewCameraRange.transform.position = new Vector3(10, 0, 0);
@@ -97,15 +100,19 @@ public class WorldTests
         limit.LimitDuration = 2;
         limit.Progresses = new();
         area.SetActive(true);
-        Assert.False(limit.LeftWall.gameObject.activeSelf);
         var confiner = Logic_Camera.Instance.GetComponent<CinemachineConfiner>();
         var spawnRange = confiner.m_BoundingVolume;
 
-        area.SendMessage("OnTriggerEnter", DaveScene.Player.GetComponent<BoxCollider>());
-        DaveScene.Run(1.8f);
+        DaveScene.Player.transform.position = new Vector3(19.9f, 0, 0.5f);
+        DaveScene.Run(0.1f);
+        Assert.False(limit.LeftWall.gameObject.activeSelf);
+        Input.SetKey(KeyCode.D, true);
+        DaveScene.Run(0.1f);
+        Input.SetKey(KeyCode.D, false);
+        DaveScene.Run(1.7f);
         Assert.True(limit.LeftWall.gameObject.activeSelf && limit.RightWall.gameObject.activeSelf);
         Assert.Same(limit.NewCameraRange, confiner.m_BoundingVolume);
-        Assert.InRange(Logic_Camera.Instance.transform.position.x, 5, 7.01f);
+        Assert.InRange(Logic_Camera.Instance.transform.position.x, 12.99f, 15);
         limit.RightWall.gameObject.layer = DaveScene.WallLayer;
         DaveScene.Player.transform.position = new Vector3(12.2f, 0, 0);
         Input.SetKey(KeyCode.D, true);

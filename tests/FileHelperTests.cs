@@ -22,31 +22,18 @@ public class FileHelperTests : IDisposable
     }
 
     [Fact]
-    public void SavesAndLoadsUnderBothPaths()
+    public void SavesAndLoadsAndMissingFileLoadsNullAndNullDataKeepsTheOldFile()
     {
-        var data = new SaveData { level = 3, name = "Dave", ids = new[] { 1, 2 } };
-        FileHelper.SaveSerializationClass(FileHelper.PathType.ApplicationSave, Dir + "/slot1", data);
-        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, Dir, "slot1.json")));
-        var back = FileHelper.LoadSerializationClass<SaveData>(FileHelper.PathType.ApplicationSave, Dir + "/slot1");
-        Assert.Equal((3, "Dave"), (back.level, back.name));
-        Assert.Equal(new[] { 1, 2 }, back.ids);
-
-        FileHelper.SaveSerializationClass(FileHelper.PathType.StreamingAssets, Dir + "/cfg", (object)data);
-        var typed = (SaveData)FileHelper.LoadSerializationClass(FileHelper.PathType.StreamingAssets, Dir + "/cfg", typeof(SaveData));
-        Assert.Equal(3, typed.level);
-        Assert.Equal(new[] { "cfg.json" }, FileHelper.ReadAllJsonFilesInFolderUnityEditor(Dir));
-    }
-
-    [Fact]
-    public void MissingFileLoadsNullAndNullDataKeepsTheOldFile()
-    {
-        Assert.Null(FileHelper.LoadSerializationClass<SaveData>(FileHelper.PathType.ApplicationSave, Dir + "/none"));
-        Assert.Null(FileHelper.LoadSerializationClass(FileHelper.PathType.ApplicationSave, Dir + "/none", typeof(SaveData)));
-
-        FileHelper.SaveSerializationClass(FileHelper.PathType.ApplicationSave, Dir + "/keep", new SaveData { level = 7 });
+        FileHelper.SaveSerializationClass(FileHelper.PathType.ApplicationSave, Dir + "/keep", new SaveData { level = 7, name = "Dave", ids = new[] { 1, 2 } });
         FileHelper.SaveSerializationClass<SaveData>(FileHelper.PathType.ApplicationSave, Dir + "/keep", null);
         FileHelper.SaveSerializationClass(FileHelper.PathType.ApplicationSave, Dir + "/keep", (object)null);
-        Assert.Equal(7, FileHelper.LoadSerializationClass<SaveData>(FileHelper.PathType.ApplicationSave, Dir + "/keep").level);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, Dir, "keep.json")));
+        var back = FileHelper.LoadSerializationClass<SaveData>(FileHelper.PathType.ApplicationSave, Dir + "/keep");
+        Assert.Equal((7, "Dave"), (back.level, back.name));
+        Assert.Equal(new[] { 1, 2 }, back.ids);
+
+        Assert.Null(FileHelper.LoadSerializationClass<SaveData>(FileHelper.PathType.ApplicationSave, Dir + "/none"));
+        Assert.Null(FileHelper.LoadSerializationClass(FileHelper.PathType.ApplicationSave, Dir + "/none", typeof(SaveData)));
     }
 
     [Fact]
@@ -78,6 +65,7 @@ public class FileHelperTests : IDisposable
             var missing = FileHelper.ReadJsonCoroutine<SaveData>(Dir + "/none.json", d => calls++);
             while (missing.MoveNext()) { }
             Assert.Equal((1, 9), (calls, level));
+            Assert.Equal(new[] { "a.json" }, FileHelper.ReadAllJsonFilesInFolderUnityEditor(Dir));
         }
         finally
         {

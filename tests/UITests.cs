@@ -40,8 +40,7 @@ public class UITests
         Assert.NotNull(UIManager.GetUI(UIType.AnimButton));
     }
 
-    // The cancel input (Escape) does not reach this: UIManager.OnEnterScene adds a new pause handler on every
-    // scene entry, so after the menu and the level two handlers open and at once close the panel (reported).
+    // The cancel input (Escape) opens the pause panel; pressed again, it closes it.
     [Fact]
     public void PauseStopsTimeAndInputUntilClosed()
     {

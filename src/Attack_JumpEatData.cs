@@ -9,14 +9,14 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "Attack_JumpEatData", menuName = "GameMain/Weapon/" + nameof(Attack_JumpEatData), order = 1)]
 public class Attack_JumpEatData : Attack_MeleeCancleData
 {
-    public readonly SoundData JumpSound;
-    public readonly float JumpTime;
-    public readonly float JumpHight = 7;
-    public readonly float JumpAttackCD = 3;
-    public readonly float JumpAttackBeginDistance = 2;
-    public readonly string JumpAttackAnimation = "tojumpeat";
-    public readonly string CancleJumpAttackAnimation = "nojumpeat";
-    public readonly RayData FindGround;
+    public SoundData JumpSound;
+    public float JumpTime;
+    public float JumpHight = 7;
+    public float JumpAttackCD = 3;
+    public float JumpAttackBeginDistance = 2;
+    public string JumpAttackAnimation = "tojumpeat";
+    public string CancleJumpAttackAnimation = "nojumpeat";
+    public RayData FindGround;
     /// <summary>
     /// Set when a jump starts. A timed action clears it JumpAttackCD seconds after landing.
     /// </summary>

@@ -15,11 +15,11 @@ public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMelee
     /// Holder and weapon are swept together into one trigger, so both ordinary targets and armour
     /// layers can report a hit.
     /// </summary>
-    public readonly TriggerData MeleeTriggerData;
-    public readonly float Force;
-    public readonly BulletImpactRuleData BulletImpactRuleData;
-    public readonly bool HitArmorBack;
-    public readonly string CancleAnimation;
+    public TriggerData MeleeTriggerData;
+    public float Force;
+    public BulletImpactRuleData BulletImpactRuleData;
+    public bool HitArmorBack;
+    public string CancleAnimation;
     Vector3 _attackDiretion = new Vector3();
     /// <summary>
     /// Set when the swing strikes armour. It ends the sweep loop before the attack itself finishes.

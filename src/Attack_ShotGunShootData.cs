@@ -10,11 +10,11 @@ using GARMERO.GameProgress;
 [CreateAssetMenu(fileName = "Attack_ShotGunShootData", menuName = "GameMain/Weapon/Attack/" + nameof(Attack_ShotGunShootData), order = 1)]
 public class Attack_ShotGunShootData : AttackData<Attack_ShotGunShootData>, IShootAble
 {
-    public readonly float ShootCd = 0.2f;
-    public readonly BulletData BulletData;
-    public readonly int UseCount;
-    public readonly int ShootBulletCount = 6;
-    public readonly float UserForce = 1f;
+    public float ShootCd = 0.2f;
+    public BulletData BulletData;
+    public int UseCount;
+    public int ShootBulletCount = 6;
+    public float UserForce = 1f;
     /// <summary>
     /// Absolute Time.time before which no shot fires, not a countdown.
     /// </summary>

@@ -7,10 +7,10 @@ using GARMERO.GameProgress;
 [CreateAssetMenu(fileName = "Attack_SpawnThing", menuName = "GameMain/Weapon/Attack/" + nameof(Attack_SpawnThing), order = 1)]
 public class Attack_SpawnThing : AttackData<Attack_SpawnThing>, IFlowerSkill
 {
-    public readonly LogicSpawner.SpawnType SpawnType;
-    public readonly ItemData SpawnThing;
-    public readonly ItemData CostSun;
-    public readonly int CostAmount = 1;
+    public LogicSpawner.SpawnType SpawnType;
+    public ItemData SpawnThing;
+    public ItemData CostSun;
+    public int CostAmount = 1;
     public override void AttackStart()
     {
         base.AttackStart();

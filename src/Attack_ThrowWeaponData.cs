@@ -13,21 +13,21 @@ public class Attack_ThrowWeaponData : AttackData<Attack_ThrowWeaponData>, ICharg
     /// <summary>
     /// FlyTime is in seconds and caps the flight even if the weapon never hits the ground.
     /// </summary>
-    public readonly float FlyTime = 4;
-    public readonly float FlySpeed = 20;
-    public readonly float Gravity = 9;
-    public readonly float MaxFallSpeed = 300; //最大下落速度
-    public readonly string GroundTriggerPointName = "GroundTriggerPoint";
-    public readonly string AttackTriggerPointName = "AttackTriggerPoint";
-    public readonly TriggerData AttackTrigger;
-    public readonly TriggerData AttackTriggerFindGround3D;
-    public readonly float MaxChargeSpeed = 2;
-    public readonly float Strenth;
-    public readonly BulletImpactRuleData BulletImpactRuleData;
-    public readonly bool IsThrough = true;
+    public float FlyTime = 4;
+    public float FlySpeed = 20;
+    public float Gravity = 9;
+    public float MaxFallSpeed = 300; //最大下落速度
+    public string GroundTriggerPointName = "GroundTriggerPoint";
+    public string AttackTriggerPointName = "AttackTriggerPoint";
+    public TriggerData AttackTrigger;
+    public TriggerData AttackTriggerFindGround3D;
+    public float MaxChargeSpeed = 2;
+    public float Strenth;
+    public BulletImpactRuleData BulletImpactRuleData;
+    public bool IsThrough = true;
     [Range(0f, 1f)]
-    public readonly float ThroughProbilty = 1;
-    public readonly float HitReduceSpeed = 0.1f;
+    public float ThroughProbilty = 1;
+    public float HitReduceSpeed = 0.1f;
     bool _isCancle;
     GameObject _preAttacker;
     float _verticalSpeed; //垂直下降合力速度

@@ -25,7 +25,7 @@ public class Bullet_StreightData : BulletData
     /// <summary>
     /// 射线方向
     /// </summary>
-    public readonly RayData ShootAim;
+    public RayData ShootAim;
     /// <summary>
     /// 随机消失的概率
     /// </summary>
@@ -33,10 +33,10 @@ public class Bullet_StreightData : BulletData
     /// <summary>
     /// 自身受到的击退强度
     /// </summary>
-    public readonly float ShooterForce = 3f;
+    public float ShooterForce = 3f;
     /// <summary>
     /// 攻击感
     /// </summary>
-    public readonly float AttackFrame = 0.1f;
+    public float AttackFrame = 0.1f;
     
 }

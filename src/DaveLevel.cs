@@ -17,9 +17,9 @@ public class DaveLevel : Level
     public GroundLayerData GroundLayerData;
     private UIData_MessageBoxUI _messageBoxShowData;
     [SerializeField] private Sprite _brain;
-    public readonly Vector2 WalkZRange;
-    public readonly Vector3 PlayerSpawnPos;
-    public readonly string Target = "到达终点";
+    public Vector2 WalkZRange;
+    public Vector3 PlayerSpawnPos;
+    public string Target = "到达终点";
     public override async UniTask TriggerLoadedOrders()
     {
         await base.TriggerLoadedOrders();

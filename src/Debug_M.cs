@@ -10,7 +10,7 @@ public class Debug_M : ScriptDataBase
 {
     static Debug_M _instance;
     public static Debug_M Instance => _instance;
-    public readonly bool isOpenDebug;
+    public bool isOpenDebug;
 
     /// <summary>
     /// Registers this asset as the active instance. No messages are logged until this has been

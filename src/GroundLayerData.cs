@@ -60,5 +60,5 @@ public class GroundLayerData : ScriptDataBase
     /// <summary>
     /// Range on the Z axis in which units may walk.
     /// </summary>
-    public readonly Vector2 WalkZRange;
+    public Vector2 WalkZRange;
 }

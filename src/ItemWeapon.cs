@@ -7,7 +7,7 @@ using UnityEngine;
 [CreateAssetMenu( fileName = "ItemWeapon", menuName = "GARMEROFrame/Item/ItemWeapon", order = 1)]
 public class ItemWeapon : ItemEquipment
 {
-    public readonly UnitWeaponData WeaponData;
+    public UnitWeaponData WeaponData;
 
     /// <summary>
     /// Copies the weapon data to the spawned logic, but only if that logic has a UnitWeapon.

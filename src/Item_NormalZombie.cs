@@ -8,9 +8,9 @@ public class Item_NormalZombie : ItemZombie
 {
     public UnitMoveData[] MoveDatas;
     public UnitAiStateMachineData[] AiStateMachine;
-    public readonly GARMERO.Item.ItemData SunData;
-    public readonly int SunAmount;
-    public readonly GARMERO.Item.ItemData[] DropItem;
+    public GARMERO.Item.ItemData SunData;
+    public int SunAmount;
+    public GARMERO.Item.ItemData[] DropItem;
 
     public override void OnLogicShow(GameObject willspawnLogic)
     {

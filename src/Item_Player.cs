@@ -9,7 +9,7 @@ using GARMERO.Item;
 [CreateAssetMenu(fileName = "Item_Player", menuName = "GARMEROFrame/Entity/Item_Player", order = 1)]
 public class Item_Player : SingleItemData
 {
-    public readonly float AutoMoveSpeed = 0.2f;
+    public float AutoMoveSpeed = 0.2f;
     public override GameObject FindDeleteCreateGo()
     {
         var player = base.FindDeleteCreateGo();

@@ -30,9 +30,9 @@ public class LogicCameraData : ScriptDataBase
     /// <summary>
     /// 最大正交尺寸
     /// </summary>
-    public readonly float OrthoSize = 3.4f;
+    public float OrthoSize = 3.4f;
     /// <summary>
     /// 焦点速度
     /// </summary>
-    public readonly float FocosSpeed = 0.1f;
+    public float FocosSpeed = 0.1f;
 }

@@ -8,5 +8,5 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "Logic_Player_D", menuName = "GameMain/Logic/Battle/Logic_Player_D", order = 1)]
 public class Logic_Player_D : ScriptDataBase
 {
-    public readonly ItemEquipment DefaultEquipment;
+    public ItemEquipment DefaultEquipment;
 }

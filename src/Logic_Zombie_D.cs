@@ -8,5 +8,5 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "Logic_Zombie_D", menuName = "GameMain/Logic/Battle/Logic_Zombie_D", order = 1)]
 public class Logic_Zombie_D : ScriptDataBase
 {
-    public readonly ItemData[] DefaultEquipMent;
+    public ItemData[] DefaultEquipMent;
 }

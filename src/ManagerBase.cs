@@ -5,7 +5,7 @@ using VContainer.Unity;
 
 public abstract class ManagerBase : ScriptDataBase
 {
-    public readonly int LoadOrder;
+    public int LoadOrder;
 
 
     public virtual void Build(IContainerBuilder builder)

@@ -11,7 +11,7 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "PlayerBeCatchedBuff", menuName = "GameMain/Buff/PlayerBeCatchedBuff", order = 1)]
 public class PlayerBeCatchedBuff : BuffData
 {
-    public readonly GARMERO.CameraShakeData cameraShakeData;
+    public GARMERO.CameraShakeData cameraShakeData;
 
     public override async UniTask BeginBuff(HolderData holderData)
     {

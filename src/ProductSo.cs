@@ -8,7 +8,7 @@ using GARMERO.GameProgress;
 /// </summary>
 public abstract class ProductSo<T> : ScriptDataBase where T : ScriptDataBase
 {
-    [SerializeField] private readonly ScriptDataBase[] ItemDatas;
+    [SerializeField] private ScriptDataBase[] ItemDatas;
     Dictionary<int, ScriptDataBase> alldatas;
     /// <summary>
     /// Returns null when no entries are configured, when the ID is absent, or when the entry found

@@ -6,7 +6,7 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "SlowMoveBuff", menuName = "GameMain/Buff/SlowMoveBuff", order = 1)]
 public class SlowMoveBuff : BuffData
 {
-    public readonly float SlowSpeed = 0.2f;
+    public float SlowSpeed = 0.2f;
 
     protected override void OnBuffBegin(HolderData holderData)
     {

@@ -23,16 +23,16 @@ public class UIType
 [CreateAssetMenu(fileName = "UIManager", menuName = "GARMEROFrame/Manager/UIManager", order = 1)]
 public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
 {
-    public readonly UIData_MessageBoxUI DefaultMessageBox;
-    public readonly UIData_Tips DefaultTips;
-    public readonly UIData_PauseUI DefaultPause;
-    public readonly UIData_AndroidUI AndroidUI;
-    public readonly UIData SunData;
-    public readonly UIData CoinData;
-    public readonly UIData_BloodShow BloodShow;
-    public readonly UIData ControllInfo;
-    public readonly UIData GameMessage;
-    public readonly UIData AnimButton;
+    public UIData_MessageBoxUI DefaultMessageBox;
+    public UIData_Tips DefaultTips;
+    public UIData_PauseUI DefaultPause;
+    public UIData_AndroidUI AndroidUI;
+    public UIData SunData;
+    public UIData CoinData;
+    public UIData_BloodShow BloodShow;
+    public UIData ControllInfo;
+    public UIData GameMessage;
+    public UIData AnimButton;
     
     [Inject]
     private LevelManager _levelManager;

@@ -8,7 +8,7 @@ public class UnitRushData : ScriptDataBase
 {
     public float rushSpeed;
     public float rushCd;
-    public readonly float RushTime;
-    public readonly string RushLayerName;
+    public float RushTime;
+    public string RushLayerName;
     public string rushAnimation = "rush";
 }

@@ -10,12 +10,12 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "ZombieJumpAttack_Skill", menuName = "Skill/ZombieJumpAttack_Skill", order = 1)]
 public class ZombieJumpAttack_Skill : SkillData
 {
-    public readonly float JumpHeight = 2;
+    public float JumpHeight = 2;
 
     public SoundData JumpSound;
     public float CatchDistance = 0.8f;
     public BuffData BuffData;
-    public readonly string CatchAnimation;
+    public string CatchAnimation;
 
     public override async UniTask UseSkill(CancellationToken cancellationToken, HolderData holderData)
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using GARMERO.GameProgress;
 using GARMERO.Utility;
 using UnityEngine;
@@ -129,18 +128,17 @@ public class UtilityTests
         var factory = ScriptableObject.CreateInstance<ProductSoFlower>();
         Assert.Null(factory.Create(1));
 
-        var items = typeof(ProductSo<ProductSoFlower>).GetField("ItemDatas", BindingFlags.NonPublic | BindingFlags.Instance);
         var flower = ScriptableObject.CreateInstance<ProductSoFlower>();
         flower.ID = 1;
         var other = ScriptableObject.CreateInstance<Debug_M>();
         other.ID = 2;
-        items.SetValue(factory, new ScriptDataBase[] { flower, other });
+        DaveScene.Set(factory, "ItemDatas", new ScriptDataBase[] { flower, other });
         Assert.Same(flower, factory.Create(1));
         Assert.Null(factory.Create(2));
         Assert.Null(factory.Create(3));
 
         var twins = ScriptableObject.CreateInstance<ProductSoFlower>();
-        items.SetValue(twins, new ScriptDataBase[] { flower, flower });
+        DaveScene.Set(twins, "ItemDatas", new ScriptDataBase[] { flower, flower });
         Assert.Throws<ArgumentException>(() => twins.Create(1));
     }
 }

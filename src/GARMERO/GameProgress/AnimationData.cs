@@ -9,9 +9,9 @@ namespace GARMERO.GameProgress
     {
         [SerializeField] private readonly Dictionary<string, SavedAnimation> animationData = new();
 
-        public readonly RuntimeAnimatorController DefaultRuntimeAnimatorController;
+        public RuntimeAnimatorController DefaultRuntimeAnimatorController;
 
-        public readonly string IdleAnimiation = "idle";
+        public string IdleAnimiation = "idle";
 
         /// <summary>
         /// 存储需要添加动画的数据

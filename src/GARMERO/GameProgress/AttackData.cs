@@ -55,30 +55,30 @@ namespace GARMERO.GameProgress
     /// </summary>
     public abstract class AttackData<T> : AttackData where T : ScriptDataBase
     {
-        public readonly CameraShakeData ShakeCameraData;
+        public CameraShakeData ShakeCameraData;
 
-        public readonly FxData[] BeginAttackFx;
-        public readonly SoundData[] BeginAttackSounds;
-        public readonly SpawnFxPosType SpawnFxPosType;
+        public FxData[] BeginAttackFx;
+        public SoundData[] BeginAttackSounds;
+        public SpawnFxPosType SpawnFxPosType;
 
-        public readonly int Damage;
+        public int Damage;
 
-        public readonly BodyPointType AimPoint;
-        public readonly BodyPointType AttackPoint;
-        public readonly BodyPointType HoldPoint;
+        public BodyPointType AimPoint;
+        public BodyPointType AttackPoint;
+        public BodyPointType HoldPoint;
 
         /// <summary>
         /// 我们定义一个参数来控制开始攻击的距离 小于这个数字开始攻击
         /// </summary>
-        public readonly float AttackDistance;
+        public float AttackDistance;
 
         /// <summary>
         /// 控制距离有多少才开始攻击
         /// </summary>
-        public readonly float AttackBeginDistance;
-        public readonly float AttackCD;
-        public readonly string AttackAnimation = "toattack";
-        public readonly string CancleAttackAnimation="noattack";
+        public float AttackBeginDistance;
+        public float AttackCD;
+        public string AttackAnimation = "toattack";
+        public string CancleAttackAnimation="noattack";
         
         public T SelfData;
         protected GameObject holder;

@@ -14,7 +14,7 @@ public class AI_Action_IsGetAttack : Action
     private IGetAttackAble igeGetAttackAble;
     public bool GetAttackIsReturnSuccess = false;
     /// <summary>
-    /// Not reset in OnStart, so after one hit later runs succeed at once.
+    /// Reset in OnStart, so each run waits for a hit of its own.
     /// </summary>
     bool isGetAttack = false;
 
@@ -22,6 +22,7 @@ public class AI_Action_IsGetAttack : Action
     public override void OnStart()
     {
         base.OnStart();
+        isGetAttack = false;
 
         igeGetAttackAble = gameObject.GetInterface<IGetAttackAble>();
         // Subscribed on start and removed in OnEnd, so each start adds exactly one handler.

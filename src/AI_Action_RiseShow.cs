@@ -19,6 +19,7 @@ public class AI_Action_RiseShow : Action
     public override void OnStart()
     {
         base.OnStart();
+        isArrive = false;
 
         _walkAble = gameObject.GetInterface<IWalkAble>();
         _walkAble.DisableMovement();
@@ -34,8 +35,8 @@ public class AI_Action_RiseShow : Action
     {
         if (isArrive)
         {
-            // Returns Inactive, not Success, when the rise ends; OnEnd turns walking back on.
-            return TaskStatus.Inactive;
+            // Succeeds when the rise ends; OnEnd turns walking back on.
+            return TaskStatus.Success;
         }
 
 

@@ -106,7 +106,7 @@ public class Attack_ThrowWeaponData : AttackData<Attack_ThrowWeaponData>, ICharg
         groundTrigger.UnSubTriggerCallBack(OnFindGround);
         trigger.UnSubTriggerCallBack(OnAttack);
         SelfData.AttackTriggerFindGround3D.BackToPool(groundTrigger);
-        SelfData.AttackTriggerFindGround3D.BackToPool(trigger);
+        SelfData.AttackTrigger.BackToPool(trigger);
     }
     /// <summary>
     /// 找到地面后，更改状态

@@ -18,6 +18,10 @@ public class Buff : IReference
     public int Id;
     public string BuffName;
     public BuffAddType BuffAddType;
+    /// <summary>
+    /// Set when the body has ended, so a buff not yet listed is released instead.
+    /// </summary>
+    public bool IsOver;
 
     private HolderData _holderData;
     public GameObject BuffHolder => _holderData.Holder;
@@ -37,7 +41,8 @@ public class Buff : IReference
     
     /// <summary>
     /// Runs the buff's own async body, then removes this buff by id whether the body finished or
-    /// was cancelled, so ending the effect also drops its bookkeeping.
+    /// was cancelled, so ending the effect also drops its bookkeeping; the HolderData goes back to
+    /// its pool only then, so no later buff takes it over while this body still reads it.
     /// </summary>
     private async void BeginBuff(BuffData buffData, HolderData holderHolderData)
     {
@@ -55,7 +60,12 @@ public class Buff : IReference
         catch (OperationCanceledException e)
         {
         }
+        if (Id == id)
+        {
+            IsOver = true;
+        }
         GameEntry.BuffManager?.RemoveBuffById(id);
+        holderHolderData.Release();
     }
 
     public static Buff GetActiveBuff(BuffData buffData, HolderData holderHolderData)
@@ -63,6 +73,7 @@ public class Buff : IReference
         // 创建并配置新Buff
         var newBuff = ReferencePool.Acquire<Buff>();
         newBuff.Id = GetID();
+        newBuff.IsOver = false;
         newBuff._holderData = holderHolderData;
         newBuff.BuffAddType = buffData.BuffAddType;
         // The async body starts before BuffName is set, so BeginBuff must not read BuffName on its
@@ -73,11 +84,11 @@ public class Buff : IReference
     }
 
     /// <summary>
-    /// Called by the reference pool on release; gives the HolderData back to its pool as well.
+    /// Called by the reference pool on release; stops the body, which then gives the HolderData back.
     /// </summary>
     public void Clear()
     {
-        _holderData.Release();
+        _holderData.ResumeCommand = false;
         _holderData = null;
     }
 }

@@ -19,8 +19,8 @@ public static class BuffExtension
     /// <param name="target"></param>
     public static int AddBuff(this GameObject buffolder, BuffData buffData,Action<PlayState> onplaying=null,GameObject target = null)
     {
-        // Each call takes a new pooled HolderData, which goes back to the pool when the Buff is
-        // released.
+        // Each call takes a new pooled HolderData, which goes back to the pool when the Buff's
+        // body ends.
         return GameEntry.BuffManager.AddBuff(buffData,HolderData.Create(buffolder,onplaying,target));
     }
     

@@ -35,6 +35,7 @@ public class BuffManager : ManagerBase<BuffManager>, IBuffManager
     {
         if (buffData == null)
         {
+            holderData?.Release();
             return -1;
         }
 
@@ -65,6 +66,7 @@ public class BuffManager : ManagerBase<BuffManager>, IBuffManager
 
                 default:
                     // 保留现有buff，不添加新buff
+                    holderData.Release();
                     return existingBuff.Id;
             }
         }
@@ -83,6 +85,7 @@ public class BuffManager : ManagerBase<BuffManager>, IBuffManager
         if (!_registeredBuffs.TryGetValue(buffName, out var buffdata))
         {
             Debug_M.Log("没有这个buff:" + buffName);
+            holderData?.Release();
             return -1;
         }
 
@@ -102,9 +105,14 @@ public class BuffManager : ManagerBase<BuffManager>, IBuffManager
 
     async UniTaskVoid AddSkillNextFrame(Buff newBuff, Dictionary<string, List<Buff>> buffs)
     {
-        // Waiting one Update lets the buff body start before it is listed; a buff that ends within
-        // that frame tries to remove itself before it exists and then stays listed.
+        // Waiting one Update lets the buff body start before it is listed; a buff whose body ended
+        // within that frame found nothing to remove, so it is released instead of listed.
         await UniTask.Yield(PlayerLoopTiming.Update);
+        if (newBuff.IsOver)
+        {
+            ReferencePool.Release(newBuff);
+            return;
+        }
         Debug_M.Log($"buffs:{buffs == null}");
         if (!buffs.ContainsKey(newBuff.BuffName))
         {

@@ -58,10 +58,6 @@ public abstract class StateMatchineBase : StateMachineBehaviour
         {
             isEnter = true;
             OnEnter(animator, stateInfo, layerIndex);
-            if (isRunOnce && (!RunOnce_isRun))
-            {
-                RunOnce_isRun = true;
-            }
         }
 
 
@@ -113,10 +109,9 @@ public abstract class StateMatchineBase : StateMachineBehaviour
             if (isInTransition == false || IncludeEnterTranslation)
             {
                 // Run-once enters as soon as the start is passed, even if the end is also passed,
-                // so a narrow window missed between ticks still fires.
+                // so a narrow window missed between ticks still fires; its one update follows.
                 if ((isRunOnce && !RunOnce_isRun && normalizedTime >= currentUpdateRange.x))
                 {
-                    RunOnce_isRun = true;
                     isEnter = true;
                     OnEnter(animator, stateInfo, layerIndex);
 

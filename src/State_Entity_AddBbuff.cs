@@ -3,8 +3,8 @@ using GARMERO.GameProgress;
 using UnityEngine;
 
 /// <summary>
-/// Adds the buff on enter and removes the same buff on end, so the buff lasts only as long as the
-/// state.
+/// Adds the buff on enter and removes the same buff on end, or on exit when the state is left
+/// first, so the buff lasts only as long as the state.
 /// </summary>
 public class State_Entity_AddBbuff : StateMatchineBase
 {
@@ -21,6 +21,12 @@ public class State_Entity_AddBbuff : StateMatchineBase
         base.OnEnd(animator, stateInfo, layerIndex);
         _gameObject.RemoveBuff(BuffData);
 
+    }
+
+    public override void OnExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        base.OnExit(animator, stateInfo, layerIndex);
+        _gameObject.RemoveBuff(BuffData);
     }
 
 }

@@ -66,17 +66,22 @@ public class TimeLineManager : ManagerBase<TimeLineManager>
         float nowUnscaleTime = Time.unscaledTime;
         if (actions == null)
         { return; }
-        // Walking backwards lets RemoveAt run in the loop without skipping elements. Actions added
-        // by callbacks during the pass are not visited until the next tick.
-        for (int i = actions.Count - 1; i >= 0; i--)
+        // The pass walks a copy backwards, so a callback may add or kill actions; one killed during
+        // the pass is skipped, and one added is not visited until the next tick.
+        var pass = actions.ToArray();
+        for (int i = pass.Length - 1; i >= 0; i--)
         {
-            TimeAction action = actions[i];
+            TimeAction action = pass[i];
+            if (!actions.Contains(action))
+            {
+                continue;
+            }
             // Completes when the chosen clock reaches BeginTime + DurationTime, e.g. begin 10 with
             // duration 2 completes on the first tick at or after 12. The complete action runs
             // before KillAction.
             if ((action.IsNoScale ? nowUnscaleTime : nowtime) >= action.BeginTime + action.DurationTime)
             {
-                actions.RemoveAt(i);
+                actions.Remove(action);
                 action.CompalateAction?.Invoke();
                 actionsToRemove.Add(action);
             }

@@ -64,15 +64,14 @@ using VContainer.Unity;
    
         public ActiveItemData RemoveByIndex(int index)
         {
-            // A successful removal returns null here, and the removed item is returned only when
-            // the removal reports failure.
+            // A successful removal returns the removed item; a failed one returns null.
             if (_bag.RemovedItemAt(index, out ActiveItemData removedData))
             {
-                return null;
+                return removedData;
             }
             else
             {
-                return removedData;
+                return null;
             }
         }
 

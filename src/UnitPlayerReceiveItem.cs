@@ -141,8 +141,9 @@ public class UnitPlayerReceiveItem : UnitBase, IReceive<ActiveItemData>
             }
         }
 
-        // A failed append sends the created object back to the pool.
-        if (!success)
+        // A failed append sends the created object back to the pool; an item that made none stays
+        // in the bag only.
+        if (!success && thingObj != null)
         {
             //添加失败
             thingObj.ToolEquipment().BackToPool();

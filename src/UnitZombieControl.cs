@@ -84,6 +84,7 @@ public class UnitZombieControl : UnitBase, IZombieLimbControl,InterfaceRender.IS
     public override void Hide()
     {
         HideAllLimb();
+        gameObject.TryGetInterfaceRunAction<IDieAble>(idie => idie.OnDie -= OnDie);
     }
 
     public virtual void OnDie(DamageInfo damageInfo)

@@ -229,7 +229,7 @@ namespace GARMERO.GameProgress
                 // Without a target, no fx is spawned, but the sound still plays.
                 if (iHaveTarget.GetTarget() != null)
                 {
-                    BeginAttackFx.PlayFxes(iHaveTarget.GetTarget().transform.position, direction, AttackPointTra);
+                    data.BeginAttackFx.PlayFxes(iHaveTarget.GetTarget().transform.position, direction, AttackPointTra);
                 }
 
                 data.BeginAttackSounds.PlaySounds(AttackPointTra.position, 1, holder);

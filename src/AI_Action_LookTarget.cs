@@ -33,7 +33,7 @@ public class AI_Action_LookTarget : Action
         _moveAble = gameObject.GetInterface<IFlipAble>();
         _dieAble = gameObject.GetInterface<IDieAble>();
         SpawnTrigger();
-        // On death the trigger goes back to the pool; OnEnd still unsubscribes the callback.
+        // On death the trigger goes back to the pool; OnEnd hands it back too and unsubscribes.
         _dieAble.OnDie += Ondie;
     }
 
@@ -82,9 +82,12 @@ public class AI_Action_LookTarget : Action
     public override void OnEnd()
     {
         base.OnEnd();
+        _dieAble.OnDie -= Ondie;
         if (triggerObj != null)
         {
             triggerObj.UnSubTriggerCallBack(OnTrigger);
+            triggerData.BackToPool(triggerObj);
+            triggerObj = null;
         }
 
     }

@@ -45,12 +45,12 @@ public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMelee
         Attacking().Forget();
     }
     /// <summary>
-    /// The x component is negated, so the shake pushes the opposite way horizontally from the swing
-    /// direction while y and z are kept.
+    /// The x component is negated, so the shake pushes the opposite way horizontally from this
+    /// swing's direction while y and z are kept.
     /// </summary>
     protected override void ShakeCamera()
     {
-        var direction = _attackDiretion;
+        var direction = AttackPointTra.position - HoldPointTra.position;
         LogicSingleton<Logic_Camera>.Instance.ShakeCamera_ChangeValue(ShakeCameraData, 0, new Vector3(-direction.x, direction.y, direction.z));
     }
     /// <summary>
@@ -71,22 +71,28 @@ public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMelee
         //用于生成攻击击中效果的
         trigger.SubTriggerCallBack(OnHit);
         _beforeMeleePos = HoldPointTra.transform.position;
-        // Cancellation by the token makes Yield throw, which skips the unsubscribe and pool return
-        // below. Only the flag checks reach them.
-        while (!isCancle && isAttacking && GlobalCancel.GetNotCancle(GlobalCancel.TockenType.Bullet))
+        // Cancellation by the token makes Yield throw; the unsubscribe and pool return below run
+        // on that path too.
+        try
         {
-            _attackDiretion = AttackPointTra.transform.position - HoldPointTra.transform.transform.position;
-            pointDir = _attackDiretion.normalized;
-            trigger.GetGameObject().transform.position = HoldPointTra.transform.position;
-            trigger.GetGameObject().transform.rotation = MyTools.Angle.RotateToDirection(trigger.GetGameObject().transform.rotation,pointDir);
-            // This records the tip position of the previous step, so OnTriggerTarget can get the
-            // swing's travel direction.
-            _beforeMeleePos = AttackPointTra.transform.position;
-            await UniTask.Yield(PlayerLoopTiming.FixedUpdate, GlobalCancel.GetTocken(GlobalCancel.TockenType.Bullet));
+            while (!isCancle && isAttacking && GlobalCancel.GetNotCancle(GlobalCancel.TockenType.Bullet))
+            {
+                _attackDiretion = AttackPointTra.transform.position - HoldPointTra.transform.transform.position;
+                pointDir = _attackDiretion.normalized;
+                trigger.GetGameObject().transform.position = HoldPointTra.transform.position;
+                trigger.GetGameObject().transform.rotation = MyTools.Angle.RotateToDirection(trigger.GetGameObject().transform.rotation,pointDir);
+                // This records the tip position of the previous step, so OnTriggerTarget can get the
+                // swing's travel direction.
+                _beforeMeleePos = AttackPointTra.transform.position;
+                await UniTask.Yield(PlayerLoopTiming.FixedUpdate, GlobalCancel.GetTocken(GlobalCancel.TockenType.Bullet));
+            }
         }
-        trigger.UnSubTriggerCallBack(OnTriggerTarget);
-        trigger.UnSubTriggerCallBack(OnHit);
-        SelfData.MeleeTriggerData.BackToPool(trigger);
+        finally
+        {
+            trigger.UnSubTriggerCallBack(OnTriggerTarget);
+            trigger.UnSubTriggerCallBack(OnHit);
+            SelfData.MeleeTriggerData.BackToPool(trigger);
+        }
     }
 
     void OnTriggerTarget(GameObject hit)

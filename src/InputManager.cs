@@ -149,12 +149,12 @@ public class InputManager : ManagerBase<InputManager>,IInputManager, IInterface
             {
                 var pos = PlayerInput.MousePos;
 
-                return cam.ScreenToWorldPoint(new Vector3(pos.x, pos.y, cam.nearClipPlane));
+                _beforeShootPosition = cam.ScreenToWorldPoint(new Vector3(pos.x, pos.y, cam.nearClipPlane));
+                return _beforeShootPosition;
             }
             else
             {
-                // Once UI input is off, this returns _beforeShootPosition, which nothing in this
-                // class writes, so it stays at the zero vector.
+                // Once UI input is off, this returns _beforeShootPosition, the last position found.
                 return _beforeShootPosition;
             }
         }

@@ -68,6 +68,7 @@ public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera
 
     protected override void OnHide()
     {
+        TriggerData.BackToPool(_triggerObj);
         if(_cameraRange != null)
         {
             GameEntry.ObjectPoolManager.BackToPool(_cameraRange.gameObject);

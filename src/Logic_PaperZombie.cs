@@ -66,5 +66,6 @@ public class Logic_PaperZombie : Logic_Zombie
     protected override void OnHide()
     {
         EyeLine.SetActive(false);
+        _armorSlots.OnOrderUnEquip -= Angry;
     }
 }

@@ -46,12 +46,12 @@ public class Logic_StreightBullet : Logic_BulletBase,IBulletOnHit,IBulletShootPo
         _streightData = (Bullet_StreightData)bulletData;
     }
     /// <summary>
-    /// The base starts the fly task before the position is set. SetPoint must have supplied the
-    /// shoot point before this call.
+    /// The position is set before the base starts the fly task, whose first step runs at once.
+    /// SetPoint must have supplied the shoot point before this call.
     /// </summary>
     public override void BeginFly(GameObject shooter) {
-        base.BeginFly(shooter);
         transform.position = _shootPos.position;
+        base.BeginFly(shooter);
     }
     protected override async UniTask FlyingStrategy()
     {

@@ -48,6 +48,7 @@ public class Logic_SunFlower : Logic_Flower
     protected override void OnShow()
     {
         base.OnShow();
+        isEnter = false;
 
         // The first interval is random within SpawnIntervel, with x as minimum and y as maximum;
         // the 100000 duration keeps the action repeating while the flower is shown.

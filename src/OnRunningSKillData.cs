@@ -22,15 +22,17 @@ public class OnRunningSKillData : IReference
 
     private async UniTask BeginSkill(CancellationToken cancellationToken, HolderData skillHolderHolderData, SkillData skillData)
     {
+        // The holder is stored before the null check, so Clear releases it for a null skill too.
+        _SkillHolderData = skillHolderHolderData;
+        var id = Id;
         if (skillData == null)
         {
+            // Nothing runs; the skill waits a frame for UseSkill to list it, then removes itself.
+            await UniTask.Yield();
+            GameEntry.SkillManager.RemoveSkillById(id);
             return;
         }
 
-        // The holder is stored only after the null check, so a null skill leaves it unset and
-        // Clear would then dereference null.
-        _SkillHolderData = skillHolderHolderData;
-        var id = Id;
         try
         {
             await skillData.UseSkill(cancellationToken, skillHolderHolderData);

@@ -40,24 +40,34 @@ public class PlayerBeCatchedBuff : BuffData
         float nextRun = GetNextCDTime();
         float overTime = GetOverTime();
         // Ends on timeout or when ResumeCommand turns false; PlayState.End is still invoked on
-        // either path.
-        while (Time.time < overTime && holderData.ResumeCommand)
+        // either path, and input not yet freed is freed on every path, cancellation included.
+        try
         {
-            if (Time.time > nextRun)
+            while (Time.time < overTime && holderData.ResumeCommand)
             {
-                holderData.OnPlaying?.Invoke(PlayState.Running);
-                // Example: with Duration 2 and BeginTime 10, input is freed on the first tick at
-                // or after time 11; isLag keeps it from being set again.
-                if ((Time.time - holderData.BeginTime) / Duration >= 0.5f && !isLag)
+                if (Time.time > nextRun)
                 {
-                    isLag = true;
-                    GameEntry.InputManager.SetPlayerInputEnable(ControllerState.Free);
+                    holderData.OnPlaying?.Invoke(PlayState.Running);
+                    // Example: with Duration 2 and BeginTime 10, input is freed on the first tick at
+                    // or after time 11; isLag keeps it from being set again.
+                    if ((Time.time - holderData.BeginTime) / Duration >= 0.5f && !isLag)
+                    {
+                        isLag = true;
+                        GameEntry.InputManager.SetPlayerInputEnable(ControllerState.Free);
+                    }
+
+                    nextRun = GetNextCDTime();
                 }
 
-                nextRun = GetNextCDTime();
+                await UniTask.Yield(PlayerLoopTiming.TimeUpdate, GlobalCancel.GetTocken(GlobalCancel.TockenType.Buff));
             }
-
-            await UniTask.Yield(PlayerLoopTiming.TimeUpdate, GlobalCancel.GetTocken(GlobalCancel.TockenType.Buff));
+        }
+        finally
+        {
+            if (!isLag)
+            {
+                GameEntry.InputManager.SetPlayerInputEnable(ControllerState.Free);
+            }
         }
 
         holderData.OnPlaying?.Invoke(PlayState.End);

@@ -76,7 +76,10 @@ public class State_Player_Upper_OrderAttackWave : StateMatchinePlayAnimationBase
             if (_animator.GetCurrentAnimatorStateInfo(SelfLayer).normalizedTime >=
                 _prograssEvents[i].normalizedTime)
             {
-                ItgPlayAnimation.PlayAnimation(_prograssEvents[i].trigger_animation);
+                if (ItgPlayAnimation != null)
+                {
+                    ItgPlayAnimation.PlayAnimation(_prograssEvents[i].trigger_animation);
+                }
                 break;
             }
         }

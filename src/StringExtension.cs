@@ -113,11 +113,12 @@ public static class StringExtension
     // 字符串转化为向量
     public static Vector3 ToVector3(this string str)
     {
-        // float.Parse uses the current culture here, unlike the tuple parsers; extra components
-        // beyond three are ignored.
+        // Parsed with the invariant culture, like the tuple parsers; extra components beyond three
+        // are ignored.
         str = str.Replace("(", "").Replace(")", "").Replace("Vector3", "");
         string[] components = str.Split(',');
-        return new Vector3(float.Parse(components[0]), float.Parse(components[1]), float.Parse(components[2]));
+        var culture = System.Globalization.CultureInfo.InvariantCulture;
+        return new Vector3(float.Parse(components[0], culture), float.Parse(components[1], culture), float.Parse(components[2], culture));
     }
     // 字符串转化为向量Int
     public static Vector3Int ToVector3Int(this string str)

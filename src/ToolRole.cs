@@ -124,7 +124,7 @@ public static class ToolRoleExtension
 
             return true;
         }
-        return true;
+        return false;
     }
 
     /// <summary>

@@ -29,20 +29,25 @@ public class TransformDeltaFx_D : FxData
         fxInstance.SetActive(true);
         // The loop also stops if the instance is destroyed or deactivated, or if Fx cancellation
         // is signalled.
-        while (fxInstance != null && Time.time <= nextTime && fxInstance.activeInHierarchy && GlobalCancel.GetNotCancle(GlobalCancel.TockenType.Fx))
+        try
         {
-            // Time goes from 0 to 1; for example, Duration 2 with 0.5 seconds left gives 0.75.
-            var timeParam =  1 - (nextTime - Time.time) / Duration;
-            fxInstance.transform.position = Vector3.Lerp(startPosition, startPosition + EndOffsePos, timeParam);
-            fxInstance.transform.localScale = Vector3.Lerp(defaultScale, Vector3.one * EndScale, timeParam);
-            fxInstance.transform.eulerAngles = Vector3.Lerp(startRotation, startRotation + EndEuler, timeParam);
-            alhpa.color = alhpa.color.SetAlpha(Mathf.Lerp(defaultColor.a, EndAlpha, timeParam));
-            await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken(GlobalCancel.TockenType.Fx));
+            while (fxInstance != null && Time.time <= nextTime && fxInstance.activeInHierarchy && GlobalCancel.GetNotCancle(GlobalCancel.TockenType.Fx))
+            {
+                // Time goes from 0 to 1; for example, Duration 2 with 0.5 seconds left gives 0.75.
+                var timeParam =  1 - (nextTime - Time.time) / Duration;
+                fxInstance.transform.position = Vector3.Lerp(startPosition, startPosition + EndOffsePos, timeParam);
+                fxInstance.transform.localScale = Vector3.Lerp(defaultScale, Vector3.one * EndScale, timeParam);
+                fxInstance.transform.eulerAngles = Vector3.Lerp(startRotation, startRotation + EndEuler, timeParam);
+                alhpa.color = alhpa.color.SetAlpha(Mathf.Lerp(defaultColor.a, EndAlpha, timeParam));
+                await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken(GlobalCancel.TockenType.Fx));
+            }
         }
-
-        // Scale and colour go back to their start values, so the pooled instance can be reused;
-        // position and rotation are not reset.
-        fxInstance.transform.localScale = defaultScale;
-        alhpa.color = defaultColor;
+        finally
+        {
+            // Scale and colour go back to their start values, also when cancelled, so the pooled
+            // instance can be reused; position and rotation are not reset.
+            fxInstance.transform.localScale = defaultScale;
+            alhpa.color = defaultColor;
+        }
     }
 }

@@ -77,7 +77,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
         }
         catch (Exception e)
         {
-            Debug_M.Log("不支持的设备");
+            Debug_M.LogErr(e.ToString());
         }
     }
 
@@ -136,9 +136,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                 re = SunData.SpawnUI(uiActiveData);
                 break;
             case UIType.PlayerBloodShow:
-                // PlayerBloodShow and CoinData are gated by the ControllInfo scene flags, not by
-                // their own.
-                if (!ControllInfo.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
+                if (!BloodShow.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
                 {
                     return;
                 }
@@ -154,7 +152,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                 re = ControllInfo.SpawnUI(uiActiveData);
                 break;
             case UIType.CoinData:
-                if (!ControllInfo.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
+                if (!CoinData.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
                 {
                     return;
                 }
@@ -270,8 +268,8 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
     public override void Tick()
     {
         base.Tick();
-        // Pressing K opens a test message box.
-        if (Input.GetKeyDown(KeyCode.K))
+        // Pressing K opens a test message box, only while debugging is on.
+        if (Debug_M.IsDebug && Input.GetKeyDown(KeyCode.K))
         {
             Debug_M.Log("ui ShowMessageBox");
             string str = "你好";

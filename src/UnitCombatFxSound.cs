@@ -96,7 +96,7 @@ public class UnitCombatFxSound : UnitBase
 
     void OnGetAttackAnimation(IPlayAnimation animation)
     {
-        if (combatData.OnDieAnimation != null && combatData.OnGetAttackAnimation.Length>0)
+        if (combatData.OnGetAttackAnimation != null && combatData.OnGetAttackAnimation.Length>0)
         {
             animation.PlayAnimation(combatData.OnGetAttackAnimation);
         }

@@ -97,5 +97,6 @@ public class UnitHealthState :UnitBase,IHealthState
 
     public override void Hide()
     {
+        ihealth.CurrentHealth.OnValueChanged -= HealthChange;
     }
 }

@@ -61,9 +61,11 @@ public class UnitShadow : UnitBase, IShadow,IUnitMini
         stopFollow = false;
         isInWater = false;
 
-        // _iDieAble is only assigned when the GameObject provides IDieAble, and it is used here
-        // without a null check.
-        _iDieAble.OnDie += CloseShadowAction;
+        // _iDieAble is only assigned when the GameObject provides IDieAble.
+        if (_iDieAble != null)
+        {
+            _iDieAble.OnDie += CloseShadowAction;
+        }
 
         // A separate water trigger reports when the unit enters or leaves water.
         waterTrigger=shadowData.waterTriggerData.CreateTrigger(bodyBottom.position,1,null,gameObject.name+":waterTrigger");
@@ -94,7 +96,10 @@ public class UnitShadow : UnitBase, IShadow,IUnitMini
     {
         ShowShadow(false);
         isInWater = false;
-        _iDieAble.OnDie -= CloseShadowAction;
+        if (_iDieAble != null)
+        {
+            _iDieAble.OnDie -= CloseShadowAction;
+        }
         waterTrigger.UnSubTriggerCallBack(OnInWater);
         waterTrigger.UnSubExitTriggerCallBack(OnExitWater);
 
@@ -216,8 +221,9 @@ public class UnitShadow : UnitBase, IShadow,IUnitMini
         if (shadowData.RayData.Shoot3DGetNear(this.bodyBottom.position, out RayHitData rayHitData))
         {
             // FlipCenter is multiplied by the facing value, so the offset mirrors when the unit
-            // turns around.
-            var finalPos = rayHitData.HitPoint + shadowData.FlipCenter * (_faceAble.GetFace());
+            // turns around; a unit that can't face counts as facing right.
+            var face = _faceAble != null ? _faceAble.GetFace() : 1;
+            var finalPos = rayHitData.HitPoint + shadowData.FlipCenter * face;
 
             waterTrigger.GetGameObject().transform.position=transform.position;
             shadowObj.transform.position = finalPos;
@@ -226,7 +232,7 @@ public class UnitShadow : UnitBase, IShadow,IUnitMini
             if (inwaterFx != null)
             {
                 // The x offset is mirrored by facing. The y and z offsets are fixed.
-                inwaterFx.transform.position = finalPos+new Vector3(shadowData.inWaterFxOffsetPos.x*_faceAble.GetFace(),shadowData.inWaterFxOffsetPos.y,shadowData.inWaterFxOffsetPos.z);
+                inwaterFx.transform.position = finalPos+new Vector3(shadowData.inWaterFxOffsetPos.x*face,shadowData.inWaterFxOffsetPos.y,shadowData.inWaterFxOffsetPos.z);
             }
         }
         else
@@ -251,10 +257,14 @@ public class UnitShadow : UnitBase, IShadow,IUnitMini
             if (openShadow)
             {
                 // Even when showing is requested, the shadow stays hidden while the unit is in
-                // water.
+                // water, where the in-water effect shows again instead.
                 if (isInWater)
                 {
                     shadowObj.SetActive(false);
+                    if (inwaterFx != null)
+                    {
+                        inwaterFx.SetActive(true);
+                    }
                 }
                 else
                 {

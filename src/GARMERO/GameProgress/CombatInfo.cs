@@ -64,8 +64,8 @@ namespace GARMERO.GameProgress
         }
 
         /// <summary>
-        /// The event fires only for a target not already listed; the target is put first each time,
-        /// so it becomes the current one (null drops the target).
+        /// The event fires only for a target not already listed; the target is moved first each
+        /// time, so it becomes the current one (null drops the target) and is listed once.
         /// </summary>
         public void SetTarget(GameObject target)
         {
@@ -73,6 +73,7 @@ namespace GARMERO.GameProgress
             {
                 OnTargetChanged?.Invoke(target);
             }
+            Targets.Remove(target);
             Targets.Insert(0, target);
         }
     }

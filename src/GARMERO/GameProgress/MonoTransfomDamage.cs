@@ -16,8 +16,19 @@ namespace GARMERO.GameProgress
         private IDieAble _dieAble;
         private IGetAttackAble _getAttackAble;
 
-        public event Action<DamageInfo> OnDie;
-        public event Action<DamageInfo> OnGetAttack;
+        /// <summary>
+        /// Subscribing here subscribes to the parent's event, which raises it.
+        /// </summary>
+        public event Action<DamageInfo> OnDie
+        {
+            add => _dieAble.OnDie += value;
+            remove => _dieAble.OnDie -= value;
+        }
+        public event Action<DamageInfo> OnGetAttack
+        {
+            add => _getAttackAble.OnGetAttack += value;
+            remove => _getAttackAble.OnGetAttack -= value;
+        }
 
         /// <summary>
         /// Parent must be assigned in the inspector; every member below reads these fields and

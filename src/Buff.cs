@@ -84,11 +84,15 @@ public class Buff : IReference
     }
 
     /// <summary>
-    /// Called by the reference pool on release; stops the body, which then gives the HolderData back.
+    /// Called by the reference pool on release; stops a body still running, which then gives the
+    /// HolderData back.
     /// </summary>
     public void Clear()
     {
-        _holderData.ResumeCommand = false;
+        if (!IsOver)
+        {
+            _holderData.ResumeCommand = false;
+        }
         _holderData = null;
     }
 }

@@ -55,6 +55,21 @@ public class BuffSkillTests
         Assert.True(buffs.HasBuff(player, "Timed"));
         DaveScene.Run(0.7f);
         Assert.False(buffs.HasBuff(player, "Timed") || buffs.GetBuffData().ContainsKey(timed));
+
+        // A body done within its first frame is not listed.
+        var instant = player.AddBuff(Buff<BuffData>("Instant", duration: 0));
+        DaveScene.Run(0.1f);
+        Assert.False(buffs.HasBuff(player, "Instant") || buffs.GetBuffData().ContainsKey(instant));
+
+        // The refreshed body stops without running on the holder data of the buff added next.
+        var refreshed = Buff<BuffData>("Refreshed");
+        player.AddBuff(refreshed);
+        DaveScene.Run(0.1f);
+        player.AddBuff(refreshed);
+        var steps = new List<PlayState>();
+        player.AddBuff(Buff<BuffData>("Long", duration: 5), steps.Add);
+        DaveScene.Run(2);
+        Assert.DoesNotContain(PlayState.End, steps);
     }
 
     [Theory]
@@ -72,6 +87,12 @@ public class BuffSkillTests
         Assert.False(InputManager.Instance.PlayerInput.PlayerEnabled);
         // The grab first lags the game (1.3 s at lower speed), then runs its duration.
         DaveScene.Run(2.5f);
+        Assert.True(InputManager.Instance.PlayerInput.PlayerEnabled);
+        // Removed while input is closed, the buff still opens it.
+        player.AddBuff(data);
+        DaveScene.Run(0.3f);
+        player.RemoveBuff(data);
+        DaveScene.Run(1.5f);
         Assert.True(InputManager.Instance.PlayerInput.PlayerEnabled);
     }
 

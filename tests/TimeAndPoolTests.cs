@@ -46,6 +46,14 @@ public class TimeAndPoolTests
         DaveScene.Run(0.75f);
         Assert.Equal(new[] { "killed", "unscaled", "done", "kill" }, log);
         Assert.Equal(4, updates);
+
+        // A complete that kills an action listed before it leaves the pass going on: the other
+        // timer due in that frame completes in it.
+        TimeLineManager.AddTimingAction(0.2f, () => log.Add("other"));
+        var first = TimeLineManager.AddTimingAction(5, () => log.Add("never"), killAction: () => log.Add("first killed"));
+        TimeLineManager.AddTimingAction(0.2f, () => TimeLineManager.KillTimingAction(first));
+        DaveScene.Run(0.3f, () => Assert.Equal(log.Contains("first killed"), log.Contains("other")));
+        Assert.Equal(new[] { "killed", "unscaled", "done", "kill", "first killed", "other" }, log);
     }
 
     [Fact]

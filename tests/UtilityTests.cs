@@ -26,6 +26,16 @@ public class UtilityTests
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Assert.True("(1.5, 2, 3, 4)".ToVector3() == new Vector3(1.5f, 2, 3));
         Assert.Equal(new Vector3Int(1, -2, 3), "Vector3(1, -2, 3)".ToVector3Int());
+        // Read the same on a machine whose culture writes 1,5.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.True("(1.5, 2.25, 3)".ToVector3() == new Vector3(1.5f, 2.25f, 3));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
     }
 
     [Fact]

@@ -77,6 +77,14 @@ public class WorldTests
         zombie.GetComponentInChildren<Animator>().Play("roar");
         DaveScene.Run(0.05f);
         Assert.NotEqual(still, camera.position);
+
+        // Each level restart shows a fresh camera; the hidden one hands its shelter trigger back.
+        for (var i = 0; i < 2; i++)
+        {
+            LevelManager.Instance.Restart();
+            DaveScene.Run(0.5f);
+        }
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "FindShelterTrigger" && t.gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -169,6 +177,12 @@ public class WorldTests
         MoveTo(9);
         Assert.False(shadow.activeSelf);
         Assert.True(Shown("Ripple(Clone)"));
+        // A pause in the water hides the ripple; the resume shows it again.
+        var logic = zombie.GetComponent<Logic>();
+        logic.Pause();
+        Assert.False(Shown("Ripple(Clone)"));
+        logic.Resume();
+        Assert.True(Shown("Ripple(Clone)"));
         MoveTo(4);
         Assert.True(shadow.activeSelf);
         Assert.False(Shown("Ripple(Clone)"));
@@ -177,10 +191,49 @@ public class WorldTests
         MoveTo(5);
         Assert.False(shadow.activeSelf);
 
+        // A flier that can neither die nor turn shows its shadow too, and it follows the flight.
+        var bird = Go("Bird", Prefabs, typeof(Logic), typeof(UnitBodyPoint), typeof(UnitFly), typeof(UnitShadow));
+        Go("Bottom", bird.transform);
+        DaveScene.Set(bird.GetComponent<UnitFly>(), "_moveData", DaveScene.Asset<UnitMoveData>("BirdMove", ("MaxMoveSpeed", 6f)));
+        DaveScene.Set(bird.GetComponent<UnitShadow>(), "shadowData", shadowData);
+        bird = ManagerBase<LogicManager>.Instance.ShowLogic(shadowData, bird, new Vector3(0, 2, 1));
+        var fly = bird.GetComponent<UnitFly>();
+        fly.SetDirection(Vector3.right);
+        fly.EnableMovement();
+        DaveScene.Run(0.5f);
+        Assert.Equal(new Vector3(bird.transform.position.x, 0, 1), bird.transform.Find(bird.name).position);
+        Assert.True(bird.transform.position.x > 2.5f);
+
         var sprite = new GameObject("Prop", typeof(SpriteRenderer));
         sprite.transform.position = new Vector3(0, 0, 1.5f);
         sprite.AddComponent<UnitSortingOrderSet>();
         Assert.Equal(-150, sprite.GetComponent<SpriteRenderer>().sortingOrder);
+    }
+
+    [Fact]
+    public void ANarrowWindowStillUpdatesOnceAndALeftStateTakesItsBuffAlong()
+    {
+        DaveScene.Build(debug: false);
+        DaveScene.Run(0.5f);
+        var charge = ScriptableObject.CreateInstance<State_Player_ChargeNoAttackTime>();
+        DaveScene.Set(charge, "updateRange", new Vector2(0.5f, 0.51f));
+        var roar = ScriptableObject.CreateInstance<State_Entity_AddBbuff>();
+        roar.BuffData = DaveScene.Asset<BuffData>("Rage", ("Duration", 100f));
+        var zombie = Actor(new Vector3(3, 0, 0), _ => { }, ("charge", 0.5f, charge), ("roar", 1f, roar));
+        var animator = zombie.GetComponentInChildren<Animator>();
+
+        // A window this narrow runs once: its one update still adds a frame's time.
+        animator.Play("charge");
+        DaveScene.Run(0.6f);
+        Assert.Equal(1 / 60f, animator.GetFloat("noattacktime"), 4);
+
+        animator.Play("roar");
+        DaveScene.Run(0.2f);
+        Assert.True(BuffManager.Instance.HasBuff(zombie, "Rage"));
+        // Left before its end, the state still removes its buff.
+        animator.Play("idle");
+        DaveScene.Run(0.1f);
+        Assert.False(BuffManager.Instance.HasBuff(zombie, "Rage"));
     }
 
     [Fact]

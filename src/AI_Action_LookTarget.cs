@@ -33,13 +33,15 @@ public class AI_Action_LookTarget : Action
         _moveAble = gameObject.GetInterface<IFlipAble>();
         _dieAble = gameObject.GetInterface<IDieAble>();
         SpawnTrigger();
-        // On death the trigger goes back to the pool; OnEnd hands it back too and unsubscribes.
+        // On death the trigger goes back to the pool and is let go; OnEnd hands back one still held
+        // and unsubscribes.
         _dieAble.OnDie += Ondie;
     }
 
     private void Ondie(DamageInfo damageInfo)
     {
         triggerData.BackToPool(triggerObj);
+        triggerObj = null;
     }
 
     public override TaskStatus OnUpdate()

@@ -113,4 +113,40 @@ public class ZombieAITests
         Assert.Equal(x, zombie.transform.position.x);
         Assert.Equal(1f, zombie.transform.position.y, 2);
     }
+
+    [Fact]
+    public void HitZombieStepsAsideOncePerHit()
+    {
+        Build();
+        var tree = new Sequence(new AI_Action_IsGetAttack { GetAttackIsReturnSuccess = true },
+            new AI_Action_MoveDIr { MoveTime = 0.5f, Direction = Vector3.right });
+        var zombie = Zombie<Logic_NormalZombie>(new ItemData[0], new Task[] { tree }).CreateLogicGo(new Vector3(5, 0, 0.5f));
+        DaveScene.Run(0.1f);
+        zombie.GetComponent<UnitBattleHealth>().GetAttack(DamageInfo.Create(DaveScene.Player, zombie, 1, zombie.transform.position, Vector3.left, 0));
+        DaveScene.Run(1.5f);
+        Assert.Equal(6f, zombie.transform.position.x, 1); // Half a second at speed 2, then it waits for the next hit
+    }
+
+    [Fact]
+    public void RisingZombieSucceedsAndRisesAgainOnEachRun()
+    {
+        Build();
+        var angry = DaveScene.Asset<BuffData>(nameof(BuffType.Buff_Angry), ("Duration", 100f));
+        var tree = new Selector(new AI_Action_RiseShow(), new AI_Action_AddBuff { BuffData = angry }); // Angry only if the rise does not succeed
+        var zombie = Zombie<Logic_NormalZombie>(new ItemData[0], new Task[] { tree }).CreateLogicGo(new Vector3(4, 0, 0));
+        DaveScene.Run(1.5f);
+        Assert.InRange(zombie.transform.position.y, -1f, -0.5f); // Half a second into its second rise
+        Assert.False(zombie.HasBuff(BuffType.Buff_Angry));
+    }
+
+    [Fact]
+    public void LookTargetHandsItsTriggerBackEachTimeItEnds()
+    {
+        Build();
+        var tree = new Parallel(new AI_Action_LookTarget { triggerData = Look() },
+            new Sequence(new AI_Action_Idle { idleTime = new Vector2(0.5f, 0.5f) }, new AI_Condition_IsGetAttack())); // Looks anew every half second unless hit
+        var zombie = Zombie<Logic_NormalZombie>(new ItemData[0], new Task[] { tree }).CreateLogicGo(new Vector3(4, 0, 0.5f));
+        DaveScene.Run(2f);
+        Assert.Single(Object.FindObjectsOfType<TriggerObj>(), t => t.name == zombie.name + ":LookTrigger");
+    }
 }

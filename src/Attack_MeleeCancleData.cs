@@ -51,7 +51,7 @@ public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMelee
     protected override void ShakeCamera()
     {
         var direction = AttackPointTra.position - HoldPointTra.position;
-        LogicSingleton<Logic_Camera>.Instance.ShakeCamera_ChangeValue(ShakeCameraData, 0, new Vector3(-direction.x, direction.y, direction.z));
+        LogicSingleton<Logic_Camera>.Instance.ShakeCamera_ChangeValue(SelfData.ShakeCameraData, 0, new Vector3(-direction.x, direction.y, direction.z));
     }
     /// <summary>
     /// Each fixed step this keeps a thin trigger laid along the hold-to-attack-point line. It runs

@@ -111,13 +111,15 @@ public class CombatTests
             ("OnGettAttackFx", new FxData[] { DaveScene.Asset<FxData>("Spark", ("FxPrefab", new GameObject("Spark")), ("Duration", 0.5f)) }),
             ("OnGetAttackBuff", new BuffData[] { DaveScene.Asset<BuffData>("Stun", ("Duration", 5f)) }),
             ("OnGetAttackShakeData", DaveScene.Asset<CameraShakeData>("Shake")),
-            ("OnDieSound", new SoundData[] { DaveScene.Asset<SoundData>("Groan", ("Clips", new[] { new AudioClip("groan", 0.5f) })) }));
+            ("OnDieSound", new SoundData[] { DaveScene.Asset<SoundData>("Groan", ("Clips", new[] { new AudioClip("groan", 0.5f) })) }),
+            ("OnDieAnimation", "die")); // And no hit animation
         DaveScene.Run(2.5f);
         var zombie = LimbZombie(fx);
         var camera = Logic_Camera.Instance.transform;
         var still = camera.position;
 
         Combat.DoAttack(Hit(zombie, 10));
+        Assert.Equal(490, zombie.GetInterface<IHealth>().CurrentHealth.Value);
         DaveScene.Run(0.05f);
         Assert.NotEqual(still, camera.position);
         var sound = Assert.Single(Object.FindObjectsOfType<AudioSource>(), a => a.clip.name == "ouch");
@@ -152,8 +154,11 @@ public class CombatTests
         DaveScene.Set(proxy.AddComponent<MonoTransfomDamage>(), "Parent", zombie);
         proxy.SetActive(true);
         Combat.ResetCampType(zombie);
+        DamageInfo heard = null;
+        proxy.GetInterface<IGetAttackAble>().OnGetAttack += d => heard = d;
         Assert.True(Combat.DoAttack(Hit(proxy, 10, attacker: DaveScene.Zombie)));
         Assert.Equal(490, health.Value);
+        Assert.Same(DaveScene.Zombie, heard?.attacker);
 
         Combat.DoAttack(DaveScene.Set(Hit(zombie, 0), "strenth", 10000f));
         DaveScene.Run(0.05f);

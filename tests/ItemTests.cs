@@ -193,6 +193,13 @@ public class ItemTests
         DaveScene.Run(4f);
         var sun = RoleData.Player.GetSunData().Value;
         Assert.True(sun > 40 && (sun - 40) % 25 == 0, $"sun {sun}");
+
+        // Pooled and planted again, the flower's first interval only arms its spawn.
+        LogicManager.Instance.BackToLogicPool(planted[0].gameObject);
+        DaveScene.Run(2f);
+        Press(KeyCode.G, 0.5f);
+        Assert.Same(planted[0], Assert.Single(Object.FindObjectsOfType<Logic_SunFlower>()));
+        Assert.Empty(Object.FindObjectsOfType<GroundItem_Sun>());
     }
 
     [Theory]
@@ -237,6 +244,12 @@ public class ItemTests
         Assert.Same(panel.Container, dragged.transform.parent);
         panel.HideItems();
         Assert.False(shown[0].activeSelf || dragged.activeSelf);
+
+        var bag = DaveScene.Player.GetInterface<IItemBag>();
+        var first = bag.GetItemByIndex(0);
+        Assert.Same(first, bag.RemoveByIndex(0));
+        Assert.DoesNotContain(first, bag.GetAllItem());
+        Assert.Null(bag.RemoveByIndex(0));
     }
 
     [Fact]

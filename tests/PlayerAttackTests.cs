@@ -106,7 +106,9 @@ public class PlayerAttackTests
         var p = Start();
         var melee = DaveScene.Asset<Attack_MeleeCancleData>("Melee", ("Damage", 30), ("AttackCD", 0.5f),
             ("MeleeTriggerData", Trigger(Vector3.one)), ("HoldPoint", BodyPointType.HoldPoint), ("AttackPoint", BodyPointType.AttackPoint),
-            ("AimPoint", BodyPointType.AimPoint));
+            ("AimPoint", BodyPointType.AimPoint), ("SpawnFxPosType", SpawnFxPosType.Target),
+            ("BeginAttackFx", new[] { DaveScene.Asset<FxData>("Slash", ("FxPrefab", new GameObject("Slash"))) }),
+            ("ShakeCameraData", DaveScene.Asset<CameraShakeData>("SwingShake")));
         EquipWeapon(melee);
         var order = State<State_Player_OrderStreightMelee>();
         order.StreightMeleeAnimationName.animationName = "swing";
@@ -115,18 +117,35 @@ public class PlayerAttackTests
         animator.runtimeAnimatorController.AddTransition("recover", "idle");
         var zombie = ZombieAhead();
         var attack = p.GetInterface<IWeaponSlots>().GetAttackByType<IMeleeAttack>();
+        p.GetInterface<IHaveTarget>().SetTarget(zombie);
         DaveScene.Run(0.1f, () => Mouse(1));
+        var still = Logic_Camera.Instance.transform.position.x;
+        var leftMost = still;
         Input.SetMouseButton(1, true);
-        DaveScene.Run(0.5f);
+        DaveScene.Run(0.5f, () => leftMost = Mathf.Min(leftMost, Logic_Camera.Instance.transform.position.x));
+        Assert.True(leftMost < still - 0.01f); // The first swing, to the right, shakes the camera the other way
         Assert.True(animator.Plays("swing"));
         Assert.True(attack.IsAttacking(false));
         Assert.Equal(470, Health(zombie));
+        var slash = Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Slash(Clone)");
+        Assert.Equal(zombie.transform.position, slash.position); // The swing's fx at its target
         DaveScene.Run(1.6f);
         Assert.True(animator.Plays("idle"));
         Assert.False(attack.IsAttacking());
         Assert.True(attack.IsAttackCD());
         DaveScene.Run(0.5f);
         Assert.False(attack.IsAttackCD());
+
+        // Leaving the level mid-swing still pools the swing's trigger.
+        Input.SetMouseButton(1, false);
+        DaveScene.Run(0.1f);
+        Input.SetMouseButton(1, true);
+        DaveScene.Run(0.5f);
+        Assert.True(attack.IsAttacking(false));
+        var trigger = Assert.Single(Object.FindObjectsOfType<TriggerObj>(), t => t.name.Contains("AttackTrigger"));
+        LevelManager.Instance.Restart();
+        DaveScene.Run(0.1f);
+        Assert.False(trigger.gameObject.activeSelf);
     }
 
     [Fact]

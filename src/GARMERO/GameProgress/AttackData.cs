@@ -204,9 +204,10 @@ namespace GARMERO.GameProgress
 
         protected virtual void ShakeCamera()
         {
-            if (ShakeCameraData != null)
+            var data = (SelfData as AttackData<T>)!;
+            if (data.ShakeCameraData != null)
             {
-                LogicSingleton<Logic_Camera>.Instance.ShakeCamera(ShakeCameraData);
+                LogicSingleton<Logic_Camera>.Instance.ShakeCamera(data.ShakeCameraData);
             }
         }
 

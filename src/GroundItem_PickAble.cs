@@ -32,7 +32,7 @@ public class GroundItem_PickAble :Logic, IActiveItemData
     }
 
     /// <summary>
-    /// The pickup handler is added on every show and removed on hide.
+    /// The pickup handler is added on every show, and OnHide never removes it.
     /// </summary>
     protected override void OnShow()
     {
@@ -41,7 +41,7 @@ public class GroundItem_PickAble :Logic, IActiveItemData
 
     protected override void OnHide()
     {
-        gameObject.GetInterface<IPickedAble>().OnPickedUp -= OnPicked;
+
     }
 
     void OnPicked(GameObject picker)

@@ -41,8 +41,6 @@ public class LimbDropAble_U : LimbBase
     public override void Hide()
     {
         base.Hide();
-        gameObject.GetInterface<IDieAble>().OnDie -= Die;
-        gameObject.GetInterface<IGetAttackAble>().OnGetAttack -= GetAttack;
         // The pending detach is cancelled so it cannot fire on a pooled limb.
         TimeLineManager.KillTimingAction(_timeAction);
     }

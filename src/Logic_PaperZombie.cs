@@ -66,6 +66,5 @@ public class Logic_PaperZombie : Logic_Zombie
     protected override void OnHide()
     {
         EyeLine.SetActive(false);
-        _armorSlots.OnOrderUnEquip -= Angry;
     }
 }

@@ -76,7 +76,6 @@ public class Logic_Player : LogicSingleton<Logic_Player>
         _playerInputWrapper.onPickStart -= PickSomeThing;
         _playerInputWrapper.onExchangeWeaponStart -= SwitchWeapon;
         _playerInputWrapper.onExchangeArmorStart -= SwitchArmor;
-        gameObject.GetInterface<IDieAble>().OnDie -= Die;
         ManagerBase<UIManager>.Instance.CloseUI("SunData");
         ManagerBase<UIManager>.Instance.CloseUI("CoinData");
         ManagerBase<UIManager>.Instance.CloseUI("PlayerBloodShow");

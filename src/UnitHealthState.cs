@@ -97,6 +97,5 @@ public class UnitHealthState :UnitBase,IHealthState
 
     public override void Hide()
     {
-        ihealth.CurrentHealth.OnValueChanged -= HealthChange;
     }
 }

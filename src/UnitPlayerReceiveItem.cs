@@ -141,9 +141,8 @@ public class UnitPlayerReceiveItem : UnitBase, IReceive<ActiveItemData>
             }
         }
 
-        // A failed append sends the created object back to the pool; an item that made none stays
-        // in the bag only.
-        if (!success && thingObj != null)
+        // A failed append sends the created object back to the pool.
+        if (!success)
         {
             //添加失败
             thingObj.ToolEquipment().BackToPool();

@@ -84,7 +84,6 @@ public class UnitZombieControl : UnitBase, IZombieLimbControl,InterfaceRender.IS
     public override void Hide()
     {
         HideAllLimb();
-        gameObject.TryGetInterfaceRunAction<IDieAble>(idie => idie.OnDie -= OnDie);
     }
 
     public virtual void OnDie(DamageInfo damageInfo)

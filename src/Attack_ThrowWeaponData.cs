@@ -82,31 +82,37 @@ public class Attack_ThrowWeaponData : AttackData<Attack_ThrowWeaponData>, ICharg
         // The charge is held to at least 0.3, so an uncharged throw (0) still moves at 30% speed.
         // Its upper limit is MaxChargeSpeed.
         var charge = Mathf.Clamp(_chargeNormalize, 0.3f, SelfData.MaxChargeSpeed);
-        while (!_isCancle && (Time.time - beintime < SelfData.FlyTime) &&
-        GlobalCancel.GetNotCancle(GlobalCancel.TockenType.NowScene))
+        try
         {
-            self.transform.position += attackDir * Time.deltaTime * _flyspeed * charge;
-            // Fall speed builds up from gravity and is clamped to [0, MaxFallSpeed]. It is then
-            // taken off the direction's y, which bends the path into an arc.
-            _verticalSpeed += SelfData.Gravity * Time.deltaTime;
-            _verticalSpeed = Mathf.Clamp(_verticalSpeed, 0, SelfData.MaxFallSpeed);
-            attackDir.y -= _verticalSpeed * Time.deltaTime;
-            // The weapon and its attack trigger are turned to face the current flight direction,
-            // so the blade follows the arc.
-            float angle = Mathf.Atan2(attackDir.y, attackDir.x) * Mathf.Rad2Deg;
-            var newAngle = new Vector3(0, 0, angle);
-            self.transform.eulerAngles = newAngle;
-            trigger.GetGameObject().transform.position = attackTriggerPoint.position;
-            trigger.GetGameObject().transform.eulerAngles = newAngle;
-            groundTrigger.GetGameObject().transform.position = groundTriggerPoint.position;
-            // Cancellation by the scene token makes Yield throw, so the cleanup below runs only
-            // when the loop exits normally.
-            await UniTask.Yield(PlayerLoopTiming.FixedUpdate, GlobalCancel.GetTocken(GlobalCancel.TockenType.NowScene));
+            while (!_isCancle && (Time.time - beintime < SelfData.FlyTime) &&
+            GlobalCancel.GetNotCancle(GlobalCancel.TockenType.NowScene))
+            {
+                self.transform.position += attackDir * Time.deltaTime * _flyspeed * charge;
+                // Fall speed builds up from gravity and is clamped to [0, MaxFallSpeed]. It is then
+                // taken off the direction's y, which bends the path into an arc.
+                _verticalSpeed += SelfData.Gravity * Time.deltaTime;
+                _verticalSpeed = Mathf.Clamp(_verticalSpeed, 0, SelfData.MaxFallSpeed);
+                attackDir.y -= _verticalSpeed * Time.deltaTime;
+                // The weapon and its attack trigger are turned to face the current flight direction,
+                // so the blade follows the arc.
+                float angle = Mathf.Atan2(attackDir.y, attackDir.x) * Mathf.Rad2Deg;
+                var newAngle = new Vector3(0, 0, angle);
+                self.transform.eulerAngles = newAngle;
+                trigger.GetGameObject().transform.position = attackTriggerPoint.position;
+                trigger.GetGameObject().transform.eulerAngles = newAngle;
+                groundTrigger.GetGameObject().transform.position = groundTriggerPoint.position;
+                // Cancellation by the scene token makes Yield throw; the cleanup below runs on that
+                // path too.
+                await UniTask.Yield(PlayerLoopTiming.FixedUpdate, GlobalCancel.GetTocken(GlobalCancel.TockenType.NowScene));
+            }
         }
-        groundTrigger.UnSubTriggerCallBack(OnFindGround);
-        trigger.UnSubTriggerCallBack(OnAttack);
-        SelfData.AttackTriggerFindGround3D.BackToPool(groundTrigger);
-        SelfData.AttackTrigger.BackToPool(trigger);
+        finally
+        {
+            groundTrigger.UnSubTriggerCallBack(OnFindGround);
+            trigger.UnSubTriggerCallBack(OnAttack);
+            SelfData.AttackTriggerFindGround3D.BackToPool(groundTrigger);
+            SelfData.AttackTrigger.BackToPool(trigger);
+        }
     }
     /// <summary>
     /// 找到地面后，更改状态

@@ -217,5 +217,12 @@ public class PlayerAttackTests
         DaveScene.Run(0.3f);
         Assert.True(weapon.transform.position.x > p.transform.position.x + 3);
         Assert.Equal(460, Health(zombie));
+
+        // Leaving the level mid-flight still pools the weapon's triggers.
+        var flying = System.Array.FindAll(Object.FindObjectsOfType<TriggerObj>(), t => t.name.Contains(":WeaponTrigger"));
+        Assert.Equal(2, flying.Length);
+        LevelManager.Instance.Restart();
+        DaveScene.Run(0.1f);
+        Assert.All(flying, t => Assert.False(t.gameObject.activeSelf));
     }
 }

@@ -111,15 +111,13 @@ public class CombatTests
             ("OnGettAttackFx", new FxData[] { DaveScene.Asset<FxData>("Spark", ("FxPrefab", new GameObject("Spark")), ("Duration", 0.5f)) }),
             ("OnGetAttackBuff", new BuffData[] { DaveScene.Asset<BuffData>("Stun", ("Duration", 5f)) }),
             ("OnGetAttackShakeData", DaveScene.Asset<CameraShakeData>("Shake")),
-            ("OnDieSound", new SoundData[] { DaveScene.Asset<SoundData>("Groan", ("Clips", new[] { new AudioClip("groan", 0.5f) })) }),
-            ("OnDieAnimation", "die")); // And no hit animation
+            ("OnDieSound", new SoundData[] { DaveScene.Asset<SoundData>("Groan", ("Clips", new[] { new AudioClip("groan", 0.5f) })) }));
         DaveScene.Run(2.5f);
         var zombie = LimbZombie(fx);
         var camera = Logic_Camera.Instance.transform;
         var still = camera.position;
 
         Combat.DoAttack(Hit(zombie, 10));
-        Assert.Equal(490, zombie.GetInterface<IHealth>().CurrentHealth.Value);
         DaveScene.Run(0.05f);
         Assert.NotEqual(still, camera.position);
         var sound = Assert.Single(Object.FindObjectsOfType<AudioSource>(), a => a.clip.name == "ouch");

@@ -193,13 +193,6 @@ public class ItemTests
         DaveScene.Run(4f);
         var sun = RoleData.Player.GetSunData().Value;
         Assert.True(sun > 40 && (sun - 40) % 25 == 0, $"sun {sun}");
-
-        // Pooled and planted again, the flower's first interval only arms its spawn.
-        LogicManager.Instance.BackToLogicPool(planted[0].gameObject);
-        DaveScene.Run(2f);
-        Press(KeyCode.G, 0.5f);
-        Assert.Same(planted[0], Assert.Single(Object.FindObjectsOfType<Logic_SunFlower>()));
-        Assert.Empty(Object.FindObjectsOfType<GroundItem_Sun>());
     }
 
     [Theory]

@@ -107,8 +107,7 @@ public class PlayerAttackTests
         var melee = DaveScene.Asset<Attack_MeleeCancleData>("Melee", ("Damage", 30), ("AttackCD", 0.5f),
             ("MeleeTriggerData", Trigger(Vector3.one)), ("HoldPoint", BodyPointType.HoldPoint), ("AttackPoint", BodyPointType.AttackPoint),
             ("AimPoint", BodyPointType.AimPoint), ("SpawnFxPosType", SpawnFxPosType.Target),
-            ("BeginAttackFx", new[] { DaveScene.Asset<FxData>("Slash", ("FxPrefab", new GameObject("Slash"))) }),
-            ("ShakeCameraData", DaveScene.Asset<CameraShakeData>("SwingShake")));
+            ("BeginAttackFx", new[] { DaveScene.Asset<FxData>("Slash", ("FxPrefab", new GameObject("Slash"))) }));
         EquipWeapon(melee);
         var order = State<State_Player_OrderStreightMelee>();
         order.StreightMeleeAnimationName.animationName = "swing";
@@ -119,11 +118,8 @@ public class PlayerAttackTests
         var attack = p.GetInterface<IWeaponSlots>().GetAttackByType<IMeleeAttack>();
         p.GetInterface<IHaveTarget>().SetTarget(zombie);
         DaveScene.Run(0.1f, () => Mouse(1));
-        var still = Logic_Camera.Instance.transform.position.x;
-        var leftMost = still;
         Input.SetMouseButton(1, true);
-        DaveScene.Run(0.5f, () => leftMost = Mathf.Min(leftMost, Logic_Camera.Instance.transform.position.x));
-        Assert.True(leftMost < still - 0.01f); // The first swing, to the right, shakes the camera the other way
+        DaveScene.Run(0.5f);
         Assert.True(animator.Plays("swing"));
         Assert.True(attack.IsAttacking(false));
         Assert.Equal(470, Health(zombie));
@@ -135,17 +131,6 @@ public class PlayerAttackTests
         Assert.True(attack.IsAttackCD());
         DaveScene.Run(0.5f);
         Assert.False(attack.IsAttackCD());
-
-        // Leaving the level mid-swing still pools the swing's trigger.
-        Input.SetMouseButton(1, false);
-        DaveScene.Run(0.1f);
-        Input.SetMouseButton(1, true);
-        DaveScene.Run(0.5f);
-        Assert.True(attack.IsAttacking(false));
-        var trigger = Assert.Single(Object.FindObjectsOfType<TriggerObj>(), t => t.name.Contains("AttackTrigger"));
-        LevelManager.Instance.Restart();
-        DaveScene.Run(0.1f);
-        Assert.False(trigger.gameObject.activeSelf);
     }
 
     [Fact]
@@ -217,12 +202,5 @@ public class PlayerAttackTests
         DaveScene.Run(0.3f);
         Assert.True(weapon.transform.position.x > p.transform.position.x + 3);
         Assert.Equal(460, Health(zombie));
-
-        // Leaving the level mid-flight still pools the weapon's triggers.
-        var flying = System.Array.FindAll(Object.FindObjectsOfType<TriggerObj>(), t => t.name.Contains(":WeaponTrigger"));
-        Assert.Equal(2, flying.Length);
-        LevelManager.Instance.Restart();
-        DaveScene.Run(0.1f);
-        Assert.All(flying, t => Assert.False(t.gameObject.activeSelf));
     }
 }

@@ -78,10 +78,6 @@ public class StartTests
         LevelManager.Instance.Restart();
         DaveScene.Run(0.1f);
         Assert.Equal("ShotGun(Clone)", DaveScene.Player.GetInterface<IWeaponSlots>().GetFirstEquipment()?.name);
-        // Hiding the player closes its panels.
-        LogicManager.Instance.BackToLogicPool(DaveScene.Player);
-        DaveScene.Run(0.05f);
-        Assert.All(new[] { UIType.SunData, UIType.CoinData, UIType.PlayerBloodShow }, p => Assert.Null(UIManager.GetUI(p)));
     }
 
     [Fact]

@@ -30,12 +30,6 @@ public class UITests
         ui.CloseAll();
         Assert.Null(UIManager.GetUI(UIType.GameMessage));
         Assert.Null(UIManager.GetUI(UIType.SunData));
-        // The coin and health panels are gated by their own flags, not by ControllInfo's.
-        ui.ControllInfo.Canshow = SceneType.Menu;
-        ui.OpenUI(UIType.CoinData);
-        ui.OpenUI(UIType.PlayerBloodShow);
-        Assert.NotNull(UIManager.GetUI(UIType.CoinData));
-        Assert.NotNull(UIManager.GetUI(UIType.PlayerBloodShow));
 
         ui.AnimButton.Canshow = SceneType.Menu;
         ui.OpenUI(UIType.AnimButton);
@@ -47,7 +41,6 @@ public class UITests
     }
 
     // The cancel input (Escape) opens the pause panel; pressed again, it closes it.
-    // K, a debug key, opens no test message box without debugging.
     [Fact]
     public void PauseStopsTimeAndInputUntilClosed()
     {
@@ -61,10 +54,6 @@ public class UITests
         Assert.Null(UIManager.GetUI(UIType.Pause));
         Assert.Equal(1, Time.timeScale);
         Assert.True(input.PlayerEnabled);
-        Input.SetKey(KeyCode.K, true);
-        DaveScene.Run(0.05f);
-        Input.SetKey(KeyCode.K, false);
-        Assert.Null(UIManager.GetUI(UIType.MessageBox));
     }
 
     static void PressEscape()

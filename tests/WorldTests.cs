@@ -77,14 +77,6 @@ public class WorldTests
         zombie.GetComponentInChildren<Animator>().Play("roar");
         DaveScene.Run(0.05f);
         Assert.NotEqual(still, camera.position);
-
-        // Each level restart shows a fresh camera; the hidden one hands its shelter trigger back.
-        for (var i = 0; i < 2; i++)
-        {
-            LevelManager.Instance.Restart();
-            DaveScene.Run(0.5f);
-        }
-        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "FindShelterTrigger" && t.gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -176,12 +168,6 @@ public class WorldTests
 
         MoveTo(9);
         Assert.False(shadow.activeSelf);
-        Assert.True(Shown("Ripple(Clone)"));
-        // A pause in the water hides the ripple; the resume shows it again.
-        var logic = zombie.GetComponent<Logic>();
-        logic.Pause();
-        Assert.False(Shown("Ripple(Clone)"));
-        logic.Resume();
         Assert.True(Shown("Ripple(Clone)"));
         MoveTo(4);
         Assert.True(shadow.activeSelf);

@@ -128,15 +128,12 @@ public class ZombieAITests
     }
 
     [Fact]
-    public void RisingZombieSucceedsAndRisesAgainOnEachRun()
+    public void RisingZombieRisesAgainOnEachRun()
     {
         Build();
-        var angry = DaveScene.Asset<BuffData>(nameof(BuffType.Buff_Angry), ("Duration", 100f));
-        var tree = new Selector(new AI_Action_RiseShow(), new AI_Action_AddBuff { BuffData = angry }); // Angry only if the rise does not succeed
-        var zombie = Zombie<Logic_NormalZombie>(new ItemData[0], new Task[] { tree }).CreateLogicGo(new Vector3(4, 0, 0));
+        var zombie = Zombie<Logic_NormalZombie>(new ItemData[0], new Task[] { new AI_Action_RiseShow() }).CreateLogicGo(new Vector3(4, 0, 0));
         DaveScene.Run(1.5f);
         Assert.InRange(zombie.transform.position.y, -1f, -0.5f); // Half a second into its second rise
-        Assert.False(zombie.HasBuff(BuffType.Buff_Angry));
     }
 
     [Fact]

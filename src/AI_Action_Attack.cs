@@ -12,7 +12,7 @@ using Action = BehaviorDesigner.Runtime.Tasks.Action;
 [TaskCategory("Ai")]
 public class AI_Action_Attack : Action
 {
-    private IPlayAnimation _itgPlayAnimation;
+    private IPlayAnimation _playAnimation;
     public SharedGameObject GameObjectTarget;
     private IFlipAble _flipAble;
     private IWeaponSlots _weaponSlots;

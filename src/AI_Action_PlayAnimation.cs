@@ -11,13 +11,13 @@ using Action = BehaviorDesigner.Runtime.Tasks.Action;
 [TaskCategory("Ai")]
 public class AI_Action_PlayAnimation : Action
 {
-    private IPlayAnimation _itgPlayAnimation;
+    private IPlayAnimation _playAnimation;
     public string animationName;
     public override void OnStart()
     {
-        _itgPlayAnimation = gameObject.GetInterface<IPlayAnimation>();
+        _playAnimation = gameObject.GetInterface<IPlayAnimation>();
 
-        _itgPlayAnimation.PlayAnimation(animationName);
+        _playAnimation.PlayAnimation(animationName);
     }
 
     public override TaskStatus OnUpdate()

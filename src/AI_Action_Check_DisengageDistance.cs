@@ -13,20 +13,20 @@ using Action = BehaviorDesigner.Runtime.Tasks.Action;
 public class AI_Action_Check_DisengageDistance : Action
 {
     public float DisengageDistance = 17f;
-    private IHaveTarget _iBattleInfo;
+    private IHaveTarget _ihaveTarget;
 
     public override void OnStart()
     {
         base.OnStart();
-        _iBattleInfo = gameObject.GetInterface<IHaveTarget>();
+        _ihaveTarget = gameObject.GetInterface<IHaveTarget>();
     }
 
     public override TaskStatus OnUpdate()
     {
         // Either player buff keeps the target at any distance.
-        if (_iBattleInfo.GetTarget() && !gameObject.HasBuff(BuffType.Buff_TargetIsPlayerForever) && !gameObject.HasBuff(BuffType.Buff_TargetIsPlayer) && Vector3.Distance(transform.position, _iBattleInfo.GetTarget().transform.position) > DisengageDistance)
+        if (_ihaveTarget.GetTarget() && !gameObject.HasBuff(BuffType.Buff_TargetIsPlayerForever) && !gameObject.HasBuff(BuffType.Buff_TargetIsPlayer) && Vector3.Distance(transform.position, _ihaveTarget.GetTarget().transform.position) > DisengageDistance)
         {
-            _iBattleInfo.SetTarget(null);
+            _ihaveTarget.SetTarget(null);
         }
         // Never finishes; meant to run alongside other branches.
         return TaskStatus.Running;

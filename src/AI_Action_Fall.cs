@@ -23,7 +23,7 @@ public class AI_Action_Fall : Action
         base.OnStart();
 
         // Walking is disabled so it does not fight the manual descent.
-        gameObject.TryGetInterfaceRunAction<IWalkAble>(@get => @get.DisableMovement());
+        gameObject.TryGetInterfaceRunAction<IWalkAble>(walkAble => walkAble.DisableMovement());
         // The ground is sampled once; ground that moves during the fall is not tracked.
         FindGroundRay.Shoot3DGetNear(transform.localPosition, out RayHitData distanceRacastHit);
         groundPoint = distanceRacastHit.HitPoint;

@@ -11,7 +11,7 @@ using Action = BehaviorDesigner.Runtime.Tasks.Action;
 [TaskCategory("Ai")]
 public class AI_Action_IsGetAttack : Action
 {
-    private IGetAttackAble igeGetAttackAble;
+    private IGetAttackAble _getAttackAble;
     public bool GetAttackIsReturnSuccess = false;
     /// <summary>
     /// Reset in OnStart, so each run waits for a hit of its own.
@@ -24,9 +24,9 @@ public class AI_Action_IsGetAttack : Action
         base.OnStart();
         isGetAttack = false;
 
-        igeGetAttackAble = gameObject.GetInterface<IGetAttackAble>();
+        _getAttackAble = gameObject.GetInterface<IGetAttackAble>();
         // Subscribed on start and removed in OnEnd, so each start adds exactly one handler.
-        igeGetAttackAble.OnGetAttack += GetAttack;
+        _getAttackAble.OnGetAttack += GetAttack;
 
         _iHaveTarget = gameObject.GetInterface<IHaveTarget>();
     }
@@ -53,6 +53,6 @@ public class AI_Action_IsGetAttack : Action
     public override void OnEnd()
     {
         base.OnEnd();
-        igeGetAttackAble.OnGetAttack -= GetAttack;
+        _getAttackAble.OnGetAttack -= GetAttack;
     }
 }

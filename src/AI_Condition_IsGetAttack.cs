@@ -9,22 +9,22 @@ using GARMERO;
 [TaskCategory("Ai")]
 public class AI_Condition_IsGetAttack : Conditional
 {
-    private IGetAttackAble igeGetAttackAble;
+    private IGetAttackAble _getAttackAble;
     private bool getAttack;
 
     public override void OnStart()
     {
         base.OnStart();
-        igeGetAttackAble = gameObject.GetInterface<IGetAttackAble>();
+        _getAttackAble = gameObject.GetInterface<IGetAttackAble>();
         // The handler is added on start and taken off in OnEnd, so every start must be matched by
         // an end.
-        igeGetAttackAble.OnGetAttack += onGetattack;
+        _getAttackAble.OnGetAttack += onGetattack;
     }
 
     public override void OnEnd()
     {
         base.OnEnd();
-        igeGetAttackAble.OnGetAttack -= onGetattack;
+        _getAttackAble.OnGetAttack -= onGetattack;
     }
 
     public override TaskStatus OnUpdate()

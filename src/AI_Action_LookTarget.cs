@@ -16,7 +16,7 @@ public class AI_Action_LookTarget : Action
 
     private IBodyPoint _bodyPoint;
 
-    private IFaceAble _moveAble;
+    private IFaceAble _faceAble;
 
     private ITriggerObj triggerObj;
 
@@ -30,7 +30,7 @@ public class AI_Action_LookTarget : Action
         beginFind = false;
         _ihaveTarget = gameObject.GetInterface<IHaveTarget>();
         _bodyPoint = gameObject.GetInterface<IBodyPoint>();
-        _moveAble = gameObject.GetInterface<IFlipAble>();
+        _faceAble = gameObject.GetInterface<IFlipAble>();
         _dieAble = gameObject.GetInterface<IDieAble>();
         SpawnTrigger();
         // On death the trigger goes back to the pool and is let go; OnEnd hands back one still held
@@ -55,7 +55,7 @@ public class AI_Action_LookTarget : Action
     private void SpawnTrigger()
     {
         // The trigger uses the combat attack layer mask, so only attackable layers set a target.
-        triggerObj = triggerData.CreateTrigger(_bodyPoint.GetBodyPoint(BodyPointType.Mid).position, _moveAble.GetFace(), gameObject.ToolCombat().GetAttackLayerMask(), gameObject.name + ":LookTrigger");
+        triggerObj = triggerData.CreateTrigger(_bodyPoint.GetBodyPoint(BodyPointType.Mid).position, _faceAble.GetFace(), gameObject.ToolCombat().GetAttackLayerMask(), gameObject.name + ":LookTrigger");
         triggerObj.SubTriggerCallBack(OnTrigger);
         beginFind = true;
     }
@@ -68,7 +68,7 @@ public class AI_Action_LookTarget : Action
 
             triggerObj_GameObject.transform.position = triggerPoint;
             // Rotated to face left or right every frame, so it follows flips.
-            triggerObj_GameObject.transform.rotation = MyTools.Angle.RotateToDirection(triggerObj_GameObject.transform.rotation, Vector3.right * _moveAble.GetFace());
+            triggerObj_GameObject.transform.rotation = MyTools.Angle.RotateToDirection(triggerObj_GameObject.transform.rotation, Vector3.right * _faceAble.GetFace());
         }
 
     }

@@ -14,9 +14,9 @@ public class Ai_Action_CloseAllMovements : Action
     {
         IMovement[] movements = gameObject.GetInterfaces<IMovement>();
 
-        foreach (var m in movements)
+        foreach (var movement in movements)
         {
-            m.DisableMovement();
+            movement.DisableMovement();
         }
 
         return TaskStatus.Success;

@@ -8,7 +8,7 @@ public class AimTargetBuff : BuffData
     public override async UniTask BeginBuff(HolderData holderData)
     {
         holderData.OnPlaying?.Invoke(PlayState.Start);
-        var selfIattacking = holderData.Holder.GetInterface<IHaveTarget>();
+        var selfHaveTarget = holderData.Holder.GetInterface<IHaveTarget>();
         float nextRun = GetNextCDTime();
         float overTime = GetOverTime();
         // Ends at overTime, when ResumeCommand turns false, or after GlobalCancel.Cancel clears
@@ -27,7 +27,7 @@ public class AimTargetBuff : BuffData
                 // reported.
                 if (LogicSingleton<Logic_Player>.GO != null)
                 {
-                    selfIattacking.SetTarget(LogicSingleton<Logic_Player>.GO);
+                    selfHaveTarget.SetTarget(LogicSingleton<Logic_Player>.GO);
                 }
                 holderData.OnPlaying?.Invoke(PlayState.Running);
                 nextRun = GetNextCDTime();

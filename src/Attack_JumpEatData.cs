@@ -75,7 +75,7 @@ public class Attack_JumpEatData : Attack_MeleeCancleData
     async UniTask Jump()
     {
         var walkAble = holder.GetInterface<IWalkAble>();
-        var attackingInface = holder.GetInterface<IHaveTarget>();
+        var haveTarget = holder.GetInterface<IHaveTarget>();
         var faceable = holder.GetInterface<IFlipAble>();
         var dieable = holder.GetInterface<IDieAble>();
         var selfdata = SelfData as Attack_JumpEatData;
@@ -89,7 +89,7 @@ public class Attack_JumpEatData : Attack_MeleeCancleData
         Vector3 startPos = zombie.transform.position;
 
         //找落脚点
-        selfdata.FindGround.Shoot3DGetNear(attackingInface.GetTarget().transform.position, out RayHitData hit);
+        selfdata.FindGround.Shoot3DGetNear(haveTarget.GetTarget().transform.position, out RayHitData hit);
         Vector3 end = hit.HitPoint;
 
         //实际跳跃

@@ -85,10 +85,10 @@ public class Attack_ShotGunShootData : AttackData<Attack_ShotGunShootData>, ISho
     /// </summary>
     void AddUserForce()
     {
-        if (holder.TryGetInterface<IWalkAble>(out var getter)
-            && !getter.IsFaceMoveSame()
-            && holder.TryGetInterface<IJumpAble>(out var jumpGetter)
-            && !jumpGetter.IsOnGround())
+        if (holder.TryGetInterface<IWalkAble>(out var walkAble)
+            && !walkAble.IsFaceMoveSame()
+            && holder.TryGetInterface<IJumpAble>(out var jumpAble)
+            && !jumpAble.IsOnGround())
         {
             Vector3 dir = GetAttackDir();
             dir.y *= -0.5f;

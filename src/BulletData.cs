@@ -29,11 +29,11 @@ public abstract class BulletData : ItemData
     /// <returns>生成的子弹</returns>
     public virtual GameObject CreateBullet(Vector3 postion)
     {
-        var obj = ManagerBase<BulletManager>.Instance.CreateBullet(this, postion);
-        if (obj.TryGetInterface<GARMERO.Bullet.IBulletDefault>(out var logicBullet))
+        var bullet = ManagerBase<BulletManager>.Instance.CreateBullet(this, postion);
+        if (bullet.TryGetInterface<GARMERO.Bullet.IBulletDefault>(out var logicBullet))
         {
             logicBullet.SetBulletDefault(this);
         }
-        return obj;
+        return bullet;
     }
 }

@@ -104,12 +104,12 @@ public class CameraLimmitArea : MonoBehaviour
         var rightpos = NewCameraRange.transform.position.x + NewCameraRange.size.x / 2;
         RightWall.transform.position = new Vector3(rightpos, RightWall.transform.position.y, RightWall.transform.position.z);
         //画条线
-        var paomd = transform.position;
+        var areaPos = transform.position;
         Gizmos.color = Color.white;
-        Gizmos.DrawLine(new Vector3(leftpos, paomd.y + 10, paomd.z),
-            new Vector3(leftpos, paomd.y - 10, paomd.z));
-        Gizmos.DrawLine(new Vector3(rightpos, paomd.y + 10, paomd.z),
-            new Vector3(rightpos, paomd.y - 10, paomd.z));
+        Gizmos.DrawLine(new Vector3(leftpos, areaPos.y + 10, areaPos.z),
+            new Vector3(leftpos, areaPos.y - 10, areaPos.z));
+        Gizmos.DrawLine(new Vector3(rightpos, areaPos.y + 10, areaPos.z),
+            new Vector3(rightpos, areaPos.y - 10, areaPos.z));
     }
     
 }

@@ -10,10 +10,10 @@ public class CantInputBuff : BuffData
         // moving from it.
         GameEntry.InputManager.SetPlayerInputEnable(ControllerState.Close, 1);
         holderData.Holder.TryGetInterfaceRunAction<IRushAble>(
-            (get) => { get.RushOver(); }
+            (rushAble) => { rushAble.RushOver(); }
             );
         holderData.Holder.TryGetInterfaceRunAction<IJumpAble>(
-            (get) => { get.CancelJump(); }
+            (jumpAble) => { jumpAble.CancelJump(); }
             );
         holderData.OnPlaying?.Invoke(PlayState.Start);
         // Duration counts from BeginTime on scaled time and is checked every Interval seconds. It

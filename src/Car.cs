@@ -61,21 +61,21 @@ public class Car : MonoBehaviour, ISceneEnter, ISceneExit
     {
         //开始生成
         int genCount = Point.Count;
-        int nowIgenNum = 0;
+        int createdCount = 0;
         int i = beginIndex;
-        for (; i < Storages.Count && nowIgenNum < genCount; i++)
+        for (; i < Storages.Count && createdCount < genCount; i++)
         {
             ActiveItemData activeItemData = Storages[i];
             if (activeItemData != null && activeItemData.ItemData.ItemType.HasFlag(ItemType.Sell))
             {
-                var target = CarItem.CreateInWorldUI(null, Point[nowIgenNum].position, activeItemData);
+                var target = CarItem.CreateInWorldUI(null, Point[createdCount].position, activeItemData);
                 target.GetInterface<IUIBindData<CarCardData>>().BindData(
                     new CarCardData(activeItemData.ItemData.ItemSprite, activeItemData.ItemData.ItemName, activeItemData.ItemData.GetPrice())
                     );
                 target.GetInterface<IUIBindData<IntegerVariable>>().BindData(RoleData.Player.GetCoinData());
                 target.GetInterface<IUIBindData<RoleData>>().BindData(RoleData.Player);
                 WillSells.Add(target);
-                nowIgenNum++;
+                createdCount++;
             }
         }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ControllWrapper : MonoBehaviour
 {
-    private IRushAble _iruRushAble;
+    private IRushAble _iRushAble;
 
     private IJumpAble _jumpAble;
 
@@ -35,7 +35,7 @@ public class ControllWrapper : MonoBehaviour
 
     private void Awake()
     {
-         _iruRushAble = gameObject.GetInterface<IRushAble>();
+         _iRushAble = gameObject.GetInterface<IRushAble>();
         _jumpAble = gameObject.GetInterface<IJumpAble>();
         _iWalkAble = gameObject.GetInterface<IWalkAble>();
         _playAnimation = gameObject.GetInterface<IPlayAnimation>();
@@ -83,9 +83,9 @@ public class ControllWrapper : MonoBehaviour
     private void RushBegin()
     {
         // Ignores repeated rush input while a rush is running.
-        if (!_iruRushAble.IsRushing())
+        if (!_iRushAble.IsRushing())
         {
-            _iruRushAble.BeginRush();
+            _iRushAble.BeginRush();
         }
     }
 
@@ -95,13 +95,13 @@ public class ControllWrapper : MonoBehaviour
     /// </summary>
     public void RushOver()
     {
-        _iruRushAble.RushOver();
+        _iRushAble.RushOver();
     }
 
     private void JumpBegin()
     {
         // Jumping is blocked during a rush.
-        if (!_iruRushAble.IsRushing())
+        if (!_iRushAble.IsRushing())
         {
             // Horizontal jump impulse is 0.13 times stick x, so full input gives 0.13 along x.
             _jumpAble.Jump(new Vector3(0.13f*_playerInputWrapper.Horizontal.x,0,0));
@@ -111,7 +111,7 @@ public class ControllWrapper : MonoBehaviour
 
     public void JumpArriveGround()
     {
-        if (_jumpAble.IsOnGround()&&!_iruRushAble.IsRushing())
+        if (_jumpAble.IsOnGround()&&!_iRushAble.IsRushing())
         {
             gameObject.GetInterface<IPlayAnimation>().PlayAnimation(onGroundAnimation);
         }
@@ -120,7 +120,7 @@ public class ControllWrapper : MonoBehaviour
     public void JudgeFall()
     {
         //判定下落
-        if (_jumpAble.GetFallSpeed()<=-20&&!_iruRushAble.IsRushing())
+        if (_jumpAble.GetFallSpeed()<=-20&&!_iRushAble.IsRushing())
         {
             _playAnimation.PlayAnimation(jumpFallAnimation);
         }

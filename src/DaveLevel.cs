@@ -54,13 +54,13 @@ public class DaveLevel : Level
         // profile has no ColorAdjustments.
         if (GameEntry.ImportantEntityManager.GlobalVolume.profile.TryGet(out ColorAdjustments colorAdjustments))
         {
-            float Begin = 0;
-            DOTween.To(() => Begin, @get =>
+            float saturation = 0;
+            DOTween.To(() => saturation, value =>
             {
-                Begin = @get;
+                saturation = value;
             }, -100, 1).OnUpdate(() =>
             {
-                colorAdjustments.saturation.value = Begin;
+                colorAdjustments.saturation.value = saturation;
             });
         }
 

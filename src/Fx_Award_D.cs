@@ -23,8 +23,8 @@ public class Fx_Award_D : FxData
         
         // Screen centre, 3 units past the near clip plane, so the effect lands in front of the
         // camera.
-        var worldPos = new Vector3(Screen.width/2, Screen.height/2, Camera.main.nearClipPlane + 3);
-        var center = Camera.main.ScreenToWorldPoint(worldPos);
+        var screenPos = new Vector3(Screen.width/2, Screen.height/2, Camera.main.nearClipPlane + 3);
+        var center = Camera.main.ScreenToWorldPoint(screenPos);
         var beginpos = fxInstance.transform.position;
         var beginTime = Time.time;
         var endTime = Duration + beginTime;

@@ -21,8 +21,7 @@ public static class FileHelper
     public static void WriteJson<T>(T datalist, string filename)
     {
         var FilePath = Path.Combine(Application.streamingAssetsPath, filename);
-        string jsonStr = JsonUtility.ToJson(datalist);
-        File.WriteAllText(FilePath, jsonStr);
+        File.WriteAllText(FilePath, JsonUtility.ToJson(datalist));
     }
 
     public static IEnumerator ReadJsonCoroutine<T>(string filename, Action<T> resultaction)
@@ -67,8 +66,7 @@ public static class FileHelper
         string[] files = Directory.GetFiles(Path.Combine(Application.streamingAssetsPath, folderPath).Replace("\\", "/"), "*.json");
         for (var i = 0; i < files.Length; i++)
         {
-            string fileName = Path.GetFileName(files[i]);
-            files[i] = fileName;
+            files[i] = Path.GetFileName(files[i]);
         }
 
         return files;

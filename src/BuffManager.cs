@@ -99,11 +99,11 @@ public class BuffManager : ManagerBase<BuffManager>, IBuffManager
         // The id is known at once, but the buff is stored only on the next frame, so HasBuff or
         // RemoveBuffById called in the same frame will not find it.
         var newBuff = Buff.GetActiveBuff(buffData, holderData);
-        AddSkillNextFrame(newBuff, buffs).Forget();
+        AddBuffNextFrame(newBuff, buffs).Forget();
         return newBuff.Id;
     }
 
-    async UniTaskVoid AddSkillNextFrame(Buff newBuff, Dictionary<string, List<Buff>> buffs)
+    async UniTaskVoid AddBuffNextFrame(Buff newBuff, Dictionary<string, List<Buff>> buffs)
     {
         // Waiting one Update lets the buff body start before it is listed; a buff whose body ended
         // within that frame found nothing to remove, so it is released instead of listed.

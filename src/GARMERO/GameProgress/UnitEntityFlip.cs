@@ -72,7 +72,7 @@ namespace GARMERO.GameProgress
                 newface= 1;
             }
             
-            #region jujge face
+            #region judge face
     
             // While judging is closed, SetFace changes nothing, not even the pose reset below.
             if (!canJudgeFlip)

@@ -91,11 +91,11 @@ namespace GARMERO.GameProgress
             // A face of 0 or the -99 left by Hide counts as not negative and faces right.
             if (face < 0)
             {
-                sklSkeletonMecanim.skeleton.ScaleX = (float)(flipNegation?1:-1);
+                sklSkeletonMecanim.skeleton.ScaleX = flipNegation?1:-1;
             }
             else
             {
-                sklSkeletonMecanim.skeleton.ScaleX = (float)(flipNegation?-1:1);
+                sklSkeletonMecanim.skeleton.ScaleX = flipNegation?-1:1;
             }
 
             beforeFace = face;

@@ -60,8 +60,8 @@ public class GroundItem_Sun_Boom : Logic
         else
         {
             // An uncollected sun rises for 7 seconds and then returns to the pool.
-            float begintime = Time.time + 7;
-            while (Time.time < begintime)
+            float endTime = Time.time + 7;
+            while (Time.time < endTime)
             {
                 transform.position += Vector3.up*Time.deltaTime;
                 await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken(GlobalCancel.TockenType.Item));

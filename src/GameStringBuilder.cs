@@ -23,9 +23,9 @@ public static class GameStringBuilder
         stringBuilder.Append(append);
     }
 
-    public static void Replace(string A , string B)
+    public static void Replace(string oldValue , string newValue)
     {
-        stringBuilder.Replace(A, B);
+        stringBuilder.Replace(oldValue, newValue);
     }
 
     /// <summary>

@@ -74,10 +74,8 @@ public class InputManager : ManagerBase<InputManager>,IInputManager, IInterface
                 }
                 else if (_aim && _isOpenScreenAim)
                 {
-                    Vector3 pos = screenPos;
-
                     // 将屏幕坐标转换为世界坐标
-                    Vector3 mouseWorldPos = LogicSingleton<Logic_Camera>.Instance.Camera.ScreenToWorldPoint(pos);
+                    Vector3 mouseWorldPos = LogicSingleton<Logic_Camera>.Instance.Camera.ScreenToWorldPoint(screenPos);
                     mouseWorldPos.z = playerPos.z;
                     _beforeMouseWorldPos = mouseWorldPos;
 

@@ -166,8 +166,7 @@ namespace GARMERO.GameProgress
 
             // Every IResetState on the object is reset after a controller change, including this
             // one, which rebinds the Animator.
-            var resetStates = gameObject.GetInterfaces<IResetState>();
-            foreach (var state in resetStates)
+            foreach (var state in gameObject.GetInterfaces<IResetState>())
             {
                 state.ResetState();
             }

@@ -17,7 +17,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
     public GameObject FlowerPotRender;
     [Inject] private readonly InputManager _inputManager;
     [Inject] private readonly LogicManager _logicManager;
-    [Inject] private readonly MessagePipe.IPublisher<OnGameOverEvent> _iSubGameOver;
+    [Inject] private readonly MessagePipe.IPublisher<OnGameOverEvent> _gameOverPublisher;
     [Inject] private readonly IBuffManager _buffManager;
     [Inject] private readonly UIManager _uiManager;
     [Inject] private readonly DaveGameData DaveGameData;
@@ -167,7 +167,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
         gameObject.GetInterface<IWalkAble>().DisableMovement();
         _aimAble.Disable();
         _inputManager.SetPlayerInputEnable(ControllerState.Close, (int)InputController.Common);
-        _iSubGameOver.Publish(new OnGameOverEvent());
+        _gameOverPublisher.Publish(new OnGameOverEvent());
         _isDie = true;
     }
 

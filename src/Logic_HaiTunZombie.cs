@@ -17,9 +17,9 @@ public class Logic_HaiTunZombie : Logic_Zombie
     public void OpenSwim()
     {
         gameObject.GetInterface<IPlayAnimation>().PlayAnimation("swim", true);
-        foreach (var VARIABLE in gameObject.GetInterfaces<IMovement>())
+        foreach (var movement in gameObject.GetInterfaces<IMovement>())
         {
-            VARIABLE.DisableMovement();
+            movement.DisableMovement();
         }
         gameObject.GetInterface<ISwim>().EnableMovement();
     }

@@ -131,9 +131,9 @@ public class Logic_Player : LogicSingleton<Logic_Player>
     /// </summary>
     private void EquipRoleData()
     {
-        foreach (var VARIABLE in gameObject.GetInterfaces<IEquipAbleSlots>())
+        foreach (var equipAbleSlots in gameObject.GetInterfaces<IEquipAbleSlots>())
         {
-            VARIABLE.BindData(RoleData.Player.EquipItems);
+            equipAbleSlots.BindData(RoleData.Player.EquipItems);
         }
         gameObject.GetInterface<IItemBag>().BindData(DaveGameData.PlayerRoleData.BagItems);
         var equipiped = DaveGameData.PlayerRoleData.EquipItems.GetInventory.GetAllItem(null);

@@ -149,10 +149,10 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
     {
         if (skillsByInstanceId.TryGetValue(instanceId, out var skills))
         {
-            foreach (var VARIABLE in skills)
+            foreach (var skill in skills)
             {
-                skillsById.Remove(VARIABLE.Id);
-                ReferencePool.Release(VARIABLE);
+                skillsById.Remove(skill.Id);
+                ReferencePool.Release(skill);
             }
 
             // The holder key stays in the dictionary with an empty list.

@@ -9,9 +9,9 @@ public class State_Entity_JudgeFall : StateMatchineBase
 
     public override void OnEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (_gameObject.TryGetInterface<IJumpAble>(out var tmp))
+        if (_gameObject.TryGetInterface<IJumpAble>(out var jumpAble))
         {
-            iJumpAble = tmp;
+            iJumpAble = jumpAble;
         }
     }
 

@@ -7,17 +7,17 @@ public class State_Player_JudgeFlipFace : StateMatchineBase
 {
     public override void OnEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (_gameObject.TryGetInterface<IFlipAble>(out var tmp))
+        if (_gameObject.TryGetInterface<IFlipAble>(out var flipAble))
         {
-            tmp.OpenJudgeFlip();
+            flipAble.OpenJudgeFlip();
         }
     }
 
     public override void OnExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (_gameObject.TryGetInterface<IFlipAble>(out var tmp))
+        if (_gameObject.TryGetInterface<IFlipAble>(out var flipAble))
         {
-            tmp.CloseJudgeFlip();
+            flipAble.CloseJudgeFlip();
         }
     }
 }

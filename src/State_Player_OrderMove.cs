@@ -18,10 +18,10 @@ public class State_Player_OrderMove : StateMatchineBase
         base.OnStateUpdate(animator, stateInfo, layerIndex);
         if (_iWalkAble != null)
         {
-            var tmp = GameEntry.InputManager.PlayerInput.Horizontal;
+            var moveInput = GameEntry.InputManager.PlayerInput.Horizontal;
 
             // The 2D input maps to the x and z axes, and the y axis is always 0.
-            _iWalkAble.SetDirection(new Vector3(tmp.x, 0, tmp.y),
+            _iWalkAble.SetDirection(new Vector3(moveInput.x, 0, moveInput.y),
                 GameEntry.InputManager.PlayerInput.IsRun ? 1 : 0.7f);
         }
     }

@@ -20,10 +20,10 @@ public class OnRunningSKillData : IReference
         return SkillID++;
     }
 
-    private async UniTask BeginSkill(CancellationToken cancellationToken, HolderData skillHolderHolderData, SkillData skillData)
+    private async UniTask BeginSkill(CancellationToken cancellationToken, HolderData skillHolderData, SkillData skillData)
     {
         // The holder is stored before the null check, so Clear releases it for a null skill too.
-        _SkillHolderData = skillHolderHolderData;
+        _SkillHolderData = skillHolderData;
         var id = Id;
         if (skillData == null)
         {
@@ -35,7 +35,7 @@ public class OnRunningSKillData : IReference
 
         try
         {
-            await skillData.UseSkill(cancellationToken, skillHolderHolderData);
+            await skillData.UseSkill(cancellationToken, skillHolderData);
         }
         catch (OperationCanceledException)
         {

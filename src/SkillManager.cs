@@ -44,7 +44,7 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
     // 使用技能ID引用
     private Dictionary<int, OnRunningSKillData> skillsById = new(); // 保持对已添加技能的引用映射
 
-    private Dictionary<GameObject, List<OnRunningSKillData>> skillsByInstanceId = new(); // 保持对已添加技能的引用映射
+    private Dictionary<GameObject, List<OnRunningSKillData>> skillsByHolder = new(); // 保持对已添加技能的引用映射
     private CancellationTokenSource cancellationTokenSource = new();
 
     // 添加技能buff 返回技能id
@@ -57,11 +57,11 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
 
         // Skills are also grouped by holder so that all of one holder's skills can be removed
         // together.
-        if (!skillsByInstanceId.TryGetValue(skillHolderData.Holder, out var skillList))
+        if (!skillsByHolder.TryGetValue(skillHolderData.Holder, out var skillList))
         {
-            skillsByInstanceId.Add(skillHolderData.Holder,new List<OnRunningSKillData>());
+            skillsByHolder.Add(skillHolderData.Holder,new List<OnRunningSKillData>());
         }
-        skillsByInstanceId[skillHolderData.Holder].Add(data);
+        skillsByHolder[skillHolderData.Holder].Add(data);
 
         return data.Id;
     }
@@ -95,7 +95,7 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
     // 移除技能
     public void RemoveSkill(GameObject instanceId, string skillName)
     {
-        if (skillsByInstanceId.TryGetValue(instanceId, out var skillsList))
+        if (skillsByHolder.TryGetValue(instanceId, out var skillsList))
         {
             // The loop runs backwards so that RemoveAt does not skip the next entry.
             for (int i = skillsList.Count - 1; i >= 0; i--)
@@ -121,7 +121,7 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
         // failure here.
         if (skillsById.TryGetValue(skillId, out var skill))
         {
-            if (skillsByInstanceId.TryGetValue(skill._SkillHolderData.Holder, out var skillsList))
+            if (skillsByHolder.TryGetValue(skill._SkillHolderData.Holder, out var skillsList))
             {
                 for (int i = 0; i < skillsList.Count; i++)
                 {
@@ -147,7 +147,7 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
 
     public void RemoveAllSkill(GameObject instanceId)
     {
-        if (skillsByInstanceId.TryGetValue(instanceId, out var skills))
+        if (skillsByHolder.TryGetValue(instanceId, out var skills))
         {
             foreach (var skill in skills)
             {
@@ -162,7 +162,7 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
 
     public void Clear()
     {
-        foreach (var value in skillsByInstanceId)
+        foreach (var value in skillsByHolder)
         {
             foreach (var skill in value.Value)
             {
@@ -170,7 +170,7 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
             }
         }
 
-        skillsByInstanceId.Clear();
+        skillsByHolder.Clear();
         skillsById.Clear();
     }
 

@@ -93,9 +93,9 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
     }
 
     // 移除技能
-    public void RemoveSkill(GameObject instanceId, string skillName)
+    public void RemoveSkill(GameObject holder, string skillName)
     {
-        if (skillsByHolder.TryGetValue(instanceId, out var skillsList))
+        if (skillsByHolder.TryGetValue(holder, out var skillsList))
         {
             // The loop runs backwards so that RemoveAt does not skip the next entry.
             for (int i = skillsList.Count - 1; i >= 0; i--)
@@ -145,9 +145,9 @@ public class SkillManager : ManagerBase<SkillManager>, ISkillManager
         }
     }
 
-    public void RemoveAllSkill(GameObject instanceId)
+    public void RemoveAllSkill(GameObject holder)
     {
-        if (skillsByHolder.TryGetValue(instanceId, out var skills))
+        if (skillsByHolder.TryGetValue(holder, out var skills))
         {
             foreach (var skill in skills)
             {

@@ -71,10 +71,10 @@ public class SpineManager : ManagerBase<SpineManager>
     /// Rebuilds the skeleton skin from every tracked name. Names not in the skeleton data are
     /// skipped.
     /// </summary>
-    void FreshSkin(GameObject instanceid)
+    void FreshSkin(GameObject wearer)
     {
-        var ssData = allSkinData[instanceid];
-        var skin = new Skin($"Skin:{instanceid}:{Time.time}");
+        var ssData = allSkinData[wearer];
+        var skin = new Skin($"Skin:{wearer}:{Time.time}");
         Skeleton skeleton = ssData.SkeletonAnimation.Skeleton;
         foreach (var item in ssData.nowSkin)
         {
@@ -192,47 +192,47 @@ public class SpineManager : ManagerBase<SpineManager>
     /// <summary>
     /// 擦掉几件衣服
     /// </summary>
-    /// <param name="instanceid"></param>
+    /// <param name="wearer"></param>
     /// <param name="needSkins"></param>
-    public void RemoveClothes(GameObject instanceid, string[] needSkins)
+    public void RemoveClothes(GameObject wearer, string[] needSkins)
     {
-        if (!allSkinData.ContainsKey(instanceid))
+        if (!allSkinData.ContainsKey(wearer))
         {
             return;
         }
-        var skinData = allSkinData[instanceid];
+        var skinData = allSkinData[wearer];
         // Names not being worn are ignored by Remove. The skin is rebuilt every time.
         foreach (var item in needSkins)
         {
             skinData.nowSkin.Remove(item);
         }
-        FreshSkin(instanceid);
+        FreshSkin(wearer);
     }
     /// <summary>
     /// 摘掉衣服 
     /// </summary>
-    /// <param name="instanceid"></param>
+    /// <param name="wearer"></param>
     /// <param name="wearSkinData"></param>
-    public void RemoveClothes(GameObject instanceid, WearSkinData wearSkinData)
+    public void RemoveClothes(GameObject wearer, WearSkinData wearSkinData)
     {
         // The implicit Unity bool conversion also treats destroyed objects as missing.
         if (!wearSkinData)
         {
             return;
         }
-        if (!instanceid)
+        if (!wearer)
         {
             return;
         }
-        if (!allSkinData.ContainsKey(instanceid))
+        if (!allSkinData.ContainsKey(wearer))
         {
             return;
         }
-        var skinData = allSkinData[instanceid];
+        var skinData = allSkinData[wearer];
         foreach (var skin in wearSkinData.NeedSkins)
         {
             skinData.nowSkin.Remove(skin);
         }
-        FreshSkin(instanceid);
+        FreshSkin(wearer);
     }
 }

@@ -178,14 +178,14 @@ public class SpineManager : ManagerBase<SpineManager>
     }
     Color colorTransprent = new Color(0, 0, 0, 0);
 
-    public void ClearCloth(GameObject ob)
+    public void ClearCloth(GameObject wearer)
     {
 
-        if (allSkinData.ContainsKey(ob))
+        if (allSkinData.ContainsKey(wearer))
         {
             // Clears the tracked names only. The skeleton keeps showing its current skin until the
             // next rebuild.
-            allSkinData[ob].nowSkin.Clear();
+            allSkinData[wearer].nowSkin.Clear();
         }
     }
 

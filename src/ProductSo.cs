@@ -16,7 +16,7 @@ public abstract class ProductSo<T> : ScriptDataBase where T : ScriptDataBase
     /// </summary>
     public T Create(int id)
     {
-        ScriptDataBase t;
+        ScriptDataBase entry;
 
         // The lookup table is built once, on the first call, and then reused.
         if (alldatas == null && ItemDatas != null)
@@ -38,9 +38,9 @@ public abstract class ProductSo<T> : ScriptDataBase where T : ScriptDataBase
             return null;
         }
 
-        if (alldatas.TryGetValue(id, out t))
+        if (alldatas.TryGetValue(id, out entry))
         {
-            return t as T;
+            return entry as T;
         }
         else
         {

@@ -198,8 +198,7 @@ public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera
     public void FocosArea(BoxCollider newRange,float smooth = 0.15f,float? cameraWide = null)
     {
         //只保留新范围的X尺寸，Y和Z尺寸与原范围相同
-        Vector3 newSize = new Vector3(newRange.size.x,_cameraRange.size.y,_cameraRange.size.z);
-        newRange.size = newSize;
+        newRange.size = new Vector3(newRange.size.x,_cameraRange.size.y,_cameraRange.size.z);
         //将范围盒子的Y位置改变
         newRange.transform.position = new Vector3(newRange.transform.position.x, _cameraRange.transform.position.y, _cameraRange.transform.position.z);
         //缩放大小设置为相同
@@ -214,8 +213,7 @@ public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera
         {
             // Ortho size is half the height, so the width is turned into height through the aspect
             // ratio. For example, a width of 16 at 16:9 gives a size of 4.5.
-            float _hightWide = Camera.main.aspect;
-            _orthoSize = cameraWide.Value / 2 / _hightWide;
+            _orthoSize = cameraWide.Value / 2 / Camera.main.aspect;
         }
     }
     /// <summary>

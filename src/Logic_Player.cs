@@ -116,8 +116,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
         }
         else
         {
-            var face = GetFace();
-            _flipAble.SetFace(face);
+            _flipAble.SetFace(GetFace());
         }
 
         if (Input.GetKeyDown(KeyCode.K))
@@ -145,8 +144,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
             var eq = activeItemData as IActiveEquipment;
             if (eq is { IsEquiped: true })
             {
-                var saveEquip = activeItemData;
-                receive.Receive(saveEquip);
+                receive.Receive(activeItemData);
             }
         }
         // Runs after the saved equipment is restored, so it sees what is already equipped.

@@ -36,8 +36,7 @@ public class SortingOrderUpdateSet : UnitBase,ISortingOrder
 
     public void FreshLayer()
     {
-        int layer = -(int)(transform.position.z * GARMERO.GameProgress.Setting<Game25DSetting>.Instance.SortingOrderScale);
-        SetLayer(layer);
+        SetLayer(-(int)(transform.position.z * GARMERO.GameProgress.Setting<Game25DSetting>.Instance.SortingOrderScale));
     }
     public void SetDefault()
     {

@@ -18,8 +18,7 @@ public class State_Entity_PlayWalkSound : StateMatchineBase
         if (walkSpeed > walkVolume)
         {
             // Half the speed is passed on as the strength. For example, a speed of 1.4 gives 0.7.
-            float value = walkSpeed / 2;
-            WalkFootFxRule.Play(animator.transform.position, value, _gameObject);
+            WalkFootFxRule.Play(animator.transform.position, walkSpeed / 2, _gameObject);
         }
     }
 }

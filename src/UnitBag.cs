@@ -47,13 +47,13 @@ using VContainer.Unity;
         {
             // A false result is logged as the placement failing because the same item is already
             // there.
-            var flag = _bag.InsertItem(index, activeItemData);
+            var inserted = _bag.InsertItem(index, activeItemData);
 
-        if (!flag)
+        if (!inserted)
         {
             Debug_M.Log("放入背包失败有相同的物品");
         }
-            return flag;
+            return inserted;
         }
 
         public bool AppendItem(ActiveItemData item)

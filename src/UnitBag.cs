@@ -107,15 +107,15 @@ using VContainer.Unity;
         public ActiveItemData[] GetAllItem()
         {
             var alldata=_bag.GetAllItem();
-            ActiveItemData[] temp = new ActiveItemData[alldata.Length];
+            ActiveItemData[] copy = new ActiveItemData[alldata.Length];
             int index = 0;
             foreach (var item in alldata)
             {
-                temp[index]= item;
+                copy[index]= item;
                 index++;
             }
 
-            return temp;
+            return copy;
 
         }
 

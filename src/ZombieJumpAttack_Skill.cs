@@ -22,7 +22,7 @@ public class ZombieJumpAttack_Skill : SkillData
         var walkAble = holderData.Holder.GetInterface<IWalkAble>();
         var ihaveTarget = holderData.Holder.GetInterface<IHaveTarget>();
         var playAnimation = holderData.Holder.GetInterface<IPlayAnimation>();
-        var m = holderData.Holder.GetInterface<IFlipAble>();
+        var flipAble = holderData.Holder.GetInterface<IFlipAble>();
         var dieAble = holderData.Holder.GetInterface<IDieAble>();
         walkAble.DisableMovement();
         playAnimation.PlayAnimation("jumpup");
@@ -38,7 +38,7 @@ public class ZombieJumpAttack_Skill : SkillData
         var normalize = (end - startPos).normalized;
         end += normalize * 3;
         // The zombie faces the leap direction; a purely vertical leap gives a Sign of 1.
-        m.SetFace((int)Mathf.Sign(normalize.x));
+        flipAble.SetFace((int)Mathf.Sign(normalize.x));
         // The curve's midpoint is raised by JumpHeight, with a default of 2 units.
         var height = MyTools.GetBetweenPoint(startPos, end) + Vector3.up * JumpHeight;
         while (Time.time - beginTime < Duration && dieAble.IsDie == false)

@@ -40,11 +40,11 @@ public class ZombieJumpAttack_Skill : SkillData
         // The zombie faces the leap direction; a purely vertical leap gives a Sign of 1.
         flipAble.SetFace((int)Mathf.Sign(normalize.x));
         // The curve's midpoint is raised by JumpHeight, with a default of 2 units.
-        var height = MyTools.GetBetweenPoint(startPos, end) + Vector3.up * JumpHeight;
+        var midPoint = MyTools.GetBetweenPoint(startPos, end) + Vector3.up * JumpHeight;
         while (Time.time - beginTime < Duration && dieAble.IsDie == false)
         {
             var rate = (Time.time - beginTime) / Duration;
-            zombie.position = MyTools.MyMath.GetBezierPoint_MidHight(rate, startPos, height, end);
+            zombie.position = MyTools.MyMath.GetBezierPoint_MidHight(rate, startPos, midPoint, end);
             // The grab needs a horizontal distance under CatchDistance and the target on a layer
             // this zombie can attack.
             if (Setting<Game25DSetting>.Instance.GetDistance_ExludeY(zombie.position, aimPos.position) < CatchDistance && MyTools.IsInLayerMask(aimLayerMask,

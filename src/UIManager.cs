@@ -100,7 +100,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
             }
         }
 
-        GameObject re = null;
+        GameObject panel = null;
         switch (panelName)
         {
             case UIType.Pause:
@@ -109,7 +109,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = DefaultPause.SpawnUI(uiActiveData);
+                panel = DefaultPause.SpawnUI(uiActiveData);
                 break;
             case UIType.MessageBox:
                 if (!DefaultMessageBox.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -117,7 +117,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = DefaultMessageBox.SpawnUI(uiActiveData);
+                panel = DefaultMessageBox.SpawnUI(uiActiveData);
                 break;
             case UIType.Tips:
                 if (!DefaultTips.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -125,7 +125,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = DefaultTips.SpawnUI(uiActiveData);
+                panel = DefaultTips.SpawnUI(uiActiveData);
                 break;
             case UIType.SunData:
                 if (!SunData.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -133,7 +133,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = SunData.SpawnUI(uiActiveData);
+                panel = SunData.SpawnUI(uiActiveData);
                 break;
             case UIType.PlayerBloodShow:
                 if (!BloodShow.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -141,7 +141,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = BloodShow.SpawnUI(uiActiveData);
+                panel = BloodShow.SpawnUI(uiActiveData);
                 break;
             case UIType.ControllInfo:
                 if (!ControllInfo.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -149,7 +149,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = ControllInfo.SpawnUI(uiActiveData);
+                panel = ControllInfo.SpawnUI(uiActiveData);
                 break;
             case UIType.CoinData:
                 if (!CoinData.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -157,7 +157,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = CoinData.SpawnUI(uiActiveData);
+                panel = CoinData.SpawnUI(uiActiveData);
                 break;
             case UIType.GameMessage:
                 if (!GameMessage.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -165,7 +165,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = GameMessage.SpawnUI(uiActiveData);
+                panel = GameMessage.SpawnUI(uiActiveData);
                 break;
             case UIType.AnimButton:
                 if (!AnimButton.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
@@ -173,13 +173,13 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
                     return;
                 }
 
-                re = AnimButton.SpawnUI(uiActiveData);
+                panel = AnimButton.SpawnUI(uiActiveData);
                 break;
         }
 
         Debug_M.Log("打开UI:" + panelName);
         // An unknown panel name stores null, so the next open request treats it as closed.
-        spawendUI[panelName] = re;
+        spawendUI[panelName] = panel;
     }
 
     public void CloseUI(string uiPanelType)

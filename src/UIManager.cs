@@ -195,9 +195,8 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
         }
 
 
-        GameObject obj = spawendUI[uiPanelType];
         // Panels go back through LogicManager, so they are reused by the next SpawnUI.
-        _logicManager.BackToLogicPool(obj);
+        _logicManager.BackToLogicPool(spawendUI[uiPanelType]);
         spawendUI[uiPanelType] = null;
         Debug_M.Log("ui返回池:" + uiPanelType);
     }
@@ -272,8 +271,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager<UIActiveData>
         if (Debug_M.IsDebug && Input.GetKeyDown(KeyCode.K))
         {
             Debug_M.Log("ui ShowMessageBox");
-            string str = "你好";
-            MessageBox.ShowMessageBox(new UIActiveData(null, str, null, null, new UITimeData(1f, 1f, 1f), null, null, null, null));
+            MessageBox.ShowMessageBox(new UIActiveData(null, "你好", null, null, new UITimeData(1f, 1f, 1f), null, null, null, null));
         }
     }
 }

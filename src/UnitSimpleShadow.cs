@@ -49,8 +49,7 @@ public class UnitSimpleShadow : UnitBase, IShadow
     {
         if (!openShadow)
             return;
-        bool ishit = _shadowData.RayData.Shoot3DGetNear(shootPoint.position, out RayHitData hitData);//获取离物体最近的射线
-        if (ishit)
+        if (_shadowData.RayData.Shoot3DGetNear(shootPoint.position, out RayHitData hitData))//获取离物体最近的射线
         {
             currentShadow.transform.position = hitData.HitPoint;
             currentShadow.transform.rotation = Quaternion.identity;

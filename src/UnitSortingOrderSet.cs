@@ -25,8 +25,7 @@ public class UnitSortingOrderSet : MonoBehaviour,ISortingOrder
 
     public void FreshLayer()
     {
-        int layer = -(int)(transform.position.z * GARMERO.GameProgress.Setting<Game25DSetting>.Instance.SortingOrderScale);
-        SetLayer(layer);
+        SetLayer(-(int)(transform.position.z * GARMERO.GameProgress.Setting<Game25DSetting>.Instance.SortingOrderScale));
     }
     public void SetDefault()
     {

@@ -29,8 +29,7 @@ public class UnitAimAble : MonoBehaviour, IAimAble
 
     private void Update()
     {
-        Vector3 mousePos = InputManager.Instance.GetMouseWorldPos(false);
-        SetAim(mousePos);
+        SetAim(InputManager.Instance.GetMouseWorldPos(false));
     }
     public void Enable()
     {

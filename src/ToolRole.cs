@@ -250,8 +250,7 @@ public static class ToolRoleExtension
     public static ToolEquipment UnEquipEquipment(this ToolRole role,BodyPointType bodyPointType)
     {
         //遍历所有装备槽，
-        var equipAbleSlots=role.Role.GetInterfaces<IEquipAbleSlots>();
-        foreach (var slot in equipAbleSlots)
+        foreach (var slot in role.Role.GetInterfaces<IEquipAbleSlots>())
         {
             GameObject equipment= slot.GetEquipmentByBodyPoint(bodyPointType);
             if (equipment != null)

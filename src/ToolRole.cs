@@ -101,15 +101,15 @@ public static class ToolRoleExtension
 
         // Equips the first weapon in bag order that succeeds, so bag order decides which weapon is
         // picked.
-        foreach (var temdata in itemBag.GetAllItem())
+        foreach (var item in itemBag.GetAllItem())
         {
             bool success = false;
             // Stays default for non-weapon entries, so BackToPool below also runs on an empty
             // ToolEquipment for those.
             ToolEquipment toolEquipment=default;
-            if (temdata!=null&&temdata.ItemData.ItemType.HasFlag(ItemType.Weapon))
+            if (item!=null&&item.ItemData.ItemType.HasFlag(ItemType.Weapon))
             {
-                 toolEquipment = temdata.ItemData.CreateLogicGo(role.Role.transform.position, temdata).ToolEquipment();
+                 toolEquipment = item.ItemData.CreateLogicGo(role.Role.transform.position, item).ToolEquipment();
                 success=role.EquipEquipment(toolEquipment);
             }
 

@@ -23,8 +23,8 @@ public class TransformDeltaFx_D : FxData
         var startPosition = fxInstance.transform.position;
         var startRotation = fxInstance.transform.eulerAngles;
         // The instance must have a SpriteRenderer in a child, because its colour is read at once.
-        var alhpa = fxInstance.GetComponentInChildren_C<SpriteRenderer>();
-        var defaultColor = alhpa.color;
+        var spriteRenderer = fxInstance.GetComponentInChildren_C<SpriteRenderer>();
+        var defaultColor = spriteRenderer.color;
         var nextTime = Duration + Time.time;
         fxInstance.SetActive(true);
         // The loop also stops if the instance is destroyed or deactivated, or if Fx cancellation
@@ -38,7 +38,7 @@ public class TransformDeltaFx_D : FxData
                 fxInstance.transform.position = Vector3.Lerp(startPosition, startPosition + EndOffsePos, timeParam);
                 fxInstance.transform.localScale = Vector3.Lerp(defaultScale, Vector3.one * EndScale, timeParam);
                 fxInstance.transform.eulerAngles = Vector3.Lerp(startRotation, startRotation + EndEuler, timeParam);
-                alhpa.color = alhpa.color.SetAlpha(Mathf.Lerp(defaultColor.a, EndAlpha, timeParam));
+                spriteRenderer.color = spriteRenderer.color.SetAlpha(Mathf.Lerp(defaultColor.a, EndAlpha, timeParam));
                 await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken(GlobalCancel.TockenType.Fx));
             }
         }
@@ -47,7 +47,7 @@ public class TransformDeltaFx_D : FxData
             // Scale and colour go back to their start values, also when cancelled, so the pooled
             // instance can be reused; position and rotation are not reset.
             fxInstance.transform.localScale = defaultScale;
-            alhpa.color = defaultColor;
+            spriteRenderer.color = defaultColor;
         }
     }
 }

@@ -33,10 +33,10 @@ public class TriggerData : ScriptDataBase
     /// </summary>
     public void BackToPool(ITriggerObj trigger)
     {
-        if (trigger is TriggerObj obj && obj != null && obj.gameObject.activeSelf)
+        if (trigger is TriggerObj triggerObj && triggerObj != null && triggerObj.gameObject.activeSelf)
         {
-            obj.ClearCallBack();
-            GameEntry.ObjectPoolManager.BackToPool(obj.gameObject);
+            triggerObj.ClearCallBack();
+            GameEntry.ObjectPoolManager.BackToPool(triggerObj.gameObject);
         }
     }
 }

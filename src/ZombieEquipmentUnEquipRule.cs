@@ -57,13 +57,13 @@ public class ZombieEquipmentUnEquipRule : UnitEquipmentUnEquipRule
     {
         foreach (GameObject equip in iWeaponSlots.GetAllItem().Concat(iArmorSlots.GetAllItem()))
         {
-            var te = equip.ToolEquipment().RemoveFromBag().UnEquip();
+            var toolEquipment = equip.ToolEquipment().RemoveFromBag().UnEquip();
             // Damaged gear, meaning anything below full health, goes straight back to the pool.
             // Only gear at full health, or with no health at all, gets a random drop.
             if (equip.TryGetInterface<IHealth>(out var health) && !health.IsFullHealth())
-                te.BackToPool(2);
+                toolEquipment.BackToPool(2);
             else
-                te.RandomDrop(out _).BackToPool();
+                toolEquipment.RandomDrop(out _).BackToPool();
         }
     }
     public override void Hide()

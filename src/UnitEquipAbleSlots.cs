@@ -70,13 +70,13 @@ public abstract class UnitEquipAbleSlots : UnitBase, IEquipAbleSlots
 
     public bool RemoveItem(GameObject equipment)
     {
-        var part = _equipments.FirstOrDefault(p => p.Value == equipment);
-        if (part.Value == null)
+        var entry = _equipments.FirstOrDefault(p => p.Value == equipment);
+        if (entry.Value == null)
         {
             return false;
         }
 
-        _equipments.Remove(part.Key);
+        _equipments.Remove(entry.Key);
         var data = equipment.GetActiveItemData();
         if (data != null)
         {

@@ -202,12 +202,12 @@ public class UnitZombieControl : UnitBase, IZombieLimbControl,InterfaceRender.IS
     /// </summary>
     public void ToolSetToCircle()
     {
-        foreach(var collider in transform.GetAllChild())
+        foreach(var child in transform.GetAllChild())
         {
-            if (collider.TryGetComponent<BoxCollider2D>(out var boxcollider))
+            if (child.TryGetComponent<BoxCollider2D>(out var boxcollider))
             {
                 DestroyImmediate(boxcollider);
-                collider.gameObject.AddOrGetComponent<CircleCollider2D>();
+                child.gameObject.AddOrGetComponent<CircleCollider2D>();
             }
         }
     }

@@ -22,12 +22,12 @@ public class WoundFx : FxData
         // plus whatever ShowFadeTimeScale gives.
         var showtime = Duration * ShowFadeTimeScale;
         var durtime = Duration * StayTimeScale;
-        var dipptime = Duration * DisappearTimeScale;
+        var disappearTime = Duration * DisappearTimeScale;
 
         await base.BeginFx(fxInstance, dir, pos);
         Image image = fxInstance.GetComponentInChildren_C<Image>();
         // The zero-length fade to 0 makes the image start fully transparent before it fades in.
-        DOTween.Sequence().Append(image.DOFade(0,0)).Append(image.DOFade(1, showtime)).AppendInterval(durtime).Append(image.DOFade(0,dipptime)).Play();
+        DOTween.Sequence().Append(image.DOFade(0,0)).Append(image.DOFade(1, showtime)).AppendInterval(durtime).Append(image.DOFade(0,disappearTime)).Play();
 
         
         // The wait covers all of Duration, no matter how long the tween sequence runs.

@@ -40,12 +40,11 @@ public static class ToolRoleExtension
 
 
     /// <summary>
-    /// The flower slot is cast to IWeaponSlots to reach GetAttackByType, so the flower slot
-    /// component must implement both interfaces.
+    /// The flower slot is a kind of weapon slot, so GetAttackByType finds its flower skill.
     /// </summary>
     public static void UseFlower(this ToolRole role)
     {
-        ((IWeaponSlots)role.Role.GetInterface<IFlowerSlot>()).GetAttackByType<IFlowerSkill>()?.UseFlower();
+        role.Role.GetInterface<IFlowerSlot>().GetAttackByType<IFlowerSkill>()?.UseFlower();
     }
 
     /// <summary>

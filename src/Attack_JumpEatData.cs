@@ -97,7 +97,7 @@ public class Attack_JumpEatData : Attack_MeleeCancleData
         // Pushes the landing point 3 units past the hit point, e.g. a hit 10 units to the right
         // lands at 13.
         end += dir * 3;//跳得更远点
-        faceable.SetFace((int)Mathf.Sign(dir.x));
+        faceable.SetFace(Mathf.Sign(dir.x));
         // The control point is the midpoint raised by JumpHight, e.g. start (0,0), end (10,0) and
         // height 7 give (5,7).
         Vector3 height = MyTools.GetBetweenPoint(startPos, end, 0.5f) + Vector3.up * selfdata.JumpHight;

@@ -38,7 +38,7 @@ public class ZombieJumpAttack_Skill : SkillData
         var normalize = (end - startPos).normalized;
         end += normalize * 3;
         // The zombie faces the leap direction; a purely vertical leap gives a Sign of 1.
-        flipAble.SetFace((int)Mathf.Sign(normalize.x));
+        flipAble.SetFace(Mathf.Sign(normalize.x));
         // The curve's midpoint is raised by JumpHeight, with a default of 2 units.
         var midPoint = MyTools.GetBetweenPoint(startPos, end) + Vector3.up * JumpHeight;
         while (Time.time - beginTime < Duration && dieAble.IsDie == false)

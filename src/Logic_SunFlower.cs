@@ -72,7 +72,7 @@ public class Logic_SunFlower : Logic_Flower
             SpawnedItem.CreateGroundItem(SpawnPos.position).GetInterface<ISortingOrder>().FreshLayer();
 
             // Returns to idle after 0.4 s, which is assumed to cover the spawn animation.
-            TimeLineManager.AddTimingAction(0.4f, PlayerIdleAnimation);
+            TimeLineManager.AddTimingAction(0.4f, PlayIdleAnimation);
 
             // Picks a fresh random interval for the next spawn so several flowers drift out of
             // step.
@@ -81,7 +81,7 @@ public class Logic_SunFlower : Logic_Flower
         isEnter = true;
     }
 
-    private void PlayerIdleAnimation()
+    private void PlayIdleAnimation()
     {
         _skeletonAnimation.AnimationName = idleAnim;
     }

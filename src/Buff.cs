@@ -44,7 +44,7 @@ public class Buff : IReference
     /// was cancelled, so ending the effect also drops its bookkeeping; the HolderData goes back to
     /// its pool only then, so no later buff takes it over while this body still reads it.
     /// </summary>
-    private async void BeginBuff(BuffData buffData, HolderData holderHolderData)
+    private async void BeginBuff(BuffData buffData, HolderData holderData)
     {
         if (buffData == null)
         {
@@ -55,7 +55,7 @@ public class Buff : IReference
         var id = Id;
         try
         {
-            await buffData.BeginBuff(holderHolderData);
+            await buffData.BeginBuff(holderData);
         }
         catch (OperationCanceledException e)
         {
@@ -65,20 +65,20 @@ public class Buff : IReference
             IsOver = true;
         }
         GameEntry.BuffManager?.RemoveBuffById(id);
-        holderHolderData.Release();
+        holderData.Release();
     }
 
-    public static Buff GetActiveBuff(BuffData buffData, HolderData holderHolderData)
+    public static Buff GetActiveBuff(BuffData buffData, HolderData holderData)
     {
         // 创建并配置新Buff
         var newBuff = ReferencePool.Acquire<Buff>();
         newBuff.Id = GetID();
         newBuff.IsOver = false;
-        newBuff._holderData = holderHolderData;
+        newBuff._holderData = holderData;
         newBuff.BuffAddType = buffData.BuffAddType;
         // The async body starts before BuffName is set, so BeginBuff must not read BuffName on its
         // first synchronous step.
-        newBuff.BeginBuff(buffData, holderHolderData);
+        newBuff.BeginBuff(buffData, holderData);
         newBuff.BuffName = buffData.name;
         return newBuff;
     }

@@ -254,10 +254,10 @@ public class LogicManager : ManagerBase<LogicManager>, IDisposable
         base.OnQuitScene();
         BackTopoolAllLogic();
         // 处理子生命周期域
-        foreach (var i in _childLifetimeScopes)
+        foreach (var scope in _childLifetimeScopes)
         {
             // Child scopes are disposed but the dictionary is not cleared.
-            i.Value.Dispose();
+            scope.Value.Dispose();
         }
     }
 

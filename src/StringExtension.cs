@@ -18,11 +18,11 @@ public static class StringExtension
         return false;
     }
     // 字符串转化为数组
-    public static int[] ToIntArray(this string raydata, char splict = ',')
+    public static int[] ToIntArray(this string value, char splict = ',')
     {
         // Throws on empty segments or non-numbers, e.g. "1,,2"; whitespace around numbers is
         // allowed by int.Parse.
-        return raydata.Split(splict).Select(int.Parse).ToArray();
+        return value.Split(splict).Select(int.Parse).ToArray();
     }
     // 数组转化为图层
     public static LayerMask ToLayerMask(this string layerArraystring)
